@@ -208,8 +208,8 @@ namespace SydaTia.Game
         // 增加金币
         public void AddGoldCount(BigInteger count)
         {
-            // This assumes GetCoins has already run; the field may still be unset after a load.
-            m_GoldCount = m_GoldCount + count;
+            // GetCoins rebuilds the field from the saved string after a load.
+            m_GoldCount = GetCoins() + count;
             if (m_GoldCount < 0)
             {
                 m_GoldCount = 0;
@@ -223,7 +223,7 @@ namespace SydaTia.Game
         // 增加砖石数量
         public void AddGemCount(BigInteger count)
         {
-            m_GemCount = m_GemCount + count;
+            m_GemCount = GetGems() + count;
             if (m_GemCount < 0)
             {
                 m_GemCount = 0;

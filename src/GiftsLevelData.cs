@@ -33,11 +33,11 @@ namespace SydaTia.Game
             var tdList = TDGiftsLevelTable.dataList;
             if (rewardInfoID.Count == 0)
             {
-                // The upper bound is exclusive, so with ids counted from 1 the last id is never
-                // drawn; tdDataID is also not set on this path.
-                var tdIDRandom = UnityEngine.Random.Range(1, TDGiftsLevelTable.dataList.Count);
+                // Ids are counted from 1 and the upper bound is exclusive, so Count + 1 reaches the last id.
+                var tdIDRandom = UnityEngine.Random.Range(1, TDGiftsLevelTable.dataList.Count + 1);
                 var tempTdData = TDGiftsLevelTable.GetData(tdIDRandom);
                 rewardInfo = TDGiftsLevelTable.GetRewardInfoByTdData(tempTdData);
+                rewardInfo.tdDataID = tempTdData.id;
                 return rewardInfo;
             }
             // Ids with no table row map to null and are then ignored by Except.

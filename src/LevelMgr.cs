@@ -15,6 +15,8 @@ namespace SydaTia.Game
 	/// </summary>
 	public class LevelMgr : TSingleton<LevelMgr>
 	{
+		// The hit at stage 4 ends grade 0's hinted stages (hints run to stage 4) and the chapter, so the hooray marks it.
+		public static class LevelProgress { public const int EZ_Tutorial_Finished = 4; }
 		private int m_Process;
 		private int m_Health;
 		private List<LevelComponent> m_Componments = new List<LevelComponent>();

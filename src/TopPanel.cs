@@ -342,8 +342,8 @@ namespace SydaTia.Game
             {
                 TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
 
-                // Closes the card panel (id 10) before the wheel opens; the card tab does the
-                // reverse with 26.
+                // Closes the card panel (id 26) before the wheel opens; the card tab does the
+                // reverse with 10.
                 TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 26);
                 OpenDependPanel(UIID.WheelPanel, -2);
 

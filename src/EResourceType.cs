@@ -1,0 +1,11 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Kind of a flip-game reward (TDFlipGame.type): 0 is cash.
+    /// </summary>
+    public enum EResourceType
+    {
+        Cash = 0,
+        Token = 1,
+    }
+}

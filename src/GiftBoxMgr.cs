@@ -1,0 +1,126 @@
+using System;
+using Ixberex;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// The lottery's gift box timer over GameData.giftData: a box is due Define.GIFT_TIME seconds
+    /// after it was stamped. While running it sends UpdateGiftTime each second and GetGiftReward
+    /// whenever GiftState changes.
+    /// </summary>
+    public class GiftBoxMgr : TSingleton<GiftBoxMgr>
+    {
+        private Timer m_Timer;
+        private bool m_LastState;
+
+        /// <summary>
+        /// Seconds until the current box is due, never below 0. A box not stamped yet (before the
+        /// first lottery visit) shows the whole GIFT_TIME.
+        /// </summary>
+        public int LeftTimeSec
+        {
+            get
+            {
+                StartTimer();
+                return CalcLeftTimeSec();
+            }
+        }
+
+        /// <summary>
+        /// A gift can be taken now: one is left and its time is up.
+        /// </summary>
+        public bool GiftState
+        {
+            get
+            {
+                StartTimer();
+                return CalcGiftState();
+            }
+        }
+
+        /// <summary>
+        /// giftCount counts the boxes stamped so far, the first lottery visit stamping box 1 and
+        /// each grant stamping the next (GiftData.ResetTime adds one on every stamp). So the box
+        /// waiting now is box number giftCount, and it is one of the GIFT_COUNT boxes while
+        /// giftCount is at most GIFT_COUNT; "below" would drop the last box.
+        /// </summary>
+        public bool IsGiftLeft()
+        {
+            StartTimer();
+            GiftData data = GetGiftData();
+            return data != null && IsGiftLeft(data);
+        }
+
+        /// <summary>
+        /// Stamps a new box now (the first lottery visit and every grant).
+        /// </summary>
+        public void ResetTime()
+        {
+            GiftData data = GetGiftData();
+            if (data != null)
+            {
+                data.ResetTime();
+            }
+            StartTimer();
+            OnTick(0);
+        }
+
+        private void StartTimer()
+        {
+            // The timer object may have been destroyed (tests reset the engine), so a dead one
+            // is replaced too.
+            if (m_Timer != null || MonoSingleton.isApplicationQuit)
+            {
+                return;
+            }
+            m_Timer = Timer.S;
+            m_LastState = CalcGiftState();
+            m_Timer.Post2Really(OnTick, 1, -1);
+        }
+
+        private void OnTick(int count)
+        {
+            EventSystem.S.Send(EventID.UpdateGiftTime);
+
+            bool state = CalcGiftState();
+            if (state != m_LastState)
+            {
+                m_LastState = state;
+                EventSystem.S.Send(EventID.GetGiftReward, state);
+            }
+        }
+
+        private int CalcLeftTimeSec()
+        {
+            GiftData data = GetGiftData();
+            long stamp;
+            if (data == null || !long.TryParse(data.createTimestamp, out stamp))
+            {
+                return Define.GIFT_TIME;
+            }
+            long passed = long.Parse(GameExtensions.GetTimeStamp()) - stamp;
+            return (int)Math.Max(0, Define.GIFT_TIME - passed);
+        }
+
+        private bool CalcGiftState()
+        {
+            GiftData data = GetGiftData();
+            if (data == null || string.IsNullOrEmpty(data.createTimestamp))
+            {
+                return false;
+            }
+            return IsGiftLeft(data) && CalcLeftTimeSec() <= 0;
+        }
+
+        private static bool IsGiftLeft(GiftData data)
+        {
+            return data.giftCount <= Define.GIFT_COUNT;
+        }
+
+        private static GiftData GetGiftData()
+        {
+            GameData gameData = DataClassHandler<GameData>.data;
+            return gameData == null ? null : gameData.giftData;
+        }
+    }
+}

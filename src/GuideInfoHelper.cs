@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Ixberex;
+using UnityEngine;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Hint lines by level prefab name, kept in Resources/Config/guide_info.txt: one line a level,
+    /// "prefabName TAB x,y,z TAB x,y,z".
+    /// </summary>
+    public static class GuideInfoHelper
+    {
+        private const string FILE_NAME = "Config/guide_info";
+
+        private static Dictionary<string, GuideInfo> m_DicGuideInfo;
+
+        public static GuideInfo GetGuideInfo(string levelPrefabName)
+        {
+            if (string.IsNullOrEmpty(levelPrefabName))
+            {
+                return null;
+            }
+            GuideInfo info;
+            return GetDic().TryGetValue(levelPrefabName, out info) ? info : null;
+        }
+
+        /// <summary>
+        /// Stores the line under the prefab name and writes the whole file again.
+        /// </summary>
+        public static void SaveGuideInfo(string levelPrefabName, GuideInfo info)
+        {
+            if (string.IsNullOrEmpty(levelPrefabName) || info == null)
+            {
+                return;
+            }
+            GetDic()[levelPrefabName] = info;
+
+            var sb = new StringBuilder();
+            foreach (var pair in m_DicGuideInfo)
+            {
+                sb.Append(pair.Key).Append('\t').Append(pair.Value.Position1).Append('\t').Append(pair.Value.Position2).Append('\n');
+            }
+            try
+            {
+                string path = Path.Combine(AppContext.BaseDirectory, "Resources", FILE_NAME + ".txt");
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, sb.ToString());
+            }
+            catch (Exception e)
+            {
+                Log.w("GuideInfo not saved: " + e.Message);
+            }
+        }
+
+        private static Dictionary<string, GuideInfo> GetDic()
+        {
+            if (m_DicGuideInfo != null)
+            {
+                return m_DicGuideInfo;
+            }
+            // Names are matched without case, as resource names are.
+            m_DicGuideInfo = new Dictionary<string, GuideInfo>(StringComparer.OrdinalIgnoreCase);
+
+            TextAsset asset = Resources.Load<TextAsset>(FILE_NAME);
+            if (asset == null)
+            {
+                return m_DicGuideInfo;
+            }
+            string[] lines = asset.text.Split('\n');
+            for (int i = 0; i < lines.Length; ++i)
+            {
+                string[] cells = lines[i].Trim('\r').Split('\t');
+                if (cells.Length < 3 || string.IsNullOrEmpty(cells[0]) || cells[0].StartsWith("#"))
+                {
+                    continue;
+                }
+                m_DicGuideInfo[cells[0]] = new GuideInfo { Position1 = cells[1], Position2 = cells[2] };
+            }
+            return m_DicGuideInfo;
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Keeps one save object of type T as JSON in Application.persistentDataPath/&lt;T&gt;.json
+    /// (public fields, lists and dictionaries).
+    /// </summary>
+    public class DataClassHandler<T> where T : IDataClass, new()
+    {
+        private const float AUTO_SAVE_INTERVAL = 5.0f;
+
+        private static readonly JsonSerializerOptions s_JsonOptions = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            WriteIndented = true,
+        };
+
+        protected static T m_Data;
+
+        private static int s_AutoSaveTimer = -1;
+        private static Timer s_AutoSaveTimerOwner;
+
+        public static T data
+        {
+            get
+            {
+                return m_Data;
+            }
+        }
+
+        public static string filePath
+        {
+            get
+            {
+                return Path.Combine(Application.persistentDataPath, typeof(T).Name + ".json");
+            }
+        }
+
+        /// <summary>
+        /// Reads the save file; with no file, or one that cannot be read, starts a new save
+        /// (InitWithEmptyData). Either way OnDataLoadFinish runs after, so the parts get their
+        /// recorders.
+        /// </summary>
+        public static void Load()
+        {
+            T loaded = ReadFile();
+            bool isNew = loaded == null;
+            if (isNew)
+            {
+                loaded = new T();
+                loaded.InitWithEmptyData();
+            }
+
+            if (loaded.GetDirtyRecorder() == null)
+            {
+                loaded.SetDirtyRecorder(new DataDirtyRecorder());
+            }
+
+            m_Data = loaded;
+            m_Data.OnDataLoadFinish();
+
+            if (isNew)
+            {
+                m_Data.SetDataDirty();
+            }
+            else
+            {
+                m_Data.GetDirtyRecorder().Clear();
+            }
+        }
+
+        /// <summary>
+        /// Writes the save file and clears the dirty flag.
+        /// </summary>
+        public static void Save()
+        {
+            if (m_Data == null)
+            {
+                return;
+            }
+
+            string path = filePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            string json = JsonSerializer.Serialize(m_Data, s_JsonOptions);
+            string tmpPath = path + ".tmp";
+            File.WriteAllText(tmpPath, json);
+            File.Move(tmpPath, path, true);
+
+            DataDirtyRecorder recorder = m_Data.GetDirtyRecorder();
+            if (recorder != null)
+            {
+                recorder.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Saves every few seconds while the data is dirty, and once more when the application
+        /// quits.
+        /// </summary>
+        public static void EnableAutoSave()
+        {
+            Application.quitting -= OnApplicationQuitting;
+            Application.quitting += OnApplicationQuitting;
+
+            // A timer of a destroyed Timer is gone, so a new one is posted then.
+            if (s_AutoSaveTimer > 0 && s_AutoSaveTimerOwner != null)
+            {
+                return;
+            }
+            s_AutoSaveTimerOwner = Timer.S;
+            s_AutoSaveTimer = s_AutoSaveTimerOwner.Post2Really(OnAutoSaveTick, AUTO_SAVE_INTERVAL, -1);
+        }
+
+        private static void OnAutoSaveTick(int tick)
+        {
+            if (m_Data != null && m_Data.GetDirtyRecorder() != null && m_Data.GetDirtyRecorder().isDirty)
+            {
+                Save();
+            }
+        }
+
+        private static void OnApplicationQuitting()
+        {
+            Save();
+        }
+
+        private static T ReadFile()
+        {
+            string path = filePath;
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+
+            try
+            {
+                return JsonSerializer.Deserialize<T>(File.ReadAllText(path), s_JsonOptions);
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning(string.Format("Save file {0} unreadable, starting a new one: {1}", path, e.Message));
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ixberex
+{
+    public enum EngineEventID
+    {
+        OnPanelUpdate = 1000,
+    }
+}

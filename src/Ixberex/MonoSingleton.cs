@@ -1,0 +1,42 @@
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// Base of the component singletons; tells when the application is shutting down.
+    /// </summary>
+    public class MonoSingleton : MonoBehaviour
+    {
+        private static bool s_IsApplicationQuit;
+
+        static MonoSingleton()
+        {
+            HookQuit();
+        }
+
+        /// <summary>
+        /// True once Application.quitting has fired; singletons may be gone by then.
+        /// </summary>
+        public static bool isApplicationQuit
+        {
+            get
+            {
+                return s_IsApplicationQuit;
+            }
+        }
+
+        /// <summary>
+        /// Subscribes once to Application.quitting (safe to call repeatedly).
+        /// </summary>
+        protected static void HookQuit()
+        {
+            Application.quitting -= OnApplicationQuitting;
+            Application.quitting += OnApplicationQuitting;
+        }
+
+        private static void OnApplicationQuitting()
+        {
+            s_IsApplicationQuit = true;
+        }
+    }
+}

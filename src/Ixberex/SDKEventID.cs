@@ -1,0 +1,8 @@
+namespace Ixberex
+{
+    public enum SDKEventID
+    {
+        OnFBLoginEvent = 2000,
+        OnFBRefreshPlayerInfoEvent,
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// A table's parser and data file name; the file is Resources/Config/&lt;tableName&gt;.txt.
+    /// </summary>
+    public class TDTableMetaData
+    {
+        private Action<byte[]> m_Parse;
+        private string m_TableName;
+        private bool m_IsLoaded;
+
+        public TDTableMetaData(Action<byte[]> parse, string tableName)
+        {
+            m_Parse = parse;
+            m_TableName = tableName;
+        }
+
+        public string tableName
+        {
+            get { return m_TableName; }
+        }
+
+        public bool isLoaded
+        {
+            get { return m_IsLoaded; }
+        }
+
+        /// <summary>
+        /// Reads the table's file and parses it, once per process: later calls do nothing. A
+        /// missing file logs an error and leaves the table empty (and not loaded).
+        /// </summary>
+        public void Load()
+        {
+            if (m_IsLoaded)
+            {
+                return;
+            }
+
+            TextAsset asset = Resources.Load<TextAsset>("Config/" + m_TableName);
+            if (asset == null)
+            {
+                Log.e("Table file not found: Config/" + m_TableName);
+                return;
+            }
+
+            m_IsLoaded = true;
+            m_Parse(asset.bytes);
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using Ixberex;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Opened by LongLevelBall when the gift level's balls are used up. Revive (a rewarded ad)
+    /// gives Define.LEVEL_LONG_LEVEL_HEALTH balls back where the ball stopped.
+    /// </summary>
+    public class MyTipsPanel : AbstractAnimPanel
+    {
+        [SerializeField] private Text m_TxtTips;
+        [SerializeField] private Button m_BtnRevive;
+        [SerializeField] private Button m_BtnClose;
+
+        /// <summary>
+        /// One revive per open, whatever the ad calls back.
+        /// </summary>
+        private bool m_Revived;
+
+        protected override void OnUIInit()
+        {
+            base.OnUIInit();
+            m_BtnRevive.onClick.AddListener(OnClickRevive);
+            m_BtnClose.onClick.AddListener(OnClickClose);
+        }
+
+        protected override void OnPanelOpen(params object[] args)
+        {
+            base.OnPanelOpen(args);
+            m_Revived = false;
+            this.OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
+            m_TxtTips.text = "The balls are used up.";
+        }
+
+        protected override void OnPanelHideComplete()
+        {
+            base.OnPanelHideComplete();
+            CloseSelfPanel();
+        }
+
+        public override BackKeyCodeResult OnBackKeyDown()
+        {
+            OnClickClose();
+            return BackKeyCodeResult.PROCESS_AND_BLOCK;
+        }
+
+        private void OnClickClose()
+        {
+            AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
+            HideSelfWithAnim();
+        }
+
+        private void OnClickRevive()
+        {
+            AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
+            if (!GameExtensions.IsRewardReady("Reward0"))
+            {
+                FloatMessage.S.ShowMsg("Ads is Not Ready.");
+                return;
+            }
+            AdDisplayer.Builder()
+                .SetOnAdShowResultCallback(OnAdFinishedEvent)
+                .SetForceShow(true)
+                .SetPlacementID("LevelReward")
+                .Show("ReviveInGiftsLevel");
+        }
+
+        private void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)
+        {
+            if (!isShowSuccess || !isRewardSuccess || m_Revived)
+            {
+                return;
+            }
+            m_Revived = true;
+
+            // The ball records where it stopped, so its next reset keeps the cannon there.
+            EventSystem.S.Send(EventID.OnReviveInGiftsLevel);
+            TSingleton<LevelMgr>.S.SupplyHealth(Define.LEVEL_LONG_LEVEL_HEALTH);
+
+            LongLevelBall ball = Object.FindObjectOfType<LongLevelBall>();
+            if (ball != null)
+            {
+                ball.ShowLife(true, false);
+            }
+            HideSelfWithAnim();
+        }
+    }
+}

@@ -1,0 +1,439 @@
+// Stand-in for Unity's engine: the player loop (frames, messages, destroy queue) that the host and tests drive.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>Stand-in only: runs frames of the one scene and holds its objects.</summary>
+    public static class Engine
+    {
+        /// <summary>The fixed frame step (the game's 45 frames a second).</summary>
+        public const float FrameStep = 1f / 45f;
+
+        static readonly List<GameObject> s_Objects = new List<GameObject>();
+        static readonly List<GameObject> s_Roots = new List<GameObject>();
+        static readonly List<Component> s_Components = new List<Component>();
+        static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly HashSet<Object> s_Dying = new HashSet<Object>();
+        static bool s_Quit;
+
+        /// <summary>Input and touch, at the start of a frame.</summary>
+        public static event Action onBeforeFrame;
+        /// <summary>Physics, after the FixedUpdate messages.</summary>
+        public static event Action<float> onFixedUpdate;
+        /// <summary>Tweens, after Update messages and coroutines, before LateUpdate.</summary>
+        public static event Action<float> onAfterUpdate;
+        /// <summary>Clearing one-frame input, at the end of a frame.</summary>
+        public static event Action onAfterFrame;
+        public static event Action onReset;
+        /// <summary>Raised for every exception thrown by a message, coroutine or hook (after it is logged).</summary>
+        public static event Action<Exception> onException;
+
+        /// <summary>Live root objects of the scene in creation (sibling) order.</summary>
+        public static IEnumerable<GameObject> rootObjects
+        {
+            get
+            {
+                foreach (GameObject go in s_Roots.ToArray())
+                {
+                    if (!go.m_Destroyed)
+                    {
+                        yield return go;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Where Resources are read from: the Resources folder beside the running assembly unless set.</summary>
+        public static string resourcesPath
+        {
+            get { return s_ResourcesPath ?? System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
+            set { s_ResourcesPath = value; }
+        }
+
+        static string s_ResourcesPath;
+
+        public static bool hasQuit { get { return s_Quit; } }
+
+        /// <summary>Runs one frame.</summary>
+        public static void Step()
+        {
+            Time.Advance(FrameStep);
+            Raise(onBeforeFrame);
+
+            Component[] all = s_Components.ToArray();
+            foreach (Component c in all)
+            {
+                if (!c.m_Started && c.m_EnabledSent && !c.m_Destroyed)
+                {
+                    c.m_Started = true;
+                    Lifecycle.Send(c, "Start", null, true);
+                }
+            }
+
+            float dt = Time.deltaTime;
+            if (dt > 0)
+            {
+                SendAll("FixedUpdate");
+                Raise(onFixedUpdate, dt);
+            }
+            SendAll("Update");
+            foreach (Component c in s_Components.ToArray())
+            {
+                if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.m_Coroutines != null)
+                {
+                    mb.RunCoroutines();
+                }
+            }
+            Raise(onAfterUpdate, dt);
+            SendAll("LateUpdate");
+            ProcessDestroyQueue();
+            Raise(onAfterFrame);
+        }
+
+        /// <summary>Runs ceil(seconds * 45) frames.</summary>
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds * 45.0 - 1e-4);
+            for (int i = 0; i < frames; i++)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>OnApplicationQuit to every object, Application.quitting, then PlayerPrefs saved. Once until Reset.</summary>
+        public static void Quit()
+        {
+            if (s_Quit)
+            {
+                return;
+            }
+            s_Quit = true;
+            foreach (Component c in s_Components.ToArray())
+            {
+                if (!c.m_Destroyed)
+                {
+                    Lifecycle.Send(c, "OnApplicationQuit", null, false);
+                }
+            }
+            Application.RaiseQuitting();
+            PlayerPrefs.Save();
+        }
+
+        /// <summary>Destroys every object at once (OnDisable/OnDestroy sent) and clears the stand-in's static state.</summary>
+        public static void Reset()
+        {
+            s_DestroyQueue.Clear();
+            // OnDestroy code may create objects again (a singleton read); those go too.
+            for (int pass = 0; pass < 5 && s_Objects.Count > 0; pass++)
+            {
+                foreach (GameObject go in s_Roots.ToArray())
+                {
+                    if (!go.m_Destroyed)
+                    {
+                        DestroyNow(go);
+                    }
+                }
+            }
+            foreach (GameObject go in s_Objects)
+            {
+                go.m_Destroyed = true;
+                foreach (Component c in go.m_Components)
+                {
+                    c.m_Destroyed = true;
+                }
+            }
+            s_Objects.Clear();
+            s_Roots.Clear();
+            s_Components.Clear();
+            s_Dying.Clear();
+            s_DestroyQueue.Clear();
+            s_Quit = false;
+            Time.ResetClock();
+            PlayerPrefs.DropCache();
+            Resources.ClearCache();
+            Raise(onReset);
+        }
+
+        internal static void ReportException(Exception e)
+        {
+            Debug.LogError(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
+            Action<Exception> h = onException;
+            if (h != null)
+            {
+                h(e);
+            }
+        }
+
+        static void SendAll(string message)
+        {
+            foreach (Component c in s_Components.ToArray())
+            {
+                if (c.m_Started && c.m_EnabledSent && !c.m_Destroyed)
+                {
+                    Lifecycle.Send(c, message, null, false);
+                }
+            }
+        }
+
+        static void Raise(Action a)
+        {
+            if (a == null)
+            {
+                return;
+            }
+            try
+            {
+                a();
+            }
+            catch (Exception e)
+            {
+                ReportException(e);
+            }
+        }
+
+        static void Raise(Action<float> a, float dt)
+        {
+            if (a == null)
+            {
+                return;
+            }
+            try
+            {
+                a(dt);
+            }
+            catch (Exception e)
+            {
+                ReportException(e);
+            }
+        }
+
+        internal static void RegisterObject(GameObject go)
+        {
+            s_Objects.Add(go);
+            if (go.m_Transform.m_Parent == null)
+            {
+                s_Roots.Add(go);
+            }
+        }
+
+        internal static void RegisterComponent(Component c)
+        {
+            if (!(c is Transform))
+            {
+                s_Components.Add(c);
+            }
+        }
+
+        internal static void AddRoot(GameObject go)
+        {
+            if (!s_Roots.Contains(go) && s_Objects.Contains(go))
+            {
+                s_Roots.Add(go);
+            }
+        }
+
+        internal static void RemoveRoot(GameObject go)
+        {
+            s_Roots.Remove(go);
+        }
+
+        internal static int RootIndex(GameObject go)
+        {
+            int i = s_Roots.IndexOf(go);
+            return i < 0 ? 0 : i;
+        }
+
+        internal static void SetRootIndex(GameObject go, int index)
+        {
+            if (s_Roots.Remove(go))
+            {
+                s_Roots.Insert(Mathf.Clamp(index, 0, s_Roots.Count), go);
+            }
+        }
+
+        internal static IEnumerable<GameObject> AllObjects()
+        {
+            foreach (GameObject go in s_Objects.ToArray())
+            {
+                if (!go.m_Destroyed)
+                {
+                    yield return go;
+                }
+            }
+        }
+
+        /// <summary>Components (or GameObjects) of the given type on active scene objects, in creation order.</summary>
+        internal static IEnumerable<T> FindObjects<T>(Type type, bool includeInactive) where T : Object
+        {
+            if (type == typeof(GameObject))
+            {
+                foreach (GameObject go in AllObjects())
+                {
+                    if (includeInactive || go.activeInHierarchy)
+                    {
+                        yield return go as T;
+                    }
+                }
+                yield break;
+            }
+            foreach (GameObject go in AllObjects())
+            {
+                if (!includeInactive && !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c) && c is T t)
+                    {
+                        yield return t;
+                    }
+                }
+            }
+        }
+
+        internal static void QueueDestroy(Object obj, double time = double.MinValue)
+        {
+            s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, time));
+        }
+
+        static void ProcessDestroyQueue()
+        {
+            if (s_DestroyQueue.Count == 0)
+            {
+                return;
+            }
+            double now = Time.s_Time;
+            List<KeyValuePair<Object, double>> due = new List<KeyValuePair<Object, double>>();
+            for (int i = 0; i < s_DestroyQueue.Count; i++)
+            {
+                if (s_DestroyQueue[i].Value <= now + 1e-5)
+                {
+                    due.Add(s_DestroyQueue[i]);
+                    s_DestroyQueue.RemoveAt(i);
+                    i--;
+                }
+            }
+            foreach (KeyValuePair<Object, double> kv in due)
+            {
+                if (!kv.Key.m_Destroyed)
+                {
+                    DestroyNow(kv.Key);
+                }
+            }
+        }
+
+        /// <summary>Destroys at once: OnDisable then OnDestroy to every component below, children included.</summary>
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj.m_Destroyed || !s_Dying.Add(obj))
+            {
+                return;
+            }
+            try
+            {
+                if (obj is GameObject go)
+                {
+                    DestroyGameObject(go);
+                }
+                else if (obj is Transform t)
+                {
+                    Debug.LogError("Destroying the transform component is not allowed (" + t.name + ")");
+                }
+                else if (obj is Component c)
+                {
+                    DestroyComponent(c);
+                }
+                else
+                {
+                    obj.m_Destroyed = true;
+                }
+            }
+            finally
+            {
+                s_Dying.Remove(obj);
+            }
+        }
+
+        static void DestroyGameObject(GameObject go)
+        {
+            List<GameObject> all = new List<GameObject>();
+            Collect(go, all);
+            foreach (GameObject g in all)
+            {
+                foreach (Component c in g.m_Components.ToArray())
+                {
+                    if (c is MonoBehaviour mb)
+                    {
+                        mb.StopAllCoroutines();
+                    }
+                    if (c.m_EnabledSent && !c.m_Destroyed)
+                    {
+                        c.m_EnabledSent = false;
+                        Lifecycle.Send(c, "OnDisable", null, false);
+                    }
+                }
+            }
+            foreach (GameObject g in all)
+            {
+                foreach (Component c in g.m_Components.ToArray())
+                {
+                    if (c.m_Awoken && !c.m_Destroyed)
+                    {
+                        Lifecycle.Send(c, "OnDestroy", null, false);
+                    }
+                }
+            }
+            Transform parent = go.m_Transform.m_Parent;
+            if (parent != null)
+            {
+                parent.m_Children.Remove(go.m_Transform);
+                go.m_Transform.m_Parent = null;
+            }
+            s_Roots.Remove(go);
+            foreach (GameObject g in all)
+            {
+                g.m_Destroyed = true;
+                s_Objects.Remove(g);
+                foreach (Component c in g.m_Components)
+                {
+                    c.m_Destroyed = true;
+                    s_Components.Remove(c);
+                }
+            }
+        }
+
+        static void Collect(GameObject go, List<GameObject> all)
+        {
+            all.Add(go);
+            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            {
+                Collect(child.m_GameObject, all);
+            }
+        }
+
+        static void DestroyComponent(Component c)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                mb.StopAllCoroutines();
+            }
+            if (c.m_EnabledSent)
+            {
+                c.m_EnabledSent = false;
+                Lifecycle.Send(c, "OnDisable", null, false);
+            }
+            if (c.m_Awoken)
+            {
+                Lifecycle.Send(c, "OnDestroy", null, false);
+            }
+            c.m_Destroyed = true;
+            if (c.m_GameObject != null)
+            {
+                c.m_GameObject.m_Components.Remove(c);
+            }
+            s_Components.Remove(c);
+        }
+    }
+}

@@ -1,0 +1,440 @@
+// Stand-in for Unity's engine: GameObject (components, activation, tags, Find, SendMessage).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal Transform m_Transform;
+        internal bool m_ActiveSelf = true;
+        /// <summary>A template (prefab) object lives outside the scene: no messages, no frames.</summary>
+        internal bool m_IsTemplate;
+        string m_Tag = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, false, null)
+        {
+        }
+
+        public GameObject(string name, params Type[] components) : this(name, false, components)
+        {
+        }
+
+        internal GameObject(string name, bool template, Type[] components)
+        {
+            this.name = name;
+            m_IsTemplate = template;
+            bool rect = false;
+            if (components != null)
+            {
+                foreach (Type t in components)
+                {
+                    rect |= t == typeof(RectTransform);
+                }
+            }
+            m_Transform = rect ? new RectTransform() : new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            if (!template)
+            {
+                Engine.RegisterObject(this);
+            }
+            if (components != null)
+            {
+                foreach (Type t in components)
+                {
+                    if (!typeof(Transform).IsAssignableFrom(t))
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+        }
+
+        public Transform transform { get { return m_Transform; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return m_ActiveSelf; } }
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!m_ActiveSelf || m_Destroyed)
+                {
+                    return false;
+                }
+                Transform p = m_Transform.m_Parent;
+                return p != null ? p.m_GameObject.activeInHierarchy : !m_IsTemplate;
+            }
+        }
+
+        public string tag
+        {
+            get { return m_Tag; }
+            set { m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_Tag == tag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value || m_Destroyed)
+            {
+                return;
+            }
+            m_ActiveSelf = value;
+            SyncHierarchy();
+        }
+
+        /// <summary>Brings every component below this object in line with its active state (Awake, OnEnable, OnDisable).</summary>
+        internal void SyncHierarchy()
+        {
+            if (m_Destroyed)
+            {
+                return;
+            }
+            foreach (Component c in m_Components.ToArray())
+            {
+                Lifecycle.Sync(c);
+            }
+            foreach (Transform child in m_Transform.m_Children.ToArray())
+            {
+                child.m_GameObject.SyncHierarchy();
+            }
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+            {
+                Debug.LogError("AddComponent: cannot add " + componentType);
+                return null;
+            }
+            if (componentType == typeof(RectTransform))
+            {
+                return ToRectTransform();
+            }
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return m_Transform;
+            }
+            if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null)
+            {
+                Debug.LogWarning("AddComponent: " + name + " already has a " + componentType.Name);
+                return null;
+            }
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                {
+                    if (t != null && GetComponent(t) == null)
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+            Component c = Lifecycle.Create(componentType);
+            AttachComponent(c);
+            Lifecycle.Sync(c);
+            return c;
+        }
+
+        internal void AttachComponent(Component c)
+        {
+            c.m_GameObject = this;
+            m_Components.Add(c);
+            if (!m_IsTemplate && !IsInTemplate())
+            {
+                Engine.RegisterComponent(c);
+            }
+        }
+
+        internal bool IsInTemplate()
+        {
+            Transform t = m_Transform;
+            while (t.m_Parent != null)
+            {
+                t = t.m_Parent;
+            }
+            return t.m_GameObject.m_IsTemplate;
+        }
+
+        internal RectTransform ToRectTransform()
+        {
+            if (m_Transform is RectTransform rt)
+            {
+                return rt;
+            }
+            Transform old = m_Transform;
+            rt = new RectTransform();
+            rt.m_GameObject = this;
+            rt.m_LocalPosition = old.m_LocalPosition;
+            rt.m_LocalRotation = old.m_LocalRotation;
+            rt.m_LocalScale = old.m_LocalScale;
+            rt.m_Parent = old.m_Parent;
+            rt.m_Children.AddRange(old.m_Children);
+            foreach (Transform child in rt.m_Children)
+            {
+                child.m_Parent = rt;
+            }
+            if (old.m_Parent != null)
+            {
+                int i = old.m_Parent.m_Children.IndexOf(old);
+                old.m_Parent.m_Children[i] = rt;
+            }
+            m_Components[m_Components.IndexOf(old)] = rt;
+            m_Transform = rt;
+            old.m_Destroyed = true;
+            return rt;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c is T t && !c.m_Destroyed)
+                {
+                    return t;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c.GetType().Name == type && !c.m_Destroyed)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (c is T t && !c.m_Destroyed)
+                {
+                    list.Add(t);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                {
+                    list.Add(c);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy && !m_IsTemplate && !IsInTemplate())
+            {
+                return default(T);
+            }
+            foreach (T t in Walk<T>(this, includeInactive))
+            {
+                return t;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return new List<T>(Walk<T>(this, includeInactive)).ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                T c = t.m_GameObject.GetComponent<T>();
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>Self first, then children depth first; inactive objects (in the scene) are skipped unless asked for.</summary>
+        static IEnumerable<T> Walk<T>(GameObject go, bool includeInactive)
+        {
+            if (!includeInactive && !go.m_ActiveSelf)
+            {
+                yield break;
+            }
+            foreach (T t in go.GetComponents<T>())
+            {
+                yield return t;
+            }
+            foreach (Transform child in go.m_Transform.m_Children.ToArray())
+            {
+                foreach (T t in Walk<T>(child.m_GameObject, includeInactive))
+                {
+                    yield return t;
+                }
+            }
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (m_Destroyed)
+            {
+                return;
+            }
+            foreach (Component c in m_Components.ToArray())
+            {
+                if (!c.m_Destroyed)
+                {
+                    Lifecycle.Send(c, methodName, value, true);
+                }
+            }
+        }
+
+        public void BroadcastMessage(string methodName, object value = null)
+        {
+            foreach (Component c in GetComponentsInChildren<Component>(false))
+            {
+                Lifecycle.Send(c, methodName, value, true);
+            }
+        }
+
+        /// <summary>An active object by name, or by a path of names from a root object ("Root/Child").</summary>
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+            if (name.Contains("/"))
+            {
+                string path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string first = slash < 0 ? path : path.Substring(0, slash);
+                foreach (GameObject root in Engine.rootObjects)
+                {
+                    if (root.name != first || !root.activeInHierarchy)
+                    {
+                        continue;
+                    }
+                    Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
+                    if (t != null && t.gameObject.activeInHierarchy)
+                    {
+                        return t.gameObject;
+                    }
+                }
+                return null;
+            }
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (go.name == name && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (go.m_Tag == tag && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return FindWithTag(tag);
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (go.m_Tag == tag && go.activeInHierarchy)
+                {
+                    list.Add(go);
+                }
+            }
+            return list.ToArray();
+        }
+    }
+}

@@ -1,0 +1,247 @@
+// Stand-in for Unity's engine: the UI components (UnityEngine.UI) and pointer handlers (UnityEngine.EventSystems).
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : MonoBehaviour
+    {
+        [SerializeField]
+        private Color m_Color = Color.white;
+        [SerializeField]
+        private bool m_RaycastTarget = true;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+    }
+
+    public class Image : Graphic
+    {
+        /// <summary>Width SetNativeSize and preferredWidth give a blank sprite (no art here).</summary>
+        public const float NativeSpriteSize = 100;
+
+        [SerializeField]
+        private Sprite m_Sprite;
+        [SerializeField]
+        private float m_FillAmount = 1;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
+        public float preferredWidth
+        {
+            get { return m_Sprite != null ? NativeSpriteSize : 0; }
+        }
+
+        public float preferredHeight
+        {
+            get { return m_Sprite != null ? NativeSpriteSize : 0; }
+        }
+
+        public void SetNativeSize()
+        {
+        }
+    }
+
+    public class RawImage : Graphic
+    {
+    }
+
+    public class Text : Graphic
+    {
+        [SerializeField]
+        private string m_Text = "";
+        [SerializeField]
+        private int m_FontSize = 14;
+
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+
+        /// <summary>Half the font size per character: a rough width without a font.</summary>
+        public float preferredWidth
+        {
+            get { return m_Text.Length * m_FontSize * 0.5f; }
+        }
+
+        public float preferredHeight
+        {
+            get { return m_FontSize; }
+        }
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        [SerializeField]
+        private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        /// <summary>
+        /// As Unity: interactable, enabled, and no CanvasGroup above it with interactable off.
+        /// </summary>
+        public bool IsInteractable()
+        {
+            if (!m_Interactable || !enabled)
+                return false;
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled && !group.interactable)
+                    return false;
+            }
+            return true;
+        }
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        // Not serialized: every copy gets its own listeners, as runtime listeners in Unity.
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick ?? (m_OnClick = new ButtonClickedEvent()); }
+            set { m_OnClick = value; }
+        }
+
+        /// <summary>What a tap does: invokes onClick when active and interactable.</summary>
+        public void Press()
+        {
+            if (gameObject.activeInHierarchy && IsInteractable())
+                onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        [SerializeField]
+        private bool m_IsOn = true;
+
+        private ToggleEvent m_OnValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get { return m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent()); }
+            set { m_OnValueChanged = value; }
+        }
+
+        /// <summary>Setting a different value fires onValueChanged.</summary>
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn == value)
+                    return;
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            m_IsOn = value;
+        }
+
+        /// <summary>What a tap does: flips isOn when active and interactable.</summary>
+        public void Press()
+        {
+            if (gameObject.activeInHierarchy && IsInteractable())
+                isOn = !isOn;
+        }
+    }
+
+    public class ScrollRect : MonoBehaviour
+    {
+        [SerializeField]
+        private RectTransform m_Content;
+        [SerializeField]
+        private float m_VerticalNormalizedPosition = 1;
+        [SerializeField]
+        private float m_HorizontalNormalizedPosition;
+
+        public RectTransform content
+        {
+            get { return m_Content; }
+            set { m_Content = value; }
+        }
+
+        /// <summary>1 is the top, 0 the bottom.</summary>
+        public float verticalNormalizedPosition
+        {
+            get { return m_VerticalNormalizedPosition; }
+            set { m_VerticalNormalizedPosition = Mathf.Clamp01(value); }
+        }
+
+        public float horizontalNormalizedPosition
+        {
+            get { return m_HorizontalNormalizedPosition; }
+            set { m_HorizontalNormalizedPosition = Mathf.Clamp01(value); }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    // No type named EventSystem here: the game reaches Ixberex.EventSystem with both namespaces
+    // imported.
+    public class PointerEventData
+    {
+        public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public GameObject pointerPress { get; set; }
+    }
+
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+}

@@ -1,0 +1,61 @@
+using System.IO;
+using System.Text;
+using Ixberex;
+using SydaTia.Game;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartShowsMainPanelAndTheSaveComesBack()
+        {
+            string dir;
+            using (var game = new GameHarness().Start())
+            {
+                dir = game.saveDir;
+                Assert.Contains("Parse Success TDBall", game.output);
+                Assert.Contains("Parse Success TDWheel", game.output);
+                string screen = game.Screen();
+                Assert.Contains("[MainPanel]", screen);
+                Assert.Contains("button MainPanel/m_BtnPlay", screen);
+
+                game.Type("click MainPanel/m_BtnSetting\nclick SettingPanel/m_ToggleSound");
+                PlayerInfoMgr.AddGems(1234);
+                game.Quit();
+                Assert.True(File.Exists(Path.Combine(dir, "GameData.json")));
+                Assert.True(File.Exists(Path.Combine(dir, "PlayerPrefs.json")));
+            }
+
+            using (var game = new GameHarness(saveDir: dir).Start())
+            {
+                Assert.Equal("1234", GameHarness.data.GetGems().ToString());
+                Assert.False(AudioMgr.S.isSoundEnable);
+                Assert.Contains("toggle SettingPanel/m_ToggleSound off", game.Type("click MainPanel/m_BtnSetting\nscreen"));
+            }
+        }
+
+        [Fact]
+        public void TableWithAMissingColumnLoadsTheRest()
+        {
+            string file = "Id\tAmount\tWheelCount\n4\t250\t3/9\n5\t\t\n";
+            var reader = new DataStreamReader(Encoding.UTF8.GetBytes(file));
+            int[] index = reader.GetFieldIndex(TDWheel.GetFieldHeadIndex());
+            Assert.Equal(2, reader.GetRowCount());
+
+            var first = new TDWheel();
+            first.ReadRow(reader, index);
+            first.Reset();
+            var second = new TDWheel();
+            second.ReadRow(reader, index);
+
+            Assert.Equal(4, first.id);
+            Assert.Equal(250, first.amount);
+            Assert.Equal(new[] { 3, 9 }, first.LstWheelCount);
+            Assert.Null(first.handlerName);
+            Assert.Equal(5, second.id);
+            Assert.Equal(0, second.amount);
+        }
+    }
+}
