@@ -15,8 +15,9 @@ namespace Tests
             using (var game = new GameHarness().Start())
             {
                 dir = game.saveDir;
-                Assert.Contains("Parse Success TDBall", game.output);
-                Assert.Contains("Parse Success TDWheel", game.output);
+                // Tables parse once per process, so whichever test starts first prints their lines.
+                Assert.True(TDBallTable.count > 0);
+                Assert.Equal(8, TDWheelTable.count);
                 string screen = game.Screen();
                 Assert.Contains("[MainPanel]", screen);
                 Assert.Contains("button MainPanel/m_BtnPlay", screen);
