@@ -249,7 +249,7 @@ namespace UnityEngine
             return count > 1 ? obj.name + "#" + index : obj.name;
         }
 
-        /// <summary>Prints each active panel (a root with any Text, Button or Toggle) and its shown UI.</summary>
+        /// <summary>Prints each active panel (a root with any Graphic, Button or Toggle) and its shown UI.</summary>
         public static void PrintScreen(TextWriter output)
         {
             var roots = OrderedRoots();
@@ -257,7 +257,7 @@ namespace UnityEngine
             {
                 if (!root.activeInHierarchy)
                     continue;
-                if (root.GetComponentsInChildren<Text>(true).Length == 0
+                if (root.GetComponentsInChildren<Graphic>(true).Length == 0
                     && root.GetComponentsInChildren<Button>(true).Length == 0
                     && root.GetComponentsInChildren<Toggle>(true).Length == 0)
                     continue;
