@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,6 +38,22 @@ namespace SydaTia.Game
         {
             base.OnPanelHideComplete();
             CloseSelfPanel();
+        }
+
+        /// <summary>
+        /// The back key that the panels above passed on is handed to the top one as OnManagedBack
+        /// with its id (ShopPanel closes on it).
+        /// </summary>
+        public override BackKeyCodeResult OnBackKeyDown()
+        {
+            IList<AbstractPanel> panels = UIMgr.S.openPanels;
+            AbstractPanel top = panels[panels.Count - 1];
+            if (top == this)
+            {
+                return BackKeyCodeResult.NONE;
+            }
+            EventSystem.S.Send(EventID.OnManagedBack, top.uiID);
+            return BackKeyCodeResult.PROCESS_AND_BLOCK;
         }
 
         private void OpenPopup(UIID uiID)

@@ -9,7 +9,7 @@ namespace SydaTia.Game
     /// was signed. Each new day offers the cell after the last signed one, and after the seventh
     /// the first again.
     /// A skipped day neither loses the week nor is made up: the next sign simply takes the next
-    /// cell. SignRewardPrefeb shows the coming day as lastSignIndex + 1 whenever today is
+    /// cell. SignRewardPrefeb reckons the coming day as lastSignIndex + 1 whenever today is
     /// signed, with no notion of a broken streak, and SignPanel offers only that one cell.
     /// </summary>
     public class WeekSignState
