@@ -163,7 +163,14 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        /// <summary>Setting a different value fires onValueChanged.</summary>
+        // Set by the ToggleGroup that lists this toggle.
+        internal ToggleGroup m_Group;
+
+        /// <summary>
+        /// Setting a different value fires onValueChanged. In a group, as Unity: turning on turns
+        /// the others off, and the last one on stays on (firing on again) unless the group allows
+        /// switching off.
+        /// </summary>
         public bool isOn
         {
             get { return m_IsOn; }
@@ -172,7 +179,15 @@ namespace UnityEngine.UI
                 if (m_IsOn == value)
                     return;
                 m_IsOn = value;
-                onValueChanged.Invoke(value);
+                if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled)
+                {
+                    if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                    {
+                        m_IsOn = true;
+                        m_Group.NotifyToggleOn(this);
+                    }
+                }
+                onValueChanged.Invoke(m_IsOn);
             }
         }
 
@@ -186,6 +201,44 @@ namespace UnityEngine.UI
         {
             if (gameObject.activeInHierarchy && IsInteractable())
                 isOn = !isOn;
+        }
+    }
+
+    /// <summary>
+    /// Unity's ToggleGroup. Unity's toggles name their group; here the group lists its toggles
+    /// (m_Toggles), so a toggle outside any group needs no placeholder group.
+    /// </summary>
+    public class ToggleGroup : MonoBehaviour
+    {
+        [SerializeField]
+        private bool m_AllowSwitchOff = false;
+        [SerializeField]
+        private System.Collections.Generic.List<Toggle> m_Toggles;
+
+        public bool allowSwitchOff
+        {
+            get { return m_AllowSwitchOff; }
+            set { m_AllowSwitchOff = value; }
+        }
+
+        private void Awake()
+        {
+            if (m_Toggles != null)
+                m_Toggles.ForEach(t => { if (t != null) t.m_Group = this; });
+        }
+
+        public bool AnyTogglesOn()
+        {
+            return m_Toggles != null && m_Toggles.Exists(t => t != null && t.isOn);
+        }
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle t in m_Toggles)
+            {
+                if (t != null && t != toggle)
+                    t.isOn = false;
+            }
         }
     }
 
