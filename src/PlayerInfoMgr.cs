@@ -141,7 +141,7 @@ namespace SydaTia.Game
 			{
 				return 0.2f;
 			}
-			if (playerGems >= 6000000)
+			if (playerGems >= 5910000)
 			{
 				return 0.1f;
 			}

@@ -243,7 +243,7 @@ namespace Tests
             {
                 var rates = new List<float>();
                 long had = 0;
-                foreach (long gems in new long[] { 3699999, 3700000, 3800000, 4170000, 4970000, 6000000 })
+                foreach (long gems in new long[] { 3699999, 3700000, 3800000, 4170000, 4970000, 5910000 })
                 {
                     PlayerInfoMgr.AddGems(gems - had);
                     had = gems;
