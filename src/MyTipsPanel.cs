@@ -75,15 +75,18 @@ namespace SydaTia.Game
             }
             m_Revived = true;
 
-            // The ball records where it stopped, so its next reset keeps the cannon there.
+            // The ball rests at its last stop: it records that spot, and the cannon is put there
+            // now. Left to the next Reset, the point would pull the cannon back after the next shot.
             EventSystem.S.Send(EventID.OnReviveInGiftsLevel);
             TSingleton<LevelMgr>.S.SupplyHealth(Define.LEVEL_LONG_LEVEL_HEALTH);
 
             LongLevelBall ball = Object.FindObjectOfType<LongLevelBall>();
             if (ball != null)
             {
+                ball.UpdatePos(LongLevelBall.revivePoint);
                 ball.ShowLife(true, false);
             }
+            LongLevelBall.revivePoint = Vector3.zero;
             HideSelfWithAnim();
         }
     }
