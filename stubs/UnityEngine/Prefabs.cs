@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -29,6 +30,8 @@ namespace UnityEngine
         static readonly HashSet<string> s_Building = new HashSet<string>();
         static Dictionary<string, Type> s_Types;
         static readonly Dictionary<Type, Type> s_Concrete = new Dictionary<Type, Type>();
+        // Reference fields a line set to null: left empty, as an unset reference in Unity, not filled.
+        static readonly ConditionalWeakTable<Component, HashSet<string>> s_LeftEmpty = new ConditionalWeakTable<Component, HashSet<string>>();
 
         internal static void ClearCache()
         {
@@ -322,6 +325,12 @@ namespace UnityEngine
                 {
                     if (f.Name == fieldName && !(c is Transform))
                     {
+                        if (value == "null" && typeof(Object).IsAssignableFrom(f.FieldType))
+                        {
+                            f.SetValue(c, null);
+                            s_LeftEmpty.GetOrCreateValue(c).Add(f.Name);
+                            return;
+                        }
                         f.SetValue(c, ParseField(value, f.FieldType, root, e));
                         return;
                     }
@@ -555,7 +564,7 @@ namespace UnityEngine
                 Type elem = ft.IsArray ? ft.GetElementType() : isList ? ft.GetGenericArguments()[0] : null;
                 if (typeof(Object).IsAssignableFrom(ft))
                 {
-                    if (v == null || Object.IsNull((Object)v))
+                    if ((v == null || Object.IsNull((Object)v)) && !(s_LeftEmpty.TryGetValue(c, out HashSet<string> empty) && empty.Contains(f.Name)))
                     {
                         f.SetValue(c, MakePlaceholder(c.m_GameObject, f.Name, ft, depth));
                     }
