@@ -111,15 +111,10 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Hides the circle. The release counts as a shot when it is farther than
-        /// Define.CTRL_EXIT_RANG pixels from where the touch began; with no circle shown there is
-        /// no aim to cancel, so it answers true.
+        /// Define.CTRL_EXIT_RANG pixels from where the touch began.
         /// </summary>
         public bool HideCtrlCircle(Vector2 screenPos)
         {
-            if (!m_CtrlCircle.gameObject.activeSelf)
-            {
-                return true;
-            }
             m_CtrlCircle.gameObject.SetActive(false);
             return Vector2.Distance(m_CtrlStartPos, screenPos) > Define.CTRL_EXIT_RANG;
         }
