@@ -1,0 +1,226 @@
+using System;
+using System.Globalization;
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 3: playing a classic level (aim, shoot, score, lives, chapter, bonus, skip, prize box).</summary>
+    public class Issue3Tests
+    {
+        private const string Miss = "drag 360 640 600 640\nwait 5";
+
+        /// <summary>
+        /// A full-power drag pulled back from the ball away from the level's hole, then the wait
+        /// for the stage to end.
+        /// </summary>
+        private static string Hit()
+        {
+            Vector3 from = UnityEngine.Object.FindObjectOfType<BallBase>().transform.position;
+            Vector3 to = LevelMgr.S.levelRecorder.holeInitPos;
+            Vector2 d = new Vector2(to.x - from.x, to.z - from.z).normalized * 1.25f;
+            return string.Format(CultureInfo.InvariantCulture, "drag 360 640 {0:0.##} {1:0.##}\nwait 3",
+                360 - d.x * Screen.width * 0.15f, 640 - d.y * Screen.height * 0.15f);
+        }
+
+        /// <summary>The five progress toggles as the screen lists them, the first on ones on.</summary>
+        private static string Progress(int on)
+        {
+            var lines = new string[5];
+            for (int i = 0; i < 5; ++i)
+            {
+                lines[i] = string.Format("toggle GamingPanel/m_TogglesProgress#{0} {1}", i, i < on ? "on" : "off");
+            }
+            return string.Join("\n  ", lines);
+        }
+
+        private static GameHarness StartAtGrade1()
+        {
+            string dir;
+            using (var first = new GameHarness().Start())
+            {
+                dir = first.saveDir;
+                GameHarness.data.levelData.AddChapterGrade();
+                first.Quit();
+            }
+            return new GameHarness(saveDir: dir).Start();
+        }
+
+        [Fact]
+        public void AHitScoresTheStageAndStartsTheNext()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                string screen = game.Type("click MainPanel/m_BtnPlay\nscreen");
+                Assert.Contains("text GamingPanel/m_TxtCurLvl \"0\"", screen);
+                Assert.Contains("text GamingPanel/m_TxtNextLvl \"1\"", screen);
+                Assert.Contains(Progress(0), screen);
+                Assert.Contains("text WorldUIPanel/m_TxtGuide", screen);
+
+                game.Type(Hit().Replace("wait 3", "wait 1"));
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+                game.Type("wait 2");
+                Assert.Contains(Progress(1), game.Screen());
+                Assert.Contains("StartGamingLevel p_Level_0_1", game.output);
+            }
+        }
+
+        [Fact]
+        public void MissesCostLivesAndTheThirdRestartsTheChapter()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                game.Type(Hit());
+                Assert.Equal(1, LevelMgr.S.levelProgress);
+
+                Assert.DoesNotContain("Effect_Shoot", game.Type("drag 360 640 360 600\nwait 1"));
+                Assert.Equal(3, LevelMgr.S.ballHealth);
+
+                game.Type(Miss);
+                Assert.Equal(2, LevelMgr.S.ballHealth);
+                Assert.Contains("Lives x2", game.Screen());
+
+                string shown = game.Type(Miss + "\n" + Miss + "\nscreen");
+                Assert.Contains("[sound] sfx_dead", shown);
+                Assert.Contains(Progress(0), shown);
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+                Assert.Equal(3, LevelMgr.S.ballHealth);
+            }
+        }
+
+        [Fact]
+        public void FiveHitsOpenTheBonusWhoseClaimRaisesTheGrade()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                for (int i = 0; i < 5; ++i)
+                {
+                    game.Type(Hit());
+                }
+                Assert.Contains("[LevelBonusPanel]", game.Screen());
+                int chance = GameHarness.data.wheelData.chance;
+
+                string screen = game.Type("click LevelBonusPanel/m_BtnClaim\nwait 1\nscreen");
+                Assert.Equal(chance + 1, GameHarness.data.wheelData.chance);
+                Assert.Contains("text GamingPanel/m_TxtCurLvl \"1\"", screen);
+                Assert.Contains("text GamingPanel/m_TxtNextLvl \"2\"", screen);
+                Assert.Contains(Progress(0), screen);
+                Assert.DoesNotContain("[LevelBonusPanel]", screen);
+            }
+        }
+
+        [Fact]
+        public void SkipPanelRetriesSkipsOrFailsAndNeedsAnAd()
+        {
+            using (var game = StartAtGrade1())
+            {
+                game.Type("click MainPanel/m_BtnPlay\n" + Miss + "\n" + Miss + "\n" + Miss);
+                Assert.Contains("[SkipPanel]", game.Screen());
+
+                game.Type("click SkipPanel/m_BtnRetry\nwait 2");
+                Assert.Equal(1, LevelMgr.S.ballHealth);
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+                Assert.DoesNotContain("[SkipPanel]", game.Screen());
+
+                game.Type(Miss + "\nclick SkipPanel/m_BtnSkip\nwait 2");
+                Assert.Equal(1, LevelMgr.S.levelProgress);
+                Assert.Equal(1, LevelMgr.S.ballHealth);
+
+                string closed = game.Type(Miss + "\nclick SkipPanel/m_BtnClose\nwait 1\nscreen");
+                Assert.Contains("[sound] sfx_dead", closed);
+                Assert.DoesNotContain("[SkipPanel]", closed);
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+                Assert.Equal(3, LevelMgr.S.ballHealth);
+
+                Environment.SetEnvironmentVariable("ADS_READY", "0");
+                game.Type(Hit());
+                string failed = game.Type(Miss + "\n" + Miss + "\n" + Miss + "\nscreen");
+                Assert.Contains("[sound] sfx_dead", failed);
+                Assert.DoesNotContain("[SkipPanel]", failed);
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+            }
+        }
+
+        [Fact]
+        public void ThePrizeBoxGivesCoinsAndAHiddenBall()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                game.Type(Hit());
+                game.Type(Hit());
+                var box = UnityEngine.Object.FindObjectOfType<BoxPrizeChecker>();
+                Assert.Equal(3f, box.transform.position.y);
+
+                string gems = GameHarness.data.GetGems().ToString();
+                Assert.Equal("0", gems);
+                Assert.Contains("text LevelBoxPrizePanel/m_TxtReward \"+500 Coins\"", game.Type(Hit() + "\nscreen"));
+                game.Type("click LevelBoxPrizePanel/m_BtnDouble\nwait 2");
+
+                Assert.Equal("500", GameHarness.data.GetGems().ToString());
+                Assert.Equal(2, GameHarness.data.ballData.ballId);
+                Assert.True(GameHarness.data.ballData.GetBallInfo(2).unlock);
+                Assert.Equal(3, LevelMgr.S.levelProgress);
+                BallBase ball = UnityEngine.Object.FindObjectOfType<BallBase>();
+                Assert.Equal("p_StarBall(Clone)", ball.name);
+                Assert.True(Vector3.Distance(ball.transform.position, LevelMgr.S.levelRecorder.ballInitPos) < 2);
+            }
+        }
+
+        [Fact]
+        public void AReleaseIsAShotOnlyPastTheExitRange()
+        {
+            using (new GameHarness().Start())
+            {
+                WorldUIPanel.S.SetCtrlCircle(new Vector2(100, 100));
+                Assert.False(WorldUIPanel.S.HideCtrlCircle(new Vector2(100 + Define.CTRL_EXIT_RANG, 100)));
+                WorldUIPanel.S.SetCtrlCircle(new Vector2(100, 100));
+                Assert.True(WorldUIPanel.S.HideCtrlCircle(new Vector2(100, 101 + Define.CTRL_EXIT_RANG)));
+            }
+        }
+
+        [Fact]
+        public void SupplyHealthCapsAtThreeOrFiveOnTheLongLevelAndFloorsAtZero()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                LevelMgr.S.SupplyHealth(-5);
+                Assert.Equal(0, LevelMgr.S.ballHealth);
+                LevelMgr.S.SupplyHealth(2);
+                LevelMgr.S.SupplyHealth(3);
+                Assert.Equal(3, LevelMgr.S.ballHealth);
+
+                game.Type("click GamingPanel/m_BtnBack\nwait 1");
+                GameplayMgr.S.StartRewardLevel();
+                LevelMgr.S.SupplyHealth(9);
+                Assert.Equal(5, LevelMgr.S.ballHealth);
+            }
+        }
+
+        [Fact]
+        public void TheBoxShowsEveryOtherTimeStageTwoIsReached()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                var box = UnityEngine.Object.FindObjectOfType<BoxPrizeChecker>();
+                GameHarness.data.boxShowCount = 1;
+                EventSystem.S.Send(EventID.OnLevelComplete, true);
+                EventSystem.S.Send(EventID.OnLevelComplete, true);
+                Assert.NotEqual(3f, box.transform.position.y);
+                Assert.Equal(2, GameHarness.data.boxShowCount);
+
+                EventSystem.S.Send(EventID.OnLevelComplete, false);
+                EventSystem.S.Send(EventID.OnLevelComplete, true);
+                EventSystem.S.Send(EventID.OnLevelComplete, true);
+                Assert.Equal(3f, box.transform.position.y);
+                Assert.Equal(1, GameHarness.data.boxShowCount);
+            }
+        }
+    }
+}
