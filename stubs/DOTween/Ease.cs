@@ -1,4 +1,4 @@
-// Stand-in for DOTween's Ease: every ease name DOTween has; EaseCurves evaluates them.
+// Stand-in for DOTween's Ease: every ease name DOTween has; EaseCurves evaluates those the game uses.
 namespace DG.Tweening
 {
     public enum Ease

@@ -3,8 +3,6 @@ namespace DG.Tweening
 {
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
         ErrorsOnly
     }
 }

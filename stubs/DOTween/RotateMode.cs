@@ -7,8 +7,6 @@ namespace DG.Tweening
         Fast,
         /// <summary>From the current angles to the given ones, the whole difference.</summary>
         FastBeyond360,
-        /// <summary>Adds the given rotation on the world axes.</summary>
-        WorldAxisAdd,
         /// <summary>Adds the given rotation on the object's own axes.</summary>
         LocalAxisAdd
     }

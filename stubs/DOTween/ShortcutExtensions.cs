@@ -8,68 +8,48 @@ namespace DG.Tweening
     {
         private static readonly System.Random s_Random = new System.Random(7);
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping)
         {
-            return TweenValues.To(target, () => target.position, v => target.position = snapping ? TweenValues.Snap(v) : v, endValue, duration);
+            return TweenValues.To(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
-            return TweenValues.To(target, () => target.position.x, v =>
-            {
-                Vector3 p = target.position;
-                p.x = snapping ? (float)Math.Round(v) : v;
-                target.position = p;
-            }, endValue, duration);
+            return TweenValues.To(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return TweenValues.To(target, () => target.position.y, v =>
-            {
-                Vector3 p = target.position;
-                p.y = snapping ? (float)Math.Round(v) : v;
-                target.position = p;
-            }, endValue, duration);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return TweenValues.To(target, () => target.localPosition, v => target.localPosition = snapping ? TweenValues.Snap(v) : v, endValue, duration);
-        }
-
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             return TweenValues.To(target, () => target.localPosition.x, v =>
             {
                 Vector3 p = target.localPosition;
-                p.x = snapping ? (float)Math.Round(v) : v;
+                p.x = v;
                 target.localPosition = p;
             }, endValue, duration);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             return TweenValues.To(target, () => target.localPosition.y, v =>
             {
                 Vector3 p = target.localPosition;
-                p.y = snapping ? (float)Math.Round(v) : v;
+                p.y = v;
                 target.localPosition = p;
             }, endValue, duration);
         }
 
         /// <summary>
-        /// Rotates to world angles (Fast, FastBeyond360) or by them (WorldAxisAdd, LocalAxisAdd).
+        /// Rotates to world angles (Fast, FastBeyond360) or by them (LocalAxisAdd).
         /// </summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             return Rotate(target, false, endValue, duration, mode);
         }
 
         /// <summary>
-        /// Rotates to local angles (Fast, FastBeyond360) or by them (WorldAxisAdd, LocalAxisAdd).
+        /// Rotates to local angles (Fast, FastBeyond360) or by them (LocalAxisAdd).
         /// </summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             return Rotate(target, true, endValue, duration, mode);
         }
@@ -79,44 +59,35 @@ namespace DG.Tweening
             return TweenValues.To(target, () => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
-
         /// <summary>
         /// Shakes the local position around where it was when the shake started, with about vibrato shakes a second
-        /// (randomness in degrees turns each shake from the opposite of the last), and ends back there.
+        /// (randomness in degrees turns each shake from the opposite of the last) fading out, and ends back there.
         /// </summary>
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness)
         {
             Vector3 start = Vector3.zero;
             Vector3[] points = null;
             ValueTweener<float> t = TweenValues.To(target, () =>
             {
                 start = target.localPosition;
-                points = ShakePoints(duration, strength, vibrato, randomness, fadeOut);
+                points = ShakePoints(duration, strength, vibrato, randomness);
                 return 0f;
-            }, v =>
-            {
-                Vector3 p = TweenValues.AddVector3(start, SamplePoints(points, v));
-                target.localPosition = snapping ? TweenValues.Snap(p) : p;
-            }, 1f, duration);
+            }, v => target.localPosition = start + SamplePoints(points, v), 1f, duration);
             t.m_Ease = Ease.Linear;
             return t;
         }
 
         /// <summary>
-        /// Kills the tweens whose target is this component (e.g. transform.DOKill() kills that transform's tweens); returns how many.
+        /// Kills the tweens whose target is this component (e.g. transform.DOKill() kills that transform's tweens).
         /// </summary>
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target, bool complete = false)
         {
-            return DOTween.Kill(target, complete);
+            TweenManager.Kill(target);
         }
 
         private static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
         {
-            if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd)
+            if (mode == RotateMode.LocalAxisAdd)
             {
                 Quaternion start = Quaternion.identity;
                 Func<Vector3> getter = () =>
@@ -126,22 +97,7 @@ namespace DG.Tweening
                 };
                 Action<Vector3> setter = v =>
                 {
-                    Quaternion add = Quaternion.Euler(v.x, v.y, v.z);
-                    Quaternion q;
-                    if (mode == RotateMode.LocalAxisAdd)
-                    {
-                        q = start * add;
-                    }
-                    else if (local && target.parent != null)
-                    {
-                        // A world-axis turn expressed in the parent's space.
-                        Quaternion parent = target.parent.rotation;
-                        q = Quaternion.Inverse(parent) * add * parent * start;
-                    }
-                    else
-                    {
-                        q = add * start;
-                    }
+                    Quaternion q = start * Quaternion.Euler(v.x, v.y, v.z);
                     if (local)
                     {
                         target.localRotation = q;
@@ -173,14 +129,14 @@ namespace DG.Tweening
             return t;
         }
 
-        private static Vector3[] ShakePoints(float duration, float strength, int vibrato, float randomness, bool fadeOut)
+        private static Vector3[] ShakePoints(float duration, float strength, int vibrato, float randomness)
         {
             int count = Math.Max(2, (int)(vibrato * duration));
             Vector3[] points = new Vector3[count + 1];
             double angle = s_Random.NextDouble() * 360;
             for (int i = 1; i < count; i++)
             {
-                float amount = fadeOut ? strength * (count - i) / count : strength;
+                float amount = strength * (count - i) / count;
                 angle += 180 + (s_Random.NextDouble() * 2 - 1) * randomness;
                 double rad = angle * Math.PI / 180;
                 points[i] = new Vector3((float)(Math.Cos(rad) * amount), (float)(Math.Sin(rad) * amount), 0);

@@ -10,14 +10,9 @@ namespace DG.Tweening
         internal int m_Loops = 1;
         internal LoopType m_LoopType = LoopType.Restart;
         internal Ease m_Ease;
-        internal bool m_IsRelative;
-        internal bool m_IsIndependentUpdate;
-        internal TweenCallback m_OnStart;
-        internal TweenCallback m_OnUpdate;
         internal TweenCallback m_OnComplete;
         internal bool m_IsActive = true;
         internal bool m_HasStarted;
-        internal Sequence m_Parent;
         /// <summary>Where this tween starts inside its parent sequence.</summary>
         internal float m_SeqStart;
         /// <summary>The time last rendered inside the parent sequence; -1 while not reached.</summary>
@@ -26,7 +21,7 @@ namespace DG.Tweening
         private float m_Elapsed;
 
         /// <summary>
-        /// The object the tween works on (the Transform or Graphic of a shortcut); DOKill and DOTween.Kill find tweens by it.
+        /// The object the tween works on (the Transform or Graphic of a shortcut); DOKill finds tweens by it.
         /// </summary>
         public object target { get; internal set; }
 
@@ -112,11 +107,13 @@ namespace DG.Tweening
             m_Elapsed += dt;
             bool done = m_Loops >= 0 && m_Elapsed >= fullDuration;
             Goto(done ? fullDuration : m_Elapsed);
-            Call(m_OnUpdate);
             if (done)
             {
                 m_IsActive = false;
-                Call(m_OnComplete);
+                if (m_OnComplete != null)
+                {
+                    m_OnComplete();
+                }
             }
         }
 
@@ -144,50 +141,14 @@ namespace DG.Tweening
                     Begin();
                 }
                 Goto(pos);
-                Call(m_OnUpdate);
-                if (pos >= fullDuration && m_SeqPos < fullDuration)
-                {
-                    m_SeqPos = pos;
-                    Call(m_OnComplete);
-                    return;
-                }
             }
             m_SeqPos = pos;
-        }
-
-        internal void DoKill(bool complete)
-        {
-            if (!m_IsActive || m_Parent != null)
-            {
-                return;
-            }
-            if (complete && m_Loops >= 0 && !IsTargetGone())
-            {
-                if (!m_HasStarted)
-                {
-                    Begin();
-                }
-                m_Elapsed = fullDuration;
-                Goto(fullDuration);
-                m_IsActive = false;
-                Call(m_OnComplete);
-            }
-            m_IsActive = false;
         }
 
         private void Begin()
         {
             m_HasStarted = true;
             Startup();
-            Call(m_OnStart);
-        }
-
-        internal static void Call(TweenCallback callback)
-        {
-            if (callback != null)
-            {
-                callback();
-            }
         }
     }
 }

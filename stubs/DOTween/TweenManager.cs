@@ -26,31 +26,15 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Kills the playing tweens whose target is the given one (every tween when null); returns how many.
+        /// Kills the playing tweens whose target is the given one.
         /// </summary>
-        internal static int Kill(object target, bool complete)
+        internal static void Kill(object target)
         {
-            int count = 0;
-            foreach (Tween t in s_Active.ToArray())
+            foreach (Tween t in s_Active)
             {
-                if (t.m_IsActive && (target == null || ReferenceEquals(t.target, target)))
+                if (ReferenceEquals(t.target, target))
                 {
-                    count++;
-                    Run(t, () => t.DoKill(complete));
-                }
-            }
-            s_Active.RemoveAll(t => !t.m_IsActive);
-            return count;
-        }
-
-        private static void Update(float dt)
-        {
-            foreach (Tween t in s_Active.ToArray())
-            {
-                if (t.m_IsActive)
-                {
-                    float step = t.m_IsIndependentUpdate ? Time.unscaledDeltaTime : dt;
-                    Run(t, () => t.Update(step));
+                    t.m_IsActive = false;
                 }
             }
             s_Active.RemoveAll(t => !t.m_IsActive);
@@ -59,22 +43,24 @@ namespace DG.Tweening
         /// <summary>
         /// In safe mode (DOTween's default) an error in a tween or its callbacks kills that tween and is reported to the engine.
         /// </summary>
-        private static void Run(Tween t, Action action)
+        private static void Update(float dt)
         {
-            if (!DOTween.useSafeMode)
+            foreach (Tween t in s_Active.ToArray())
             {
-                action();
-                return;
+                if (t.m_IsActive)
+                {
+                    try
+                    {
+                        t.Update(dt);
+                    }
+                    catch (Exception e)
+                    {
+                        t.m_IsActive = false;
+                        Debug.LogException(e);
+                    }
+                }
             }
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                t.m_IsActive = false;
-                Debug.LogException(e);
-            }
+            s_Active.RemoveAll(t => !t.m_IsActive);
         }
 
         private static void Clear()
@@ -85,7 +71,6 @@ namespace DG.Tweening
             }
             s_Active.Clear();
             DOTween.defaultEaseType = Ease.OutQuad;
-            DOTween.useSafeMode = true;
         }
     }
 }

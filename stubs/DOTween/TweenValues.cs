@@ -8,17 +8,17 @@ namespace DG.Tweening
     {
         internal static ValueTweener<float> To(object target, Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return Register(target, new ValueTweener<float>(getter, setter, endValue, duration, LerpFloat, (a, b) => a + b));
+            return Register(target, new ValueTweener<float>(getter, setter, endValue, duration, LerpFloat));
         }
 
         internal static ValueTweener<Vector3> To(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
         {
-            return Register(target, new ValueTweener<Vector3>(getter, setter, endValue, duration, LerpVector3, AddVector3));
+            return Register(target, new ValueTweener<Vector3>(getter, setter, endValue, duration, LerpVector3));
         }
 
         internal static ValueTweener<Color> To(object target, Func<Color> getter, Action<Color> setter, Color endValue, float duration)
         {
-            return Register(target, new ValueTweener<Color>(getter, setter, endValue, duration, LerpColor, AddColor));
+            return Register(target, new ValueTweener<Color>(getter, setter, endValue, duration, LerpColor));
         }
 
         private static ValueTweener<T> Register<T>(object target, ValueTweener<T> t)
@@ -44,21 +44,6 @@ namespace DG.Tweening
             return new Color(LerpFloat(a.r, b.r, t), LerpFloat(a.g, b.g, t), LerpFloat(a.b, b.b, t), LerpFloat(a.a, b.a, t));
         }
 
-        internal static Vector3 AddVector3(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        }
-
-        internal static Color AddColor(Color a, Color b)
-        {
-            return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-        }
-
-        internal static Vector3 Snap(Vector3 v)
-        {
-            return new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
-        }
-
         /// <summary>
         /// The end angles reached the short way from the start, axis by axis (RotateMode.Fast).
         /// </summary>
@@ -69,8 +54,7 @@ namespace DG.Tweening
 
         private static float DeltaAngle(float from, float to)
         {
-            float d = ((to - from) % 360 + 540) % 360 - 180;
-            return d;
+            return ((to - from) % 360 + 540) % 360 - 180;
         }
     }
 }

@@ -8,7 +8,6 @@ namespace DG.Tweening
         private readonly Func<T> m_Getter;
         private readonly Action<T> m_Setter;
         private readonly Func<T, T, float, T> m_Lerp;
-        private readonly Func<T, T, T> m_Add;
         private readonly T m_EndValue;
         private T m_From;
         private T m_To;
@@ -18,24 +17,19 @@ namespace DG.Tweening
         /// </summary>
         internal Func<T, T, T> adjustEnd;
 
-        internal ValueTweener(Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
+        internal ValueTweener(Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
         {
             m_Getter = getter;
             m_Setter = setter;
             m_EndValue = endValue;
             m_Duration = Math.Max(0, duration);
             m_Lerp = lerp;
-            m_Add = add;
         }
 
         internal override void Startup()
         {
             m_From = m_Getter();
-            m_To = m_IsRelative ? m_Add(m_From, m_EndValue) : m_EndValue;
-            if (adjustEnd != null)
-            {
-                m_To = adjustEnd(m_From, m_To);
-            }
+            m_To = adjustEnd != null ? adjustEnd(m_From, m_EndValue) : m_EndValue;
         }
 
         internal override void ApplyAt(float eased, int loop)

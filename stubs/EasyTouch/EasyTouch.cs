@@ -4,21 +4,14 @@ using UnityEngine;
 
 namespace HedgehogTeam.EasyTouch
 {
-    public class EasyTouch
+    public static class EasyTouch
     {
-        public delegate void TouchStartHandler(Gesture gesture);
-        public delegate void TouchDownHandler(Gesture gesture);
-        public delegate void TouchUpHandler(Gesture gesture);
-
         /// <summary>The finger touched the screen (the frame the button went down).</summary>
-        public static event TouchStartHandler On_TouchStart;
+        public static event Action<Gesture> On_TouchStart;
         /// <summary>Every frame the finger is down, the first one included (after On_TouchStart).</summary>
-        public static event TouchDownHandler On_TouchDown;
+        public static event Action<Gesture> On_TouchDown;
         /// <summary>The finger left the screen.</summary>
-        public static event TouchUpHandler On_TouchUp;
-
-        private static Vector2 s_StartPosition;
-        private static Vector2 s_LastPosition;
+        public static event Action<Gesture> On_TouchUp;
 
         static EasyTouch()
         {
@@ -26,50 +19,42 @@ namespace HedgehogTeam.EasyTouch
             Engine.onReset += OnReset;
         }
 
-        private EasyTouch()
-        {
-        }
-
         private static void OnFrame()
         {
             Vector3 mouse = Input.mousePosition;
             Vector2 position = new Vector2(mouse.x, mouse.y);
-            TouchStartHandler start = On_TouchStart;
-            TouchDownHandler down = On_TouchDown;
-            TouchUpHandler up = On_TouchUp;
+            Action<Gesture> start = On_TouchStart;
+            Action<Gesture> down = On_TouchDown;
+            Action<Gesture> up = On_TouchUp;
             if (Input.GetMouseButtonDown(0))
             {
-                s_StartPosition = position;
-                s_LastPosition = position;
-                Gesture gesture = MakeGesture(position);
-                Guard(start == null ? null : (Action)(() => start(gesture)));
-                Guard(down == null ? null : (Action)(() => down(gesture)));
+                Raise(start, position);
+                Raise(down, position);
             }
             else if (Input.GetMouseButton(0))
             {
-                Gesture gesture = MakeGesture(position);
-                Guard(down == null ? null : (Action)(() => down(gesture)));
+                Raise(down, position);
             }
             if (Input.GetMouseButtonUp(0))
             {
-                Gesture gesture = MakeGesture(position);
-                Guard(up == null ? null : (Action)(() => up(gesture)));
+                Raise(up, position);
             }
-            s_LastPosition = position;
         }
 
         /// <summary>
         /// An error in one event's handlers is reported and does not stop the frame's other touch events.
         /// </summary>
-        private static void Guard(Action call)
+        private static void Raise(Action<Gesture> handlers, Vector2 position)
         {
-            if (call == null)
+            if (handlers == null)
             {
                 return;
             }
+            Gesture gesture = new Gesture();
+            gesture.position = position;
             try
             {
-                call();
+                handlers(gesture);
             }
             catch (Exception e)
             {
@@ -77,22 +62,11 @@ namespace HedgehogTeam.EasyTouch
             }
         }
 
-        private static Gesture MakeGesture(Vector2 position)
-        {
-            Gesture gesture = new Gesture();
-            gesture.position = position;
-            gesture.startPosition = s_StartPosition;
-            gesture.deltaPosition = new Vector2(position.x - s_LastPosition.x, position.y - s_LastPosition.y);
-            return gesture;
-        }
-
         private static void OnReset()
         {
             On_TouchStart = null;
             On_TouchDown = null;
             On_TouchUp = null;
-            s_StartPosition = Vector2.zero;
-            s_LastPosition = Vector2.zero;
         }
     }
 }

@@ -7,10 +7,6 @@ namespace HedgehogTeam.EasyTouch
     {
         /// <summary>Screen pixels, as Input.mousePosition.</summary>
         public Vector2 position;
-        /// <summary>Moved since the frame before.</summary>
-        public Vector2 deltaPosition;
-        /// <summary>Where the touch started.</summary>
-        public Vector2 startPosition;
         public bool isOverGui;
 
         public bool IsOverUIElement()

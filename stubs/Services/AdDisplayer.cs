@@ -6,7 +6,6 @@ namespace Ixberex
     public class AdDisplayer
     {
         private Action<bool, bool, string> m_OnResult;
-        private bool m_ForceShow;
         private string m_PlacementID;
 
         public static AdDisplayer Builder()
@@ -25,7 +24,6 @@ namespace Ixberex
 
         public AdDisplayer SetForceShow(bool force)
         {
-            m_ForceShow = force;
             return this;
         }
 

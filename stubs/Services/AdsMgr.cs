@@ -1,6 +1,5 @@
 // Stand-in for the ads SDK manager: banners print a line; ad readiness comes from env ADS_READY (default 1).
 using System;
-using System.Collections.Generic;
 
 namespace Ixberex
 {
@@ -14,7 +13,7 @@ namespace Ixberex
             }
         }
 
-        private readonly Dictionary<string, IAdInterface> m_Units = new Dictionary<string, IAdInterface>();
+        private static readonly IAdInterface s_Unit = new AdUnit();
 
         /// <summary>
         /// ADS_READY read at each call: "0" or "false" means no ad is loaded, anything else (or unset) means one is.
@@ -55,13 +54,7 @@ namespace Ixberex
 
         public IAdInterface GetAdInterface(string name)
         {
-            IAdInterface unit;
-            if (!m_Units.TryGetValue(name ?? string.Empty, out unit))
-            {
-                unit = new AdUnit();
-                m_Units[name ?? string.Empty] = unit;
-            }
-            return unit;
+            return s_Unit;
         }
     }
 }

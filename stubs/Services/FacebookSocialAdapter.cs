@@ -46,7 +46,7 @@ namespace Ixberex
             Timer.S.Post2Scale(id =>
             {
                 string user = Environment.UserName;
-                m_SelfUserInfo = new SocialUserInfo(user, user);
+                m_SelfUserInfo = new SocialUserInfo(user);
                 m_IsLoggedIn = true;
                 Console.WriteLine("[sign-in] logged in as " + user);
                 EventSystem.S.Send(SDKEventID.OnFBLoginEvent, true);

@@ -3,12 +3,10 @@ namespace Ixberex
 {
     public class SocialUserInfo
     {
-        public string userId;
         public string userName;
 
-        public SocialUserInfo(string userId, string userName)
+        public SocialUserInfo(string userName)
         {
-            this.userId = userId;
             this.userName = userName;
         }
     }
