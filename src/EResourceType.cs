@@ -5,7 +5,6 @@ namespace SydaTia.Game
     /// </summary>
     public enum EResourceType
     {
-        Cash = 0,
         Token = 1,
     }
 }

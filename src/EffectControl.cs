@@ -12,21 +12,15 @@ namespace SydaTia.Game
     {
         private Vector3 m_LineStart;
         private Vector3 m_LineEnd;
-        private bool m_ShowLine;
 
         private Vector3 m_TmpLineStart;
         private Vector3 m_TmpLineEnd;
         private bool m_HasTmpLine;
-        private bool m_ShowTmpLine;
 
         private Vector3 m_GuideLineStart;
         private Vector3 m_GuideLineEnd;
         private bool m_HasGuideLine;
         private bool m_ShowGuideLine;
-
-        public bool isDirectionLineShown { get { return m_ShowLine; } }
-        public bool isTmpLineShown { get { return m_ShowTmpLine; } }
-        public bool isGuideLineShown { get { return m_ShowGuideLine; } }
 
         #region Lines
 
@@ -34,7 +28,6 @@ namespace SydaTia.Game
         {
             m_LineStart = start;
             m_LineEnd = end;
-            m_ShowLine = true;
         }
 
         public void GetLinePoint(ref Vector3 start, ref Vector3 end)
@@ -45,7 +38,6 @@ namespace SydaTia.Game
 
         public void SwitchDirectionLine(bool on)
         {
-            m_ShowLine = on;
         }
 
         /// <summary>
@@ -60,8 +52,7 @@ namespace SydaTia.Game
 
         public void SwitchTmpLine(bool on)
         {
-            m_ShowTmpLine = on && m_HasTmpLine;
-            if (m_ShowTmpLine)
+            if (on && m_HasTmpLine)
             {
                 Debug.Log(string.Format("[effect] last shot line {0} -> {1}", Format(m_TmpLineStart), Format(m_TmpLineEnd)));
             }
@@ -128,9 +119,8 @@ namespace SydaTia.Game
         private ParticleCtrller PlayEffect(string effectName, Vector3 pos)
         {
             GameObject prefab = Resources.Load<GameObject>(effectName);
-            GameObject obj = prefab != null ? Instantiate(prefab, transform) : new GameObject(effectName);
+            GameObject obj = Instantiate(prefab, transform);
             obj.name = effectName;
-            obj.transform.SetParent(transform, false);
             obj.transform.position = pos;
             obj.SetActive(true);
 

@@ -19,7 +19,6 @@ namespace SydaTia.Game
         private Vector3 m_ShakeOffset;
 
         public Transform targeter { get { return m_Targeter; } }
-        public bool isFollow { get { return m_IsFollow; } }
 
         public override void OnSingletonInit()
         {

@@ -12,12 +12,6 @@ namespace SydaTia.Game
 
         private float m_Time;
 
-        public float lifeTime
-        {
-            get { return m_LifeTime; }
-            set { m_LifeTime = value; }
-        }
-
         private void OnEnable()
         {
             m_Time = 0;

@@ -20,36 +20,6 @@ namespace SydaTia.Game
                 return m_Id;
             }
         }
-        private string m_Name;
-        public string name
-        {
-            get
-            {
-                return m_Name;
-            }
-        }
-        /// <summary>
-        /// Price in dollars.
-        /// </summary>
-        private EFloat m_Price = 0;
-        public float price
-        {
-            get
-            {
-                return m_Price;
-            }
-        }
-        #endregion
-
-        public TDPurchase ()
-        {
-        }
-
-        #region Table Operation
-        public void Reset()
-        {
-
-        }
         #endregion
 
         #region Data Operation
@@ -63,8 +33,6 @@ namespace SydaTia.Game
                 switch (filedIndex[field])
                 {
                     case 0: m_Id = dataR.ReadString(); break;
-                    case 1: m_Name = dataR.ReadString(); break;
-                    case 2: m_Price = (EFloat)dataR.ReadFloat(); break;
                     default: break;
                 }
                 field = dataR.MoreFieldOnRow();
@@ -77,10 +45,8 @@ namespace SydaTia.Game
         /// </summary>
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> dictFieldHeadIndex = new Dictionary<string, int>(3);
+            Dictionary<string, int> dictFieldHeadIndex = new Dictionary<string, int>(1);
             dictFieldHeadIndex.Add("Id", 0);
-            dictFieldHeadIndex.Add("Name", 1);
-            dictFieldHeadIndex.Add("Price", 2);
             return dictFieldHeadIndex;
         }
         #endregion

@@ -10,7 +10,6 @@ namespace SydaTia.Game
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "purchase");
         private static Dictionary<string, TDPurchase> m_DataCache = new Dictionary<string, TDPurchase>();
-        private static List<TDPurchase> m_DataList = new List<TDPurchase>();
 
         public static TDTableMetaData metaData
         {
@@ -23,7 +22,6 @@ namespace SydaTia.Game
         public static void Parse(byte[] fileData)
         {
             m_DataCache.Clear();
-            m_DataList.Clear();
 
             DataStreamReader dataR = new DataStreamReader(fileData);
 
@@ -37,7 +35,6 @@ namespace SydaTia.Game
                 tdData.ReadRow(dataR, filedIndex);
 
                 OnAddRow(tdData);
-                tdData.Reset();
             }
             Log.i(string.Format("Parse Success TDPurchase"));
         }
@@ -54,28 +51,6 @@ namespace SydaTia.Game
                 return;
             }
             m_DataCache.Add(key, memberInstance);
-            m_DataList.Add(memberInstance);
-        }
-
-        public static void Reload(byte[] fileData)
-        {
-            Parse(fileData);
-        }
-
-        public static int count
-        {
-            get
-            {
-                return m_DataCache.Count;
-            }
-        }
-
-        public static List<TDPurchase> dataList
-        {
-            get
-            {
-                return m_DataList;
-            }
         }
 
         /// <summary>

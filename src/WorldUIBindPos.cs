@@ -12,11 +12,6 @@ namespace SydaTia.Game
 
         protected Transform m_Target;
 
-        public Transform target
-        {
-            get { return m_Target; }
-        }
-
         public void SetTarget(Transform target)
         {
             m_Target = target;

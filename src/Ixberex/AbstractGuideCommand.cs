@@ -1,48 +1,12 @@
-using System;
-
 namespace Ixberex
 {
     /// <summary>
-    /// One step of a guide: given its parameters, started, and finished either by itself
-    /// (FinishStep) or from outside.
+    /// One step of a guide: given its parameters, started, and finished by itself (FinishStep).
+    /// Nothing here runs guide commands, so FinishStep has nothing to report to.
     /// </summary>
     public abstract class AbstractGuideCommand
     {
-        private bool m_IsRunning;
-
-        /// <summary>
-        /// Raised when the command finishes its step by itself.
-        /// </summary>
-        public event Action<AbstractGuideCommand> onStepFinish;
-
-        public bool isRunning
-        {
-            get
-            {
-                return m_IsRunning;
-            }
-        }
-
         public abstract void SetParam(object[] pv);
-
-        public void StartCommand()
-        {
-            m_IsRunning = true;
-            OnStart();
-        }
-
-        /// <summary>
-        /// Ends the step from outside; forceClean asks for a clean-up even if the step was not done.
-        /// </summary>
-        public void FinishCommand(bool forceClean)
-        {
-            if (!m_IsRunning)
-            {
-                return;
-            }
-            m_IsRunning = false;
-            OnFinish(forceClean);
-        }
 
         protected abstract void OnStart();
 
@@ -53,15 +17,6 @@ namespace Ixberex
         /// </summary>
         protected void FinishStep()
         {
-            if (!m_IsRunning)
-            {
-                return;
-            }
-            FinishCommand(false);
-            if (onStepFinish != null)
-            {
-                onStepFinish(this);
-            }
         }
     }
 }

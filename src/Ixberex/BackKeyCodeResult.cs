@@ -7,7 +7,6 @@ namespace Ixberex
     public enum BackKeyCodeResult
     {
         NONE,
-        PROCESS_AND_PASS,
         PROCESS_AND_BLOCK,
     }
 }

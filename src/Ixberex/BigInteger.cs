@@ -48,21 +48,6 @@ namespace Ixberex
             return new BigInteger(a.m_Value + b.m_Value);
         }
 
-        public static BigInteger operator -(BigInteger a, BigInteger b)
-        {
-            return new BigInteger(a.m_Value - b.m_Value);
-        }
-
-        public static BigInteger operator -(BigInteger a)
-        {
-            return new BigInteger(-a.m_Value);
-        }
-
-        public static BigInteger operator *(BigInteger a, BigInteger b)
-        {
-            return new BigInteger(a.m_Value * b.m_Value);
-        }
-
         /// <summary>
         /// Truncates toward zero; dividing by zero throws DivideByZeroException.
         /// </summary>
@@ -115,17 +100,6 @@ namespace Ixberex
         public static bool operator !=(BigInteger a, BigInteger b)
         {
             return !(a == b);
-        }
-
-        public override bool Equals(object obj)
-        {
-            BigInteger other = obj as BigInteger;
-            return !ReferenceEquals(other, null) && other.m_Value == m_Value;
-        }
-
-        public override int GetHashCode()
-        {
-            return m_Value.GetHashCode();
         }
 
         /// <summary>

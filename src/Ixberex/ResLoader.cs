@@ -8,26 +8,11 @@ namespace Ixberex
     /// </summary>
     public class ResLoader
     {
-        private readonly string m_Name;
         private readonly List<string> m_Queue = new List<string>();
-        private readonly List<Object> m_Loaded = new List<Object>();
-
-        private ResLoader(string name)
-        {
-            m_Name = name;
-        }
 
         public static ResLoader Allocate(string name)
         {
-            return new ResLoader(name);
-        }
-
-        public string name
-        {
-            get
-            {
-                return m_Name;
-            }
+            return new ResLoader();
         }
 
         public void Add2Load(string name)
@@ -47,17 +32,13 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Loads everything queued with Add2Load and keeps it.
+        /// Loads everything queued with Add2Load.
         /// </summary>
         public void LoadSync()
         {
             for (int i = 0; i < m_Queue.Count; i++)
             {
-                Object res = Resources.Load(m_Queue[i]);
-                if (res != null)
-                {
-                    m_Loaded.Add(res);
-                }
+                Resources.Load(m_Queue[i]);
             }
             m_Queue.Clear();
         }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace Ixberex
 {
@@ -14,11 +13,6 @@ namespace Ixberex
         public static TDTableMetaData metaData
         {
             get { return m_MetaData; }
-        }
-
-        public static int count
-        {
-            get { return m_DataCache.Count; }
         }
 
         public static void Parse(byte[] fileData)
@@ -78,18 +72,6 @@ namespace Ixberex
             }
             Log.w(string.Format("Can't find key {0} in TDConst", key));
             return string.Empty;
-        }
-
-        public static int QueryInt(ConstType key)
-        {
-            int value;
-            int.TryParse(QueryString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
-            return value;
-        }
-
-        public static float QueryFloat(ConstType key)
-        {
-            return Helper.String2Float(QueryString(key));
         }
     }
 }

@@ -18,16 +18,6 @@ namespace Ixberex
             m_TableName = tableName;
         }
 
-        public string tableName
-        {
-            get { return m_TableName; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_IsLoaded; }
-        }
-
         /// <summary>
         /// Reads the table's file and parses it, once per process: later calls do nothing. A
         /// missing file logs an error and leaves the table empty (and not loaded).
