@@ -21,10 +21,6 @@ namespace Ixberex
         {
         }
 
-        protected virtual void OnPanelShowComplete()
-        {
-        }
-
         protected virtual void OnPanelHideBegin()
         {
         }
@@ -61,17 +57,11 @@ namespace Ixberex
         internal override void OnOpened()
         {
             m_IsHiding = false;
-            int serial = ++m_AnimSerial;
+            m_AnimSerial++;
             transform.DOKill();
             transform.localScale = Vector3.one * ShowStartScale;
             OnPanelShowBegin();
-            transform.DOScale(Vector3.one, ShowDuration).SetEase(Ease.OutBack).OnComplete(() =>
-            {
-                if (serial == m_AnimSerial && isOpen)
-                {
-                    OnPanelShowComplete();
-                }
-            });
+            transform.DOScale(Vector3.one, ShowDuration).SetEase(Ease.OutBack);
         }
 
         internal override void OnClosing()

@@ -19,10 +19,6 @@ namespace Ixberex
 
         private readonly Dictionary<int, List<Entry>> m_Handlers = new Dictionary<int, List<Entry>>();
 
-        public EventSystem()
-        {
-        }
-
         public void Register<T>(T key, Run fun) where T : IConvertible
         {
             if (fun == null)
