@@ -17,20 +17,6 @@ namespace UnityEngine
     {
         private const int DragFrames = 10;
 
-        /// <summary>Runs every line of input, echoing each command as "> line" first.</summary>
-        public static void RunScript(TextReader input, TextWriter output)
-        {
-            string line;
-            while ((line = input.ReadLine()) != null)
-            {
-                var trimmed = line.Trim();
-                if (trimmed.Length == 0 || trimmed.StartsWith("#", StringComparison.Ordinal))
-                    continue;
-                output.WriteLine("> " + trimmed);
-                Execute(trimmed, output);
-            }
-        }
-
         /// <summary>Runs one command line; blank and # lines do nothing.</summary>
         public static void Execute(string line, TextWriter output)
         {
@@ -92,7 +78,7 @@ namespace UnityEngine
         }
 
         /// <summary>Press at from for a frame, move to to over DragFrames frames, release, one more frame.</summary>
-        public static void Drag(Vector3 from, Vector3 to)
+        private static void Drag(Vector3 from, Vector3 to)
         {
             Input.SetMouse(from, true);
             Engine.Step();
@@ -128,9 +114,8 @@ namespace UnityEngine
             var button = target.GetComponent<Button>();
             var toggle = target.GetComponent<Toggle>();
             var pointerDown = target.GetComponents<IPointerDownHandler>();
-            var pointerClick = target.GetComponents<IPointerClickHandler>();
             Selectable selectable = button != null ? (Selectable)button : toggle;
-            if (selectable == null && pointerDown.Length == 0 && pointerClick.Length == 0)
+            if (selectable == null && pointerDown.Length == 0)
             {
                 output.WriteLine("click failed: " + path + " has no Button or Toggle");
                 return;
@@ -144,11 +129,9 @@ namespace UnityEngine
             // As Unity's event system, a listener's exception is logged and the click goes on.
             try
             {
-                var data = new PointerEventData { position = Input.mousePosition, pointerPress = target };
+                var data = new PointerEventData();
                 foreach (var handler in pointerDown)
                     handler.OnPointerDown(data);
-                foreach (var handler in pointerClick)
-                    handler.OnPointerClick(data);
                 if (button != null)
                     button.onClick.Invoke();
                 else if (toggle != null)
@@ -203,10 +186,6 @@ namespace UnityEngine
             {
                 name = segment.Substring(0, hash);
             }
-            else
-            {
-                index = 0;
-            }
             return name.Length > 0;
         }
 
@@ -250,7 +229,7 @@ namespace UnityEngine
         }
 
         /// <summary>Prints each active panel (a root with any Graphic, Button or Toggle) and its shown UI.</summary>
-        public static void PrintScreen(TextWriter output)
+        private static void PrintScreen(TextWriter output)
         {
             var roots = OrderedRoots();
             foreach (var root in roots)

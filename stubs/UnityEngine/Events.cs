@@ -17,13 +17,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call)
         {
-            if (call != null)
-                m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.Remove(call);
+            m_Calls.Add(call);
         }
 
         public void RemoveAllListeners()
@@ -44,13 +38,7 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call)
         {
-            if (call != null)
-                m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.Remove(call);
+            m_Calls.Add(call);
         }
 
         public void RemoveAllListeners()

@@ -6,46 +6,30 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force = 0,
         Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5,
     }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
         FreezeRotationX = 16,
-        FreezeRotationY = 32,
         FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126,
     }
 
     /// <summary>
-    /// Moved by Physics each fixed step unless kinematic. No gravity; drag and a rolling friction
-    /// bring a shot ball to rest (an impulse of 47 on mass 1 stops in about 2 s, some 30 units
-    /// on).
+    /// Moved by Physics each fixed step unless kinematic. Mass 1 and no gravity; drag and a
+    /// rolling friction bring a shot ball to rest (an impulse of 47 stops in about 2 s, some 30
+    /// units on).
     /// </summary>
     public class Rigidbody : Component
     {
-        [SerializeField]
-        private float m_Mass = 1;
-        [SerializeField]
-        private float m_Drag = 1;
-        [SerializeField]
-        private float m_AngularDrag = 1;
-        [SerializeField]
-        private float m_Friction = 8;
+        private const float Drag = 1;
+        private const float AngularDrag = 1;
+        // Speed lost per second while moving.
+        private const float Friction = 8;
+
         [SerializeField]
         private bool m_IsKinematic;
-        [SerializeField]
-        private bool m_UseGravity = true;
         [SerializeField]
         private RigidbodyConstraints m_Constraints;
         // Motion is not serialized: a copy starts at rest, as in Unity.
@@ -57,42 +41,10 @@ namespace UnityEngine
             Physics.Hook();
         }
 
-        public float mass
-        {
-            get { return m_Mass; }
-            set { m_Mass = Mathf.Max(1e-7f, value); }
-        }
-
-        public float drag
-        {
-            get { return m_Drag; }
-            set { m_Drag = value; }
-        }
-
-        public float angularDrag
-        {
-            get { return m_AngularDrag; }
-            set { m_AngularDrag = value; }
-        }
-
-        /// <summary>Stand-in only: speed lost per second while moving (rolling friction).</summary>
-        public float friction
-        {
-            get { return m_Friction; }
-            set { m_Friction = value; }
-        }
-
         public bool isKinematic
         {
             get { return m_IsKinematic; }
             set { m_IsKinematic = value; }
-        }
-
-        /// <summary>Kept for the callers; no gravity is applied.</summary>
-        public bool useGravity
-        {
-            get { return m_UseGravity; }
-            set { m_UseGravity = value; }
         }
 
         public RigidbodyConstraints constraints
@@ -114,71 +66,35 @@ namespace UnityEngine
             set { m_AngularVelocity = value; }
         }
 
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>An impulse on mass 1 changes the velocity by itself.</summary>
+        public void AddForce(Vector3 force, ForceMode mode)
         {
             if (m_IsKinematic)
                 return;
-            m_Velocity += Change(force, mode);
+            m_Velocity += force;
         }
 
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+        public void AddTorque(Vector3 torque, ForceMode mode)
         {
             if (m_IsKinematic)
                 return;
-            m_AngularVelocity += Change(torque, mode);
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
-        public void Sleep()
-        {
-            m_Velocity = Vector3.zero;
-            m_AngularVelocity = Vector3.zero;
-        }
-
-        private Vector3 Change(Vector3 v, ForceMode mode)
-        {
-            switch (mode)
-            {
-                case ForceMode.Impulse:
-                    return v / m_Mass;
-                case ForceMode.VelocityChange:
-                    return v;
-                case ForceMode.Acceleration:
-                    return v * Time.fixedDeltaTime;
-                default:
-                    return v * (Time.fixedDeltaTime / m_Mass);
-            }
+            m_AngularVelocity += torque;
         }
 
         internal void ApplyConstraints()
         {
-            var c = m_Constraints;
-            if ((c & RigidbodyConstraints.FreezePositionX) != 0) m_Velocity.x = 0;
-            if ((c & RigidbodyConstraints.FreezePositionY) != 0) m_Velocity.y = 0;
-            if ((c & RigidbodyConstraints.FreezePositionZ) != 0) m_Velocity.z = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationX) != 0) m_AngularVelocity.x = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationY) != 0) m_AngularVelocity.y = 0;
-            if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) m_AngularVelocity.z = 0;
+            if ((m_Constraints & RigidbodyConstraints.FreezeRotationX) != 0) m_AngularVelocity.x = 0;
+            if ((m_Constraints & RigidbodyConstraints.FreezeRotationZ) != 0) m_AngularVelocity.z = 0;
         }
 
         /// <summary>Damping, once per fixed step.</summary>
         internal void Damp(float dt)
         {
-            m_Velocity *= Mathf.Max(0, 1 - m_Drag * dt);
+            m_Velocity *= Mathf.Max(0, 1 - Drag * dt);
             var speed = m_Velocity.magnitude;
             if (speed > 0)
-                m_Velocity *= Mathf.Max(0, speed - m_Friction * dt) / speed;
-            m_AngularVelocity *= Mathf.Max(0, 1 - m_AngularDrag * dt);
+                m_Velocity *= Mathf.Max(0, speed - Friction * dt) / speed;
+            m_AngularVelocity *= Mathf.Max(0, 1 - AngularDrag * dt);
             ApplyConstraints();
         }
 
@@ -194,16 +110,13 @@ namespace UnityEngine
     public struct ContactPoint
     {
         private Vector3 m_Point;
-        private Vector3 m_Normal;
 
-        public ContactPoint(Vector3 point, Vector3 normal)
+        public ContactPoint(Vector3 point)
         {
             m_Point = point;
-            m_Normal = normal;
         }
 
         public Vector3 point { get { return m_Point; } }
-        public Vector3 normal { get { return m_Normal; } }
     }
 
     /// <summary>What OnCollisionEnter gets: the other body, the contact and the impulse.</summary>
@@ -214,14 +127,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public ContactPoint[] contacts { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
         public Vector3 impulse { get; internal set; }
-        public int contactCount { get { return contacts.Length; } }
-
-        public ContactPoint GetContact(int index)
-        {
-            return contacts[index];
-        }
     }
 
     /// <summary>
@@ -230,41 +136,19 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField]
-        private bool m_Enabled = true;
-        [SerializeField]
         private bool m_IsTrigger;
         [SerializeField]
         private float m_Radius = 0.5f;
-        [SerializeField]
-        private Vector3 m_Center;
 
         public Collider()
         {
             Physics.Hook();
         }
 
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
-
         public bool isTrigger
         {
             get { return m_IsTrigger; }
             set { m_IsTrigger = value; }
-        }
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
         }
 
         /// <summary>The rigidbody on this object or the nearest parent, as in Unity.</summary>
@@ -284,12 +168,7 @@ namespace UnityEngine
 
         internal bool isBox
         {
-            get { return this is BoxCollider || this is MeshCollider; }
-        }
-
-        internal Vector3 worldCenter
-        {
-            get { return transform.TransformPoint(m_Center); }
+            get { return this is BoxCollider; }
         }
 
         internal float worldRadius
@@ -301,22 +180,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The point of this collider nearest to position (position itself when inside).</summary>
-        public virtual Vector3 ClosestPoint(Vector3 position)
-        {
-            var c = worldCenter;
-            var d = position - c;
-            var r = worldRadius;
-            return d.magnitude <= r ? position : c + d.normalized * r;
-        }
-
         /// <summary>
         /// Whether a sphere (c, r) overlaps this collider; normal points from this collider toward
         /// the sphere, depth is how far the sphere must move along it to be clear.
         /// </summary>
         internal virtual bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
         {
-            var own = worldCenter;
+            var own = transform.position;
             var ownRadius = worldRadius;
             var d = c - own;
             var dist = d.magnitude;
@@ -331,41 +201,27 @@ namespace UnityEngine
     {
     }
 
-    public class CapsuleCollider : Collider
-    {
-    }
-
-    /// <summary>A box of size (local units) around center, turned and scaled with the transform.</summary>
+    /// <summary>A box of size (local units) around the transform's position, turned and scaled with it.</summary>
     public class BoxCollider : Collider
     {
         [SerializeField]
         private Vector3 m_Size = Vector3.one;
 
-        public Vector3 size
+        /// <summary>The point of the box nearest to position (position itself when inside).</summary>
+        private Vector3 ClosestPoint(Vector3 position)
         {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
-
-        internal Vector3 halfSize
-        {
-            get { return m_Size * 0.5f; }
-        }
-
-        public override Vector3 ClosestPoint(Vector3 position)
-        {
-            var local = transform.InverseTransformPoint(position) - center;
-            var h = halfSize;
+            var local = transform.InverseTransformPoint(position);
+            var h = m_Size * 0.5f;
             local.x = Mathf.Clamp(local.x, -h.x, h.x);
             local.y = Mathf.Clamp(local.y, -h.y, h.y);
             local.z = Mathf.Clamp(local.z, -h.z, h.z);
-            return transform.TransformPoint(local + center);
+            return transform.TransformPoint(local);
         }
 
         internal override bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
         {
-            var local = transform.InverseTransformPoint(c) - center;
-            var h = halfSize;
+            var local = transform.InverseTransformPoint(c);
+            var h = m_Size * 0.5f;
             var inside = Mathf.Abs(local.x) <= h.x && Mathf.Abs(local.y) <= h.y && Mathf.Abs(local.z) <= h.z;
             if (!inside)
             {
@@ -391,16 +247,11 @@ namespace UnityEngine
             var dir = axis == 0 ? new Vector3(local.x >= 0 ? 1 : -1, 0, 0)
                 : axis == 1 ? new Vector3(0, local.y >= 0 ? 1 : -1, 0)
                 : new Vector3(0, 0, local.z >= 0 ? 1 : -1);
-            normal = (transform.TransformPoint(center + dir) - transform.TransformPoint(center)).normalized;
+            normal = (transform.TransformPoint(dir) - transform.position).normalized;
             depth = gaps[axis] + r;
             point = c + normal * gaps[axis];
             return true;
         }
-    }
-
-    /// <summary>Taken as a unit box (the usual cube mesh).</summary>
-    public class MeshCollider : BoxCollider
-    {
     }
 
     public static class Physics
@@ -422,8 +273,6 @@ namespace UnityEngine
         {
             get { return true; }
         }
-
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
         internal static void Hook()
         {
@@ -490,18 +339,14 @@ namespace UnityEngine
             {
                 if (!root.activeInHierarchy)
                     continue;
-                foreach (var col in root.GetComponentsInChildren<Collider>(false))
-                {
-                    if (col.enabled)
-                        list.Add(col);
-                }
+                list.AddRange(root.GetComponentsInChildren<Collider>(false));
             }
             return list;
         }
 
         private static bool IsLive(Collider col)
         {
-            return col && col.enabled && col.gameObject.activeInHierarchy;
+            return col && col.gameObject.activeInHierarchy;
         }
 
         /// <summary>attached[i] is the rigidbody of colliders[i], found once per fixed step.</summary>
@@ -578,45 +423,39 @@ namespace UnityEngine
                 {
                     if (moveA && moveB)
                     {
-                        // Equal-mass style exchange along the normal, weighted by the masses.
-                        var total = bodyA.mass + bodyB.mass;
-                        var changeA = n * (-2 * approach * bodyB.mass / total);
-                        bodyA.velocity = va + changeA;
-                        bodyB.velocity = vb - n * (-2 * approach * bodyA.mass / total);
-                        impulse = changeA * bodyA.mass;
+                        // Equal masses exchange the approach along the normal.
+                        impulse = n * -approach;
+                        bodyA.velocity = va + impulse;
+                        bodyB.velocity = vb - impulse;
                     }
                     else if (moveA)
                     {
-                        var change = n * (-2 * approach);
-                        bodyA.velocity = va + change;
-                        impulse = change * bodyA.mass;
+                        impulse = n * (-2 * approach);
+                        bodyA.velocity = va + impulse;
                     }
                     else
                     {
-                        var change = n * (2 * approach);
-                        bodyB.velocity = vb + change;
-                        impulse = change * bodyB.mass;
+                        impulse = n * (2 * approach);
+                        bodyB.velocity = vb + impulse;
                     }
                     bodyA?.ApplyConstraints();
                     bodyB?.ApplyConstraints();
                 }
             }
 
-            var points = new[] { new ContactPoint(contact.point, n) };
+            var points = new[] { new ContactPoint(contact.point) };
             var toA = new Collision
             {
                 collider = b,
                 rigidbody = bodyB,
                 contacts = points,
-                relativeVelocity = relative,
                 impulse = impulse,
             };
             var toB = new Collision
             {
                 collider = a,
                 rigidbody = bodyA,
-                contacts = new[] { new ContactPoint(contact.point, -n) },
-                relativeVelocity = relative * -1,
+                contacts = points,
                 impulse = impulse,
             };
             a.gameObject.SendMessage("OnCollisionEnter", toA);
@@ -627,76 +466,18 @@ namespace UnityEngine
         private static bool Overlap(Collider a, Collider b, out Contact contact)
         {
             contact = default(Contact);
-            if (a.isBox && b.isBox)
-                return BoxOverlap((BoxCollider)a, (BoxCollider)b, out contact);
-            // The sphere is tested against the other collider; the normal must point from b to a.
+            // Boxes are static walls, which never meet, so one of the two is a sphere. It is tested
+            // against the other collider; the normal must point from b to a.
             var sphere = a.isBox ? b : a;
             var other = a.isBox ? a : b;
             Vector3 point, normal;
             float depth;
-            if (!other.SphereContact(sphere.worldCenter, sphere.worldRadius, out point, out normal, out depth))
+            if (!other.SphereContact(sphere.transform.position, sphere.worldRadius, out point, out normal, out depth))
                 return false;
             contact.point = point;
             contact.normal = sphere == a ? normal : normal * -1;
             contact.depth = depth;
             return true;
-        }
-
-        /// <summary>Two boxes: their world-aligned bounds, normal along the shallowest axis.</summary>
-        private static bool BoxOverlap(BoxCollider a, BoxCollider b, out Contact contact)
-        {
-            contact = default(Contact);
-            Vector3 minA, maxA, minB, maxB;
-            Bounds(a, out minA, out maxA);
-            Bounds(b, out minB, out maxB);
-            var ox = Math.Min(maxA.x, maxB.x) - Math.Max(minA.x, minB.x);
-            var oy = Math.Min(maxA.y, maxB.y) - Math.Max(minA.y, minB.y);
-            var oz = Math.Min(maxA.z, maxB.z) - Math.Max(minA.z, minB.z);
-            if (ox <= 0 || oy <= 0 || oz <= 0)
-                return false;
-            var ca = (minA + maxA) * 0.5f;
-            var cb = (minB + maxB) * 0.5f;
-            if (ox <= oy && ox <= oz)
-            {
-                contact.normal = new Vector3(ca.x >= cb.x ? 1 : -1, 0, 0);
-                contact.depth = ox;
-            }
-            else if (oy <= oz)
-            {
-                contact.normal = new Vector3(0, ca.y >= cb.y ? 1 : -1, 0);
-                contact.depth = oy;
-            }
-            else
-            {
-                contact.normal = new Vector3(0, 0, ca.z >= cb.z ? 1 : -1);
-                contact.depth = oz;
-            }
-            contact.point = (Max(minA, minB) + Min(maxA, maxB)) * 0.5f;
-            return true;
-        }
-
-        private static void Bounds(BoxCollider box, out Vector3 min, out Vector3 max)
-        {
-            var h = box.halfSize;
-            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-            max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-            for (var i = 0; i < 8; i++)
-            {
-                var corner = new Vector3((i & 1) != 0 ? h.x : -h.x, (i & 2) != 0 ? h.y : -h.y, (i & 4) != 0 ? h.z : -h.z);
-                var p = box.transform.TransformPoint(corner + box.center);
-                min = Min(min, p);
-                max = Max(max, p);
-            }
-        }
-
-        private static Vector3 Min(Vector3 a, Vector3 b)
-        {
-            return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-        }
-
-        private static Vector3 Max(Vector3 a, Vector3 b)
-        {
-            return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
         }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_RaycastTarget = true;
 
-        public virtual Color color
+        public Color color
         {
             get { return m_Color; }
             set { m_Color = value; }
@@ -25,13 +25,11 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        /// <summary>Width SetNativeSize and preferredWidth give a blank sprite (no art here).</summary>
+        /// <summary>Width preferredWidth gives a blank sprite (no art here).</summary>
         public const float NativeSpriteSize = 100;
 
         [SerializeField]
         private Sprite m_Sprite;
-        [SerializeField]
-        private float m_FillAmount = 1;
 
         public Sprite sprite
         {
@@ -39,18 +37,7 @@ namespace UnityEngine.UI
             set { m_Sprite = value; }
         }
 
-        public float fillAmount
-        {
-            get { return m_FillAmount; }
-            set { m_FillAmount = Mathf.Clamp01(value); }
-        }
-
         public float preferredWidth
-        {
-            get { return m_Sprite != null ? NativeSpriteSize : 0; }
-        }
-
-        public float preferredHeight
         {
             get { return m_Sprite != null ? NativeSpriteSize : 0; }
         }
@@ -66,10 +53,10 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
+        private const int FontSize = 14;
+
         [SerializeField]
         private string m_Text = "";
-        [SerializeField]
-        private int m_FontSize = 14;
 
         public string text
         {
@@ -77,21 +64,10 @@ namespace UnityEngine.UI
             set { m_Text = value ?? ""; }
         }
 
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
-
         /// <summary>Half the font size per character: a rough width without a font.</summary>
         public float preferredWidth
         {
-            get { return m_Text.Length * m_FontSize * 0.5f; }
-        }
-
-        public float preferredHeight
-        {
-            get { return m_FontSize; }
+            get { return m_Text.Length * FontSize * 0.5f; }
         }
     }
 
@@ -106,20 +82,9 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        /// <summary>
-        /// As Unity: interactable, enabled, and no CanvasGroup above it with interactable off.
-        /// </summary>
         public bool IsInteractable()
         {
-            if (!m_Interactable || !enabled)
-                return false;
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled && !group.interactable)
-                    return false;
-            }
-            return true;
+            return m_Interactable && enabled;
         }
     }
 
@@ -130,19 +95,11 @@ namespace UnityEngine.UI
         }
 
         // Not serialized: every copy gets its own listeners, as runtime listeners in Unity.
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        private readonly ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {
-            get { return m_OnClick ?? (m_OnClick = new ButtonClickedEvent()); }
-            set { m_OnClick = value; }
-        }
-
-        /// <summary>What a tap does: invokes onClick when active and interactable.</summary>
-        public void Press()
-        {
-            if (gameObject.activeInHierarchy && IsInteractable())
-                onClick.Invoke();
+            get { return m_OnClick; }
         }
     }
 
@@ -155,12 +112,11 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_IsOn = true;
 
-        private ToggleEvent m_OnValueChanged = new ToggleEvent();
+        private readonly ToggleEvent m_OnValueChanged = new ToggleEvent();
 
         public ToggleEvent onValueChanged
         {
-            get { return m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent()); }
-            set { m_OnValueChanged = value; }
+            get { return m_OnValueChanged; }
         }
 
         // Set by the ToggleGroup that lists this toggle.
@@ -168,8 +124,7 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// Setting a different value fires onValueChanged. In a group, as Unity: turning on turns
-        /// the others off, and the last one on stays on (firing on again) unless the group allows
-        /// switching off.
+        /// the others off, and the last one on stays on (firing on again).
         /// </summary>
         public bool isOn
         {
@@ -181,7 +136,7 @@ namespace UnityEngine.UI
                 m_IsOn = value;
                 if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled)
                 {
-                    if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                    if (m_IsOn || !m_Group.AnyTogglesOn())
                     {
                         m_IsOn = true;
                         m_Group.NotifyToggleOn(this);
@@ -191,17 +146,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            m_IsOn = value;
-        }
-
-        /// <summary>What a tap does: flips isOn when active and interactable.</summary>
-        public void Press()
-        {
-            if (gameObject.activeInHierarchy && IsInteractable())
-                isOn = !isOn;
-        }
     }
 
     /// <summary>
@@ -211,15 +155,7 @@ namespace UnityEngine.UI
     public class ToggleGroup : MonoBehaviour
     {
         [SerializeField]
-        private bool m_AllowSwitchOff = false;
-        [SerializeField]
         private System.Collections.Generic.List<Toggle> m_Toggles;
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
 
         private void Awake()
         {
@@ -245,29 +181,13 @@ namespace UnityEngine.UI
     public class ScrollRect : MonoBehaviour
     {
         [SerializeField]
-        private RectTransform m_Content;
-        [SerializeField]
         private float m_VerticalNormalizedPosition = 1;
-        [SerializeField]
-        private float m_HorizontalNormalizedPosition;
-
-        public RectTransform content
-        {
-            get { return m_Content; }
-            set { m_Content = value; }
-        }
 
         /// <summary>1 is the top, 0 the bottom.</summary>
         public float verticalNormalizedPosition
         {
             get { return m_VerticalNormalizedPosition; }
             set { m_VerticalNormalizedPosition = Mathf.Clamp01(value); }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_HorizontalNormalizedPosition; }
-            set { m_HorizontalNormalizedPosition = Mathf.Clamp01(value); }
         }
     }
 }
@@ -278,23 +198,10 @@ namespace UnityEngine.EventSystems
     // imported.
     public class PointerEventData
     {
-        public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public GameObject pointerPress { get; set; }
     }
 
     public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 }
