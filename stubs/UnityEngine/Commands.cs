@@ -20,7 +20,7 @@ namespace UnityEngine
         /// <summary>Runs one command line; blank and # lines do nothing.</summary>
         public static void Execute(string line, TextWriter output)
         {
-            line = (line ?? "").Trim();
+            line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
                 return;
 

@@ -148,7 +148,6 @@ namespace UnityEngine
         public bool isTrigger
         {
             get { return m_IsTrigger; }
-            set { m_IsTrigger = value; }
         }
 
         /// <summary>The rigidbody on this object or the nearest parent, as in Unity.</summary>
@@ -298,7 +297,7 @@ namespace UnityEngine
         }
 
         /// <summary>One fixed step: integrate the bodies, then report new overlaps.</summary>
-        public static void Simulate(float dt)
+        private static void Simulate(float dt)
         {
             var bodies = new List<Rigidbody>();
             foreach (var root in Engine.rootObjects)

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
     {
         [SerializeField]
         private Color m_Color = Color.white;
-        [SerializeField]
-        private bool m_RaycastTarget = true;
 
         public Color color
         {
@@ -16,17 +14,13 @@ namespace UnityEngine.UI
             set { m_Color = value; }
         }
 
-        public bool raycastTarget
-        {
-            get { return m_RaycastTarget; }
-            set { m_RaycastTarget = value; }
-        }
+        public bool raycastTarget { get; set; } = true;
     }
 
     public class Image : Graphic
     {
-        /// <summary>Width preferredWidth gives a blank sprite (no art here).</summary>
-        public const float NativeSpriteSize = 100;
+        // The width of a blank sprite (no art here).
+        private const float NativeSpriteSize = 100;
 
         [SerializeField]
         private Sprite m_Sprite;
@@ -145,7 +139,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(m_IsOn);
             }
         }
-
     }
 
     /// <summary>
