@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
         {
             if (Object.IsNull(original))
             {
@@ -41,14 +41,6 @@ namespace UnityEngine
             if (parent != null)
             {
                 t.SetParentCore(parent, worldSpace);
-            }
-            if (position.HasValue)
-            {
-                t.position = position.Value;
-            }
-            if (rotation.HasValue)
-            {
-                t.rotation = rotation.Value;
             }
             clone.SyncHierarchy();
             return original is GameObject ? clone : map[original];
@@ -82,7 +74,7 @@ namespace UnityEngine
         static GameObject CopyNode(GameObject s, Transform parent, Dictionary<Object, Object> map,
             List<KeyValuePair<Component, Component>> pairs, List<GameObject> made)
         {
-            GameObject d = new GameObject(s.name, true, null);
+            GameObject d = new GameObject(s.name, true);
             made.Add(d);
             if (s.m_Transform is RectTransform)
             {
@@ -90,7 +82,6 @@ namespace UnityEngine
             }
             d.m_ActiveSelf = s.m_ActiveSelf;
             d.tag = s.tag;
-            d.layer = s.layer;
             Transform st = s.m_Transform;
             Transform dt = d.m_Transform;
             dt.m_LocalPosition = st.m_LocalPosition;

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<Component> s_Components = new List<Component>();
-        static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> s_DestroyQueue = new List<Object>();
         static readonly HashSet<Object> s_Dying = new HashSet<Object>();
         static bool s_Quit;
 
@@ -44,16 +44,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Where Resources are read from: the Resources folder beside the running assembly unless set.</summary>
+        /// <summary>Where Resources are read from: the Resources folder beside the running assembly.</summary>
         public static string resourcesPath
         {
-            get { return s_ResourcesPath ?? System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
-            set { s_ResourcesPath = value; }
+            get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
-
-        static string s_ResourcesPath;
-
-        public static bool hasQuit { get { return s_Quit; } }
 
         /// <summary>Runs one frame.</summary>
         public static void Step()
@@ -238,12 +233,6 @@ namespace UnityEngine
             s_Roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            int i = s_Roots.IndexOf(go);
-            return i < 0 ? 0 : i;
-        }
-
         internal static void SetRootIndex(GameObject go, int index)
         {
             if (s_Roots.Remove(go))
@@ -263,29 +252,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Components (or GameObjects) of the given type on active scene objects, in creation order.</summary>
-        internal static IEnumerable<T> FindObjects<T>(Type type, bool includeInactive) where T : Object
+        /// <summary>Components of the given type on active scene objects, in creation order.</summary>
+        internal static IEnumerable<T> FindObjects<T>() where T : Object
         {
-            if (type == typeof(GameObject))
-            {
-                foreach (GameObject go in AllObjects())
-                {
-                    if (includeInactive || go.activeInHierarchy)
-                    {
-                        yield return go as T;
-                    }
-                }
-                yield break;
-            }
             foreach (GameObject go in AllObjects())
             {
-                if (!includeInactive && !go.activeInHierarchy)
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
                 foreach (Component c in go.m_Components.ToArray())
                 {
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c) && c is T t)
+                    if (!c.m_Destroyed && c is T t)
                     {
                         yield return t;
                     }
@@ -293,33 +271,20 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj, double time = double.MinValue)
+        internal static void QueueDestroy(Object obj)
         {
-            s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, time));
+            s_DestroyQueue.Add(obj);
         }
 
         static void ProcessDestroyQueue()
         {
-            if (s_DestroyQueue.Count == 0)
+            Object[] due = s_DestroyQueue.ToArray();
+            s_DestroyQueue.Clear();
+            foreach (Object obj in due)
             {
-                return;
-            }
-            double now = Time.s_Time;
-            List<KeyValuePair<Object, double>> due = new List<KeyValuePair<Object, double>>();
-            for (int i = 0; i < s_DestroyQueue.Count; i++)
-            {
-                if (s_DestroyQueue[i].Value <= now + 1e-5)
+                if (!obj.m_Destroyed)
                 {
-                    due.Add(s_DestroyQueue[i]);
-                    s_DestroyQueue.RemoveAt(i);
-                    i--;
-                }
-            }
-            foreach (KeyValuePair<Object, double> kv in due)
-            {
-                if (!kv.Key.m_Destroyed)
-                {
-                    DestroyNow(kv.Key);
+                    DestroyNow(obj);
                 }
             }
         }

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
-    }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -23,50 +17,25 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name) : this(name, false, null)
+        public GameObject(string name) : this(name, false)
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false, components)
-        {
-        }
-
-        internal GameObject(string name, bool template, Type[] components)
+        internal GameObject(string name, bool template)
         {
             this.name = name;
             m_IsTemplate = template;
-            bool rect = false;
-            if (components != null)
-            {
-                foreach (Type t in components)
-                {
-                    rect |= t == typeof(RectTransform);
-                }
-            }
-            m_Transform = rect ? new RectTransform() : new Transform();
+            m_Transform = new Transform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
             if (!template)
             {
                 Engine.RegisterObject(this);
             }
-            if (components != null)
-            {
-                foreach (Type t in components)
-                {
-                    if (!typeof(Transform).IsAssignableFrom(t))
-                    {
-                        AddComponent(t);
-                    }
-                }
-            }
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
-        public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool activeInHierarchy
         {
@@ -126,7 +95,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
+            if (componentType.IsAbstract)
             {
                 Debug.LogError("AddComponent: cannot add " + componentType);
                 return null;
@@ -138,21 +107,6 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
                 return m_Transform;
-            }
-            if (componentType.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(componentType) != null)
-            {
-                Debug.LogWarning("AddComponent: " + name + " already has a " + componentType.Name);
-                return null;
-            }
-            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
-                }
             }
             Component c = Lifecycle.Create(componentType);
             AttachComponent(c);
@@ -233,24 +187,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (c.GetType().Name == type && !c.m_Destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -264,58 +200,9 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-                {
-                    list.Add(c);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy && !m_IsTemplate && !IsInTemplate())
-            {
-                return default(T);
-            }
-            foreach (T t in Walk<T>(this, includeInactive))
-            {
-                return t;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return new List<T>(Walk<T>(this, includeInactive)).ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                T c = t.m_GameObject.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default(T);
         }
 
         /// <summary>Self first, then children depth first; inactive objects (in the scene) are skipped unless asked for.</summary>
@@ -338,17 +225,7 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (m_Destroyed)
             {
@@ -360,14 +237,6 @@ namespace UnityEngine
                 {
                     Lifecycle.Send(c, methodName, value, true);
                 }
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (Component c in GetComponentsInChildren<Component>(false))
-            {
-                Lifecycle.Send(c, methodName, value, true);
             }
         }
 
@@ -405,36 +274,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.AllObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.AllObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

@@ -32,12 +32,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return m_GameObject.CompareTag(tag);
@@ -47,20 +41,6 @@ namespace UnityEngine
         internal virtual bool IsEnabledFlag { get { return true; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return m_GameObject.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { m_GameObject.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -94,55 +74,20 @@ namespace UnityEngine
     {
         internal List<Coroutine> m_Coroutines;
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
-            if (routine == null)
-            {
-                return null;
-            }
             if (m_GameObject == null || !m_GameObject.activeInHierarchy)
             {
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return null;
+                return;
             }
-            Coroutine co = new Coroutine(this, routine);
+            Coroutine co = new Coroutine(routine);
             if (m_Coroutines == null)
             {
                 m_Coroutines = new List<Coroutine>();
             }
             m_Coroutines.Add(co);
             co.Step();
-            return co;
-        }
-
-        /// <summary>Starts a coroutine method of this object by name.</summary>
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            object r = Lifecycle.Send(this, methodName, value, false);
-            return r is IEnumerator e ? StartCoroutine(e) : null;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (m_Coroutines == null || routine == null)
-            {
-                return;
-            }
-            foreach (Coroutine co in m_Coroutines.ToArray())
-            {
-                if (co.m_Root == routine)
-                {
-                    co.Stop();
-                }
-            }
         }
 
         public void StopAllCoroutines()
@@ -153,25 +98,9 @@ namespace UnityEngine
             }
             foreach (Coroutine co in m_Coroutines.ToArray())
             {
-                co.Stop();
+                co.m_Done = true;
             }
             m_Coroutines.Clear();
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Lifecycle.Send(this, methodName, null, false);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
 
         internal void RunCoroutines()
@@ -195,11 +124,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
 
@@ -209,68 +134,18 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
+    /// <summary>A running coroutine: its iterator and the time it waits for.</summary>
+    internal sealed class Coroutine
     {
-        internal float m_Seconds;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_Seconds = time;
-        }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public sealed class WaitUntil : YieldInstruction
-    {
-        internal Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-    }
-
-    public sealed class WaitWhile : YieldInstruction
-    {
-        internal Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-    }
-
-    /// <summary>A running coroutine: a stack of iterators (nested IEnumerators run inside it) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
-    {
-        internal readonly IEnumerator m_Root;
-        readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        readonly IEnumerator m_Routine;
         internal bool m_Done;
         internal int m_StartFrame;
         double m_WaitUntil = double.MinValue;
-        bool m_WaitRealtime;
-        Coroutine m_WaitFor;
-        Func<bool> m_WaitPredicate;
-        bool m_PredicateValue;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root)
+        internal Coroutine(IEnumerator routine)
         {
-            m_Root = root;
-            m_Stack.Push(root);
+            m_Routine = routine;
             m_StartFrame = Time.frameCount;
-        }
-
-        internal void Stop()
-        {
-            m_Done = true;
-            m_Stack.Clear();
         }
 
         internal void Step()
@@ -279,87 +154,38 @@ namespace UnityEngine
             {
                 return;
             }
-            if (m_WaitFor != null)
-            {
-                if (!m_WaitFor.m_Done)
-                {
-                    return;
-                }
-                m_WaitFor = null;
-            }
             if (m_WaitUntil != double.MinValue)
             {
-                double now = m_WaitRealtime ? Time.s_UnscaledTime : Time.s_Time;
-                if (now + 1e-5 < m_WaitUntil)
+                if (Time.s_Time + 1e-5 < m_WaitUntil)
                 {
                     return;
                 }
                 m_WaitUntil = double.MinValue;
             }
-            if (m_WaitPredicate != null)
+            bool more;
+            try
             {
-                if (m_WaitPredicate() != m_PredicateValue)
-                {
-                    return;
-                }
-                m_WaitPredicate = null;
+                more = m_Routine.MoveNext();
             }
-            while (m_Stack.Count > 0 && !m_Done)
+            catch (Exception e)
             {
-                IEnumerator top = m_Stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Engine.ReportException(e);
-                    Stop();
-                    return;
-                }
-                if (m_Done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    m_Stack.Pop();
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested)
-                {
-                    m_Stack.Push(nested);
-                    continue;
-                }
-                if (y is WaitForSeconds ws)
-                {
-                    m_WaitUntil = Time.s_Time + ws.m_Seconds;
-                    m_WaitRealtime = false;
-                }
-                else if (y is WaitForSecondsRealtime wr)
-                {
-                    m_WaitUntil = Time.s_UnscaledTime + wr.m_Seconds;
-                    m_WaitRealtime = true;
-                }
-                else if (y is Coroutine co)
-                {
-                    m_WaitFor = co;
-                }
-                else if (y is WaitUntil wu)
-                {
-                    m_WaitPredicate = wu.m_Predicate;
-                    m_PredicateValue = true;
-                }
-                else if (y is WaitWhile ww)
-                {
-                    m_WaitPredicate = ww.m_Predicate;
-                    m_PredicateValue = false;
-                }
+                Engine.ReportException(e);
+                m_Done = true;
                 return;
             }
-            m_Done = true;
+            if (m_Done)
+            {
+                return;
+            }
+            if (!more)
+            {
+                m_Done = true;
+                return;
+            }
+            if (m_Routine.Current is WaitForSeconds ws)
+            {
+                m_WaitUntil = Time.s_Time + ws.m_Seconds;
+            }
         }
     }
 
@@ -401,12 +227,12 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message; a returned IEnumerator runs as a coroutine when asked. Exceptions are logged, as Unity does.</summary>
-        internal static object Send(Component c, string name, object arg, bool runCoroutine)
+        internal static void Send(Component c, string name, object arg, bool runCoroutine)
         {
             MethodInfo m = FindMessage(c.GetType(), name);
             if (m == null)
             {
-                return null;
+                return;
             }
             object result;
             try
@@ -421,7 +247,7 @@ namespace UnityEngine
                     object a = arg;
                     if (a != null && !ps[0].ParameterType.IsInstanceOfType(a))
                     {
-                        return null;
+                        return;
                     }
                     if (a == null && ps[0].ParameterType.IsValueType)
                     {
@@ -433,13 +259,12 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Engine.ReportException(e.InnerException ?? e);
-                return null;
+                return;
             }
             if (runCoroutine && result is IEnumerator routine && c is MonoBehaviour mb && !mb.m_Destroyed)
             {
                 mb.StartCoroutine(routine);
             }
-            return result;
         }
 
         /// <summary>Brings one component in line with its object's state: Awake once active, then OnEnable/OnDisable.</summary>

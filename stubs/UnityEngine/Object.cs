@@ -26,11 +26,6 @@ namespace UnityEngine
             return o;
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         internal static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.m_Destroyed;
@@ -78,42 +73,17 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
+            return (T)Cloner.Instantiate(original, null, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
+            return (T)Cloner.Instantiate(original, parent, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
         {
-            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
+            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace);
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
@@ -126,29 +96,6 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            if (t <= 0)
-            {
-                Destroy(obj);
-                return;
-            }
-            Engine.QueueDestroy(obj, Time.time + t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            Engine.DestroyNow(obj);
-        }
-
         /// <summary>There is one scene that never unloads, so this only marks the object.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
@@ -156,7 +103,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (T t in Engine.FindObjects<T>(typeof(T), false))
+            foreach (T t in Engine.FindObjects<T>())
             {
                 return t;
             }
@@ -165,30 +112,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return new List<T>(Engine.FindObjects<T>(typeof(T), false)).ToArray();
-        }
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            foreach (T t in Engine.FindObjects<T>(typeof(T), includeInactive))
-            {
-                return t;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            return new List<T>(Engine.FindObjects<T>(typeof(T), includeInactive)).ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindObjects<Object>(type, false))
-            {
-                return o;
-            }
-            return null;
+            return new List<T>(Engine.FindObjects<T>()).ToArray();
         }
     }
 }

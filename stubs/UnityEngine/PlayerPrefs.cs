@@ -13,7 +13,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -45,7 +44,6 @@ namespace UnityEngine
                 if (s != null)
                 {
                     s.ints = s.ints ?? new Dictionary<string, int>();
-                    s.floats = s.floats ?? new Dictionary<string, float>();
                     s.strings = s.strings ?? new Dictionary<string, string>();
                     return s;
                 }
@@ -61,13 +59,7 @@ namespace UnityEngine
         {
             Store s = Data;
             s.ints.Remove(key);
-            s.floats.Remove(key);
             s.strings.Remove(key);
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
         }
 
         public static int GetInt(string key, int defaultValue)
@@ -81,27 +73,6 @@ namespace UnityEngine
             Data.ints[key] = value;
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.floats[key] = value;
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
@@ -111,26 +82,6 @@ namespace UnityEngine
         {
             Remove(key);
             Data.strings[key] = value ?? "";
-        }
-
-        public static bool HasKey(string key)
-        {
-            Store s = Data;
-            return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            s_Store = new Store();
-            if (s_Path == null)
-            {
-                s_Path = Path.Combine(Application.persistentDataPath, FileName);
-            }
         }
 
         /// <summary>Writes the file (when anything was loaded or set).</summary>

@@ -78,12 +78,12 @@ namespace UnityEngine
             Entry e = Find(path);
             if (e == null)
             {
-                go = new GameObject(Resources.LastPart(path), true, null);
+                go = new GameObject(Resources.LastPart(path), true);
             }
             else if (!s_Building.Add(e.name.ToLowerInvariant()))
             {
                 Debug.LogError("Prefabs.txt line " + e.line + ": " + e.name + " contains itself");
-                return new GameObject(e.name, true, null);
+                return new GameObject(e.name, true);
             }
             else
             {
@@ -179,7 +179,7 @@ namespace UnityEngine
 
         static GameObject Build(Entry e)
         {
-            GameObject root = new GameObject(e.name, true, null);
+            GameObject root = new GameObject(e.name, true);
             List<string> children = new List<string>();
             List<string> fields = new List<string>();
             foreach (string tok in e.tokens)
@@ -284,7 +284,7 @@ namespace UnityEngine
 
         static GameObject NewChild(Transform parent, string name, bool rect)
         {
-            GameObject go = new GameObject(name, true, null);
+            GameObject go = new GameObject(name, true);
             if (rect || parent is RectTransform)
             {
                 go.ToRectTransform();
@@ -323,7 +323,7 @@ namespace UnityEngine
                 }
                 foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
                 {
-                    if (f.Name == fieldName && !(c is Transform))
+                    if (f.Name == fieldName)
                     {
                         if (value == "null" && typeof(Object).IsAssignableFrom(f.FieldType))
                         {

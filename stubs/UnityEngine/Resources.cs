@@ -88,10 +88,6 @@ namespace UnityEngine
             return i < 0 ? p : p.Substring(i + 1);
         }
 
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         internal static void ClearCache()
         {
             s_Assets.Clear();
