@@ -26,8 +26,6 @@ namespace UnityEngine
         /// <summary>Clearing one-frame input, at the end of a frame.</summary>
         public static event Action onAfterFrame;
         public static event Action onReset;
-        /// <summary>Raised for every exception thrown by a message, coroutine or hook (after it is logged).</summary>
-        public static event Action<Exception> onException;
 
         /// <summary>Live root objects of the scene in creation (sibling) order.</summary>
         public static IEnumerable<GameObject> rootObjects
@@ -67,11 +65,8 @@ namespace UnityEngine
             }
 
             float dt = Time.deltaTime;
-            if (dt > 0)
-            {
-                SendAll("FixedUpdate");
-                Raise(onFixedUpdate, dt);
-            }
+            SendAll("FixedUpdate");
+            Raise(onFixedUpdate, dt);
             SendAll("Update");
             foreach (Component c in s_Components.ToArray())
             {
@@ -153,11 +148,6 @@ namespace UnityEngine
         internal static void ReportException(Exception e)
         {
             Debug.LogError(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
-            Action<Exception> h = onException;
-            if (h != null)
-            {
-                h(e);
-            }
         }
 
         static void SendAll(string message)

@@ -19,17 +19,6 @@ namespace UnityEngine
         public override string name
         {
             get { return m_GameObject != null ? m_GameObject.name : base.name; }
-            set
-            {
-                if (m_GameObject != null)
-                {
-                    m_GameObject.name = value;
-                }
-                else
-                {
-                    base.name = value;
-                }
-            }
         }
 
         public bool CompareTag(string tag)

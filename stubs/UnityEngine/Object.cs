@@ -1,14 +1,10 @@
-// Stand-in for Unity's engine: the base Object (names, ids, Instantiate, Destroy, fake null).
-using System;
+// Stand-in for Unity's engine: the base Object (names, Instantiate, Destroy, fake null).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Object
     {
-        static int s_NextId;
-
-        int m_InstanceId = ++s_NextId;
         string m_Name = "";
         internal bool m_Destroyed;
 
@@ -18,12 +14,10 @@ namespace UnityEngine
             set { m_Name = value ?? ""; }
         }
 
-        /// <summary>A copy of a plain asset (not a GameObject or Component) with its own id.</summary>
+        /// <summary>A copy of a plain asset (not a GameObject or Component).</summary>
         internal Object CloneAsset()
         {
-            Object o = (Object)MemberwiseClone();
-            o.m_InstanceId = ++s_NextId;
-            return o;
+            return (Object)MemberwiseClone();
         }
 
         internal static bool IsNull(Object o)
@@ -61,16 +55,6 @@ namespace UnityEngine
             return other == null && m_Destroyed;
         }
 
-        public override int GetHashCode()
-        {
-            return m_InstanceId;
-        }
-
-        public override string ToString()
-        {
-            return m_Name + " (" + GetType().FullName + ")";
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, false);
@@ -96,7 +80,7 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
-        /// <summary>There is one scene that never unloads, so this only marks the object.</summary>
+        /// <summary>There is one scene that never unloads, so there is nothing to do.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
         }

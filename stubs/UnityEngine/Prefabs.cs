@@ -29,7 +29,6 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> s_Templates = new Dictionary<string, GameObject>();
         static readonly HashSet<string> s_Building = new HashSet<string>();
         static Dictionary<string, Type> s_Types;
-        static readonly Dictionary<Type, Type> s_Concrete = new Dictionary<Type, Type>();
         // Reference fields a line set to null: left empty, as an unset reference in Unity, not filled.
         static readonly ConditionalWeakTable<Component, HashSet<string>> s_LeftEmpty = new ConditionalWeakTable<Component, HashSet<string>>();
 
@@ -205,12 +204,7 @@ namespace UnityEngine
             {
                 SetField(root, tok, e);
             }
-            List<Component> all = new List<Component>();
             foreach (Component c in root.GetComponentsInChildren<Component>(true))
-            {
-                all.Add(c);
-            }
-            foreach (Component c in all)
             {
                 Fill(c, 0);
             }
@@ -225,10 +219,7 @@ namespace UnityEngine
                 Debug.LogWarning("Prefabs.txt line " + e.line + ": no component type " + typeName);
                 return;
             }
-            if (go.GetComponent(t) == null || !typeof(Transform).IsAssignableFrom(t))
-            {
-                go.AddComponent(t);
-            }
+            go.AddComponent(t);
         }
 
         static void BuildChild(GameObject root, string tok, Entry e)
@@ -376,7 +367,6 @@ namespace UnityEngine
                     go.tag = value;
                     return true;
                 case "localPosition":
-                case "position":
                     go.m_Transform.m_LocalPosition = (Vector3)ParseValue(value, typeof(Vector3), root, e);
                     return true;
                 case "localEulerAngles":
@@ -600,22 +590,17 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                Type concrete = Concrete(type);
-                if (concrete == null)
-                {
-                    return null;
-                }
                 GameObject child;
-                string key = concrete.Name.ToLowerInvariant();
+                string key = type.Name.ToLowerInvariant();
                 if (typeof(Component).IsAssignableFrom(type) && !typeof(Transform).IsAssignableFrom(type)
                     && Manifest.ContainsKey(key) && !s_Building.Contains(key))
                 {
                     // A manifest line named after the type is the placeholder's model.
-                    child = Cloner.CloneTree(Get(concrete.Name), true, new Dictionary<Object, Object>());
+                    child = Cloner.CloneTree(Get(type.Name), true, new Dictionary<Object, Object>());
                     child.name = name;
                     child.m_Transform.SetParentCore(owner.m_Transform, false);
                     Component found = child.GetComponent(type);
-                    return found != null ? found : child.AddComponent(concrete);
+                    return found != null ? found : child.AddComponent(type);
                 }
                 child = NewChild(owner.m_Transform, name, type == typeof(RectTransform));
                 if (type == typeof(GameObject))
@@ -626,109 +611,34 @@ namespace UnityEngine
                 {
                     return child.m_Transform;
                 }
-                Component added = child.AddComponent(concrete);
+                Component added = child.AddComponent(type);
                 foreach (Component c in child.m_Components.ToArray())
                 {
                     Fill(c, depth + 1);
                 }
                 return added;
             }
-            if (type.IsAbstract || type == typeof(Object))
-            {
-                return null;
-            }
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
         }
 
-        /// <summary>The type itself, or for an abstract one its first concrete subclass by name.</summary>
-        static Type Concrete(Type type)
+        /// <summary>A component type of the game or the stand-ins by its name.</summary>
+        static Type FindType(string name)
         {
-            if (!type.IsAbstract && !type.IsInterface)
+            if (s_Types == null)
             {
-                return type;
-            }
-            if (!s_Concrete.TryGetValue(type, out Type found))
-            {
-                foreach (Type t in AllTypes().Values)
+                s_Types = new Dictionary<string, Type>();
+                foreach (Type t in typeof(GameObject).Assembly.GetTypes())
                 {
-                    if (type.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters
-                        && (found == null || string.CompareOrdinal(t.Name, found.Name) < 0))
+                    if (typeof(Component).IsAssignableFrom(t))
                     {
-                        found = t;
+                        s_Types[t.Name] = t;
                     }
                 }
-                s_Concrete[type] = found;
             }
+            s_Types.TryGetValue(name, out Type found);
             return found;
-        }
-
-        /// <summary>A component type by name (simple or full) over the loaded assemblies; the engine's own assembly wins.</summary>
-        internal static Type FindType(string name)
-        {
-            for (int pass = 0; pass < 2; pass++)
-            {
-                Dictionary<string, Type> types = AllTypes();
-                if (types.TryGetValue(name, out Type t))
-                {
-                    return t;
-                }
-                foreach (KeyValuePair<string, Type> kv in types)
-                {
-                    if (string.Equals(kv.Key, name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        return kv.Value;
-                    }
-                }
-                // An assembly loaded since the last look may hold it.
-                s_Types = null;
-            }
-            return null;
-        }
-
-        static Dictionary<string, Type> AllTypes()
-        {
-            if (s_Types != null)
-            {
-                return s_Types;
-            }
-            Dictionary<string, Type> types = new Dictionary<string, Type>();
-            Assembly own = typeof(GameObject).Assembly;
-            List<Assembly> assemblies = new List<Assembly> { own };
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                if (a != own && !a.IsDynamic)
-                {
-                    assemblies.Add(a);
-                }
-            }
-            foreach (Assembly a in assemblies)
-            {
-                Type[] list;
-                try
-                {
-                    list = a.GetTypes();
-                }
-                catch (ReflectionTypeLoadException ex)
-                {
-                    list = Array.FindAll(ex.Types, x => x != null);
-                }
-                foreach (Type t in list)
-                {
-                    if (!typeof(Component).IsAssignableFrom(t) || t.ContainsGenericParameters)
-                    {
-                        continue;
-                    }
-                    if (!types.ContainsKey(t.Name))
-                    {
-                        types[t.Name] = t;
-                    }
-                    types[t.FullName] = t;
-                }
-            }
-            s_Types = types;
-            return types;
         }
     }
 }

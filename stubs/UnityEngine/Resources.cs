@@ -20,8 +20,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// TextAsset: the file Resources/&lt;path&gt;.txt (or the exact file when the path has an extension), null when missing.
-        /// GameObject or a component: the prefab from the manifest, else a blank object of that name.
+        /// TextAsset: the file Resources/&lt;path&gt;.txt, null when missing.
+        /// GameObject: the prefab from the manifest, else a blank object of that name.
         /// Other assets: a blank placeholder named after the last part of the path.
         /// </summary>
         public static Object Load(string path, Type type)
@@ -38,10 +38,6 @@ namespace UnityEngine
             {
                 return Prefabs.Get(path);
             }
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                return Prefabs.Get(path).GetComponent(type);
-            }
             if (type == typeof(Object))
             {
                 if (Prefabs.Has(path))
@@ -50,10 +46,6 @@ namespace UnityEngine
                 }
                 TextAsset text = LoadText(path);
                 return text != null ? (Object)text : Prefabs.Get(path);
-            }
-            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
-            {
-                return null;
             }
             string key = type.FullName + ":" + path.ToLowerInvariant();
             if (!s_Assets.TryGetValue(key, out Object asset))
@@ -67,11 +59,7 @@ namespace UnityEngine
 
         static TextAsset LoadText(string path)
         {
-            string file = Path.Combine(Engine.resourcesPath, path.Replace('\\', '/'));
-            if (!Path.HasExtension(file) || !File.Exists(file))
-            {
-                file += ".txt";
-            }
+            string file = Path.Combine(Engine.resourcesPath, path + ".txt");
             if (!File.Exists(file))
             {
                 return null;
@@ -83,9 +71,7 @@ namespace UnityEngine
 
         internal static string LastPart(string path)
         {
-            string p = path.Replace('\\', '/').TrimEnd('/');
-            int i = p.LastIndexOf('/');
-            return i < 0 ? p : p.Substring(i + 1);
+            return path.Substring(path.LastIndexOf('/') + 1);
         }
 
         internal static void ClearCache()

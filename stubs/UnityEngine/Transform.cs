@@ -206,20 +206,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers)
         {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
         }
 
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
