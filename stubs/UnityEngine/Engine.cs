@@ -13,8 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<Component> s_Components = new List<Component>();
-        static readonly List<Object> s_DestroyQueue = new List<Object>();
-        static readonly HashSet<Object> s_Dying = new HashSet<Object>();
+        static readonly List<GameObject> s_DestroyQueue = new List<GameObject>();
         static bool s_Quit;
 
         /// <summary>Input and touch, at the start of a frame.</summary>
@@ -119,10 +118,7 @@ namespace UnityEngine
             {
                 foreach (GameObject go in s_Roots.ToArray())
                 {
-                    if (!go.m_Destroyed)
-                    {
-                        DestroyNow(go);
-                    }
+                    DestroyNow(go);
                 }
             }
             foreach (GameObject go in s_Objects)
@@ -136,7 +132,6 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Roots.Clear();
             s_Components.Clear();
-            s_Dying.Clear();
             s_DestroyQueue.Clear();
             s_Quit = false;
             Time.ResetClock();
@@ -261,58 +256,28 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj)
+        internal static void QueueDestroy(GameObject go)
         {
-            s_DestroyQueue.Add(obj);
+            s_DestroyQueue.Add(go);
         }
 
         static void ProcessDestroyQueue()
         {
-            Object[] due = s_DestroyQueue.ToArray();
+            GameObject[] due = s_DestroyQueue.ToArray();
             s_DestroyQueue.Clear();
-            foreach (Object obj in due)
+            foreach (GameObject go in due)
             {
-                if (!obj.m_Destroyed)
-                {
-                    DestroyNow(obj);
-                }
+                DestroyNow(go);
             }
         }
 
         /// <summary>Destroys at once: OnDisable then OnDestroy to every component below, children included.</summary>
-        internal static void DestroyNow(Object obj)
+        static void DestroyNow(GameObject go)
         {
-            if (obj.m_Destroyed || !s_Dying.Add(obj))
+            if (go.m_Destroyed)
             {
                 return;
             }
-            try
-            {
-                if (obj is GameObject go)
-                {
-                    DestroyGameObject(go);
-                }
-                else if (obj is Transform t)
-                {
-                    Debug.LogError("Destroying the transform component is not allowed (" + t.name + ")");
-                }
-                else if (obj is Component c)
-                {
-                    DestroyComponent(c);
-                }
-                else
-                {
-                    obj.m_Destroyed = true;
-                }
-            }
-            finally
-            {
-                s_Dying.Remove(obj);
-            }
-        }
-
-        static void DestroyGameObject(GameObject go)
-        {
             List<GameObject> all = new List<GameObject>();
             Collect(go, all);
             foreach (GameObject g in all)
@@ -366,29 +331,6 @@ namespace UnityEngine
             {
                 Collect(child.m_GameObject, all);
             }
-        }
-
-        static void DestroyComponent(Component c)
-        {
-            if (c is MonoBehaviour mb)
-            {
-                mb.StopAllCoroutines();
-            }
-            if (c.m_EnabledSent)
-            {
-                c.m_EnabledSent = false;
-                Lifecycle.Send(c, "OnDisable", null, false);
-            }
-            if (c.m_Awoken)
-            {
-                Lifecycle.Send(c, "OnDestroy", null, false);
-            }
-            c.m_Destroyed = true;
-            if (c.m_GameObject != null)
-            {
-                c.m_GameObject.m_Components.Remove(c);
-            }
-            s_Components.Remove(c);
         }
     }
 }

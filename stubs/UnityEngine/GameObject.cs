@@ -95,11 +95,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType.IsAbstract)
-            {
-                Debug.LogError("AddComponent: cannot add " + componentType);
-                return null;
-            }
             if (componentType == typeof(RectTransform))
             {
                 return ToRectTransform();
@@ -240,35 +235,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>An active object by name, or by a path of names from a root object ("Root/Child").</summary>
+        /// <summary>An active object by name; with a leading "/", an active root object by name.</summary>
         public static GameObject Find(string name)
         {
-            if (string.IsNullOrEmpty(name))
+            IEnumerable<GameObject> objects = name.StartsWith('/') ? Engine.rootObjects : Engine.AllObjects();
+            string n = name.TrimStart('/');
+            foreach (GameObject go in objects)
             {
-                return null;
-            }
-            if (name.Contains("/"))
-            {
-                string path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                string first = slash < 0 ? path : path.Substring(0, slash);
-                foreach (GameObject root in Engine.rootObjects)
-                {
-                    if (root.name != first || !root.activeInHierarchy)
-                    {
-                        continue;
-                    }
-                    Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-                return null;
-            }
-            foreach (GameObject go in Engine.AllObjects())
-            {
-                if (go.name == name && go.activeInHierarchy)
+                if (go.name == n && go.activeInHierarchy)
                 {
                     return go;
                 }

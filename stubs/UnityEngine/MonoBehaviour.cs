@@ -226,24 +226,7 @@ namespace UnityEngine
             object result;
             try
             {
-                ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length == 0)
-                {
-                    result = m.Invoke(c, null);
-                }
-                else
-                {
-                    object a = arg;
-                    if (a != null && !ps[0].ParameterType.IsInstanceOfType(a))
-                    {
-                        return;
-                    }
-                    if (a == null && ps[0].ParameterType.IsValueType)
-                    {
-                        a = Activator.CreateInstance(ps[0].ParameterType);
-                    }
-                    result = m.Invoke(c, new[] { a });
-                }
+                result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {

@@ -71,7 +71,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
             if (IsNull(obj))
             {

@@ -158,17 +158,9 @@ namespace UnityEngine
         /// <summary>A descendant by name, or by a path of names ("a/b"); inactive ones included.</summary>
         public Transform Find(string n)
         {
-            if (n == null)
-            {
-                return null;
-            }
             Transform t = this;
             foreach (string part in n.Split('/'))
             {
-                if (part.Length == 0)
-                {
-                    continue;
-                }
                 Transform next = null;
                 foreach (Transform child in t.m_Children)
                 {
