@@ -11,25 +11,9 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace)
+        internal static GameObject Instantiate(GameObject srcGo, Transform parent, bool worldSpace)
         {
-            if (Object.IsNull(original))
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject srcGo = original as GameObject;
-            if (srcGo == null && original is Component comp)
-            {
-                srcGo = comp.gameObject;
-            }
-            if (srcGo == null)
-            {
-                Object copy = original.CloneAsset();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject clone = CloneTree(srcGo, false, map);
+            GameObject clone = CloneTree(srcGo, false, new Dictionary<Object, Object>());
             clone.name = srcGo.name + "(Clone)";
             Transform t = clone.m_Transform;
             if (parent == null || worldSpace)
@@ -43,7 +27,7 @@ namespace UnityEngine
                 t.SetParentCore(parent, worldSpace);
             }
             clone.SyncHierarchy();
-            return original is GameObject ? clone : map[original];
+            return clone;
         }
 
         /// <summary>Copies a hierarchy; a template copy stays outside the scene, a scene copy is registered (but not yet woken).</summary>

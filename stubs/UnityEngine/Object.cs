@@ -14,12 +14,6 @@ namespace UnityEngine
             set { m_Name = value ?? ""; }
         }
 
-        /// <summary>A copy of a plain asset (not a GameObject or Component).</summary>
-        internal Object CloneAsset()
-        {
-            return (Object)MemberwiseClone();
-        }
-
         internal static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.m_Destroyed;
@@ -55,19 +49,19 @@ namespace UnityEngine
             return other == null && m_Destroyed;
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original)
         {
-            return (T)Cloner.Instantiate(original, null, false);
+            return Cloner.Instantiate(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            return (T)Cloner.Instantiate(original, parent, false);
+            return Cloner.Instantiate(original, parent, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent, bool instantiateInWorldSpace)
         {
-            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace);
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace);
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
