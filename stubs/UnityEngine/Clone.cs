@@ -11,25 +11,9 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static GameObject Instantiate(GameObject srcGo, Transform parent, bool worldSpace)
         {
-            if (Object.IsNull(original))
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
-            GameObject srcGo = original as GameObject;
-            if (srcGo == null && original is Component comp)
-            {
-                srcGo = comp.gameObject;
-            }
-            if (srcGo == null)
-            {
-                Object copy = original.CloneAsset();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject clone = CloneTree(srcGo, false, map);
+            GameObject clone = CloneTree(srcGo, false, new Dictionary<Object, Object>());
             clone.name = srcGo.name + "(Clone)";
             Transform t = clone.m_Transform;
             if (parent == null || worldSpace)
@@ -42,16 +26,8 @@ namespace UnityEngine
             {
                 t.SetParentCore(parent, worldSpace);
             }
-            if (position.HasValue)
-            {
-                t.position = position.Value;
-            }
-            if (rotation.HasValue)
-            {
-                t.rotation = rotation.Value;
-            }
             clone.SyncHierarchy();
-            return original is GameObject ? clone : map[original];
+            return clone;
         }
 
         /// <summary>Copies a hierarchy; a template copy stays outside the scene, a scene copy is registered (but not yet woken).</summary>
@@ -82,7 +58,7 @@ namespace UnityEngine
         static GameObject CopyNode(GameObject s, Transform parent, Dictionary<Object, Object> map,
             List<KeyValuePair<Component, Component>> pairs, List<GameObject> made)
         {
-            GameObject d = new GameObject(s.name, true, null);
+            GameObject d = new GameObject(s.name, true);
             made.Add(d);
             if (s.m_Transform is RectTransform)
             {
@@ -90,7 +66,6 @@ namespace UnityEngine
             }
             d.m_ActiveSelf = s.m_ActiveSelf;
             d.tag = s.tag;
-            d.layer = s.layer;
             Transform st = s.m_Transform;
             Transform dt = d.m_Transform;
             dt.m_LocalPosition = st.m_LocalPosition;

@@ -13,8 +13,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<Component> s_Components = new List<Component>();
-        static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
-        static readonly HashSet<Object> s_Dying = new HashSet<Object>();
+        static readonly List<GameObject> s_DestroyQueue = new List<GameObject>();
         static bool s_Quit;
 
         /// <summary>Input and touch, at the start of a frame.</summary>
@@ -26,8 +25,6 @@ namespace UnityEngine
         /// <summary>Clearing one-frame input, at the end of a frame.</summary>
         public static event Action onAfterFrame;
         public static event Action onReset;
-        /// <summary>Raised for every exception thrown by a message, coroutine or hook (after it is logged).</summary>
-        public static event Action<Exception> onException;
 
         /// <summary>Live root objects of the scene in creation (sibling) order.</summary>
         public static IEnumerable<GameObject> rootObjects
@@ -44,16 +41,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Where Resources are read from: the Resources folder beside the running assembly unless set.</summary>
+        /// <summary>Where Resources are read from: the Resources folder beside the running assembly.</summary>
         public static string resourcesPath
         {
-            get { return s_ResourcesPath ?? System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
-            set { s_ResourcesPath = value; }
+            get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
-
-        static string s_ResourcesPath;
-
-        public static bool hasQuit { get { return s_Quit; } }
 
         /// <summary>Runs one frame.</summary>
         public static void Step()
@@ -72,11 +64,8 @@ namespace UnityEngine
             }
 
             float dt = Time.deltaTime;
-            if (dt > 0)
-            {
-                SendAll("FixedUpdate");
-                Raise(onFixedUpdate, dt);
-            }
+            SendAll("FixedUpdate");
+            Raise(onFixedUpdate, dt);
             SendAll("Update");
             foreach (Component c in s_Components.ToArray())
             {
@@ -129,10 +118,7 @@ namespace UnityEngine
             {
                 foreach (GameObject go in s_Roots.ToArray())
                 {
-                    if (!go.m_Destroyed)
-                    {
-                        DestroyNow(go);
-                    }
+                    DestroyNow(go);
                 }
             }
             foreach (GameObject go in s_Objects)
@@ -146,7 +132,6 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Roots.Clear();
             s_Components.Clear();
-            s_Dying.Clear();
             s_DestroyQueue.Clear();
             s_Quit = false;
             Time.ResetClock();
@@ -158,11 +143,6 @@ namespace UnityEngine
         internal static void ReportException(Exception e)
         {
             Debug.LogError(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
-            Action<Exception> h = onException;
-            if (h != null)
-            {
-                h(e);
-            }
         }
 
         static void SendAll(string message)
@@ -238,12 +218,6 @@ namespace UnityEngine
             s_Roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            int i = s_Roots.IndexOf(go);
-            return i < 0 ? 0 : i;
-        }
-
         internal static void SetRootIndex(GameObject go, int index)
         {
             if (s_Roots.Remove(go))
@@ -263,29 +237,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Components (or GameObjects) of the given type on active scene objects, in creation order.</summary>
-        internal static IEnumerable<T> FindObjects<T>(Type type, bool includeInactive) where T : Object
+        /// <summary>Components of the given type on active scene objects, in creation order.</summary>
+        internal static IEnumerable<T> FindObjects<T>() where T : Object
         {
-            if (type == typeof(GameObject))
-            {
-                foreach (GameObject go in AllObjects())
-                {
-                    if (includeInactive || go.activeInHierarchy)
-                    {
-                        yield return go as T;
-                    }
-                }
-                yield break;
-            }
             foreach (GameObject go in AllObjects())
             {
-                if (!includeInactive && !go.activeInHierarchy)
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
                 foreach (Component c in go.m_Components.ToArray())
                 {
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c) && c is T t)
+                    if (!c.m_Destroyed && c is T t)
                     {
                         yield return t;
                     }
@@ -293,71 +256,28 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj, double time = double.MinValue)
+        internal static void QueueDestroy(GameObject go)
         {
-            s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, time));
+            s_DestroyQueue.Add(go);
         }
 
         static void ProcessDestroyQueue()
         {
-            if (s_DestroyQueue.Count == 0)
+            GameObject[] due = s_DestroyQueue.ToArray();
+            s_DestroyQueue.Clear();
+            foreach (GameObject go in due)
             {
-                return;
-            }
-            double now = Time.s_Time;
-            List<KeyValuePair<Object, double>> due = new List<KeyValuePair<Object, double>>();
-            for (int i = 0; i < s_DestroyQueue.Count; i++)
-            {
-                if (s_DestroyQueue[i].Value <= now + 1e-5)
-                {
-                    due.Add(s_DestroyQueue[i]);
-                    s_DestroyQueue.RemoveAt(i);
-                    i--;
-                }
-            }
-            foreach (KeyValuePair<Object, double> kv in due)
-            {
-                if (!kv.Key.m_Destroyed)
-                {
-                    DestroyNow(kv.Key);
-                }
+                DestroyNow(go);
             }
         }
 
         /// <summary>Destroys at once: OnDisable then OnDestroy to every component below, children included.</summary>
-        internal static void DestroyNow(Object obj)
+        static void DestroyNow(GameObject go)
         {
-            if (obj.m_Destroyed || !s_Dying.Add(obj))
+            if (go.m_Destroyed)
             {
                 return;
             }
-            try
-            {
-                if (obj is GameObject go)
-                {
-                    DestroyGameObject(go);
-                }
-                else if (obj is Transform t)
-                {
-                    Debug.LogError("Destroying the transform component is not allowed (" + t.name + ")");
-                }
-                else if (obj is Component c)
-                {
-                    DestroyComponent(c);
-                }
-                else
-                {
-                    obj.m_Destroyed = true;
-                }
-            }
-            finally
-            {
-                s_Dying.Remove(obj);
-            }
-        }
-
-        static void DestroyGameObject(GameObject go)
-        {
             List<GameObject> all = new List<GameObject>();
             Collect(go, all);
             foreach (GameObject g in all)
@@ -411,29 +331,6 @@ namespace UnityEngine
             {
                 Collect(child.m_GameObject, all);
             }
-        }
-
-        static void DestroyComponent(Component c)
-        {
-            if (c is MonoBehaviour mb)
-            {
-                mb.StopAllCoroutines();
-            }
-            if (c.m_EnabledSent)
-            {
-                c.m_EnabledSent = false;
-                Lifecycle.Send(c, "OnDisable", null, false);
-            }
-            if (c.m_Awoken)
-            {
-                Lifecycle.Send(c, "OnDestroy", null, false);
-            }
-            c.m_Destroyed = true;
-            if (c.m_GameObject != null)
-            {
-                c.m_GameObject.m_Components.Remove(c);
-            }
-            s_Components.Remove(c);
         }
     }
 }

@@ -1,14 +1,10 @@
-// Stand-in for Unity's engine: the base Object (names, ids, Instantiate, Destroy, fake null).
-using System;
+// Stand-in for Unity's engine: the base Object (names, Instantiate, Destroy, fake null).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Object
     {
-        static int s_NextId;
-
-        int m_InstanceId = ++s_NextId;
         string m_Name = "";
         internal bool m_Destroyed;
 
@@ -16,19 +12,6 @@ namespace UnityEngine
         {
             get { return m_Name; }
             set { m_Name = value ?? ""; }
-        }
-
-        /// <summary>A copy of a plain asset (not a GameObject or Component) with its own id.</summary>
-        internal Object CloneAsset()
-        {
-            Object o = (Object)MemberwiseClone();
-            o.m_InstanceId = ++s_NextId;
-            return o;
-        }
-
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
         }
 
         internal static bool IsNull(Object o)
@@ -66,58 +49,23 @@ namespace UnityEngine
             return other == null && m_Destroyed;
         }
 
-        public override int GetHashCode()
+        public static GameObject Instantiate(GameObject original)
         {
-            return m_InstanceId;
+            return Cloner.Instantiate(original, null, false);
         }
 
-        public override string ToString()
+        public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            return m_Name + " (" + GetType().FullName + ")";
+            return Cloner.Instantiate(original, parent, false);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original, Transform parent, bool instantiateInWorldSpace)
         {
-            return (T)Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, position, rotation);
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace);
         }
 
         /// <summary>Destroys the object at the end of the current frame.</summary>
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
             if (IsNull(obj))
             {
@@ -126,37 +74,14 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            if (t <= 0)
-            {
-                Destroy(obj);
-                return;
-            }
-            Engine.QueueDestroy(obj, Time.time + t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            Engine.DestroyNow(obj);
-        }
-
-        /// <summary>There is one scene that never unloads, so this only marks the object.</summary>
+        /// <summary>There is one scene that never unloads, so there is nothing to do.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (T t in Engine.FindObjects<T>(typeof(T), false))
+            foreach (T t in Engine.FindObjects<T>())
             {
                 return t;
             }
@@ -165,30 +90,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return new List<T>(Engine.FindObjects<T>(typeof(T), false)).ToArray();
-        }
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            foreach (T t in Engine.FindObjects<T>(typeof(T), includeInactive))
-            {
-                return t;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            return new List<T>(Engine.FindObjects<T>(typeof(T), includeInactive)).ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindObjects<Object>(type, false))
-            {
-                return o;
-            }
-            return null;
+            return new List<T>(Engine.FindObjects<T>()).ToArray();
         }
     }
 }
