@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float unscaledDeltaTime { get { return s_DeltaTime; } }
         public static int frameCount { get { return s_FrameCount; } }
-        public static float fixedDeltaTime { get { return Engine.FrameStep; } }
 
         internal static void Advance(float step)
         {

@@ -87,10 +87,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return new List<T>(Engine.FindObjects<T>()).ToArray();
-        }
     }
 }
