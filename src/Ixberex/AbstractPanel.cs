@@ -17,12 +17,10 @@ namespace Ixberex
         private List<KeyValuePair<int, Run>> m_Events;
 
         internal UIMgr manager;
-        internal double sortKey;
-        internal long openSeq;
         /// <summary>Panels this one depends on; it closes when the last of them closes.</summary>
         internal List<AbstractPanel> owners;
-        /// <summary>Panels opened through OpenDependPanel, with the sorting order they asked for.</summary>
-        internal Dictionary<AbstractPanel, int> dependents;
+        /// <summary>Panels opened through OpenDependPanel.</summary>
+        internal List<AbstractPanel> dependents;
 
         /// <summary>
         /// This panel's id as an int.
@@ -112,7 +110,7 @@ namespace Ixberex
         /// <summary>
         /// Opens a panel tied to this one: it closes when this panel closes (a panel shared by
         /// several owners, like the mask, stays while any owner is open). A negative sortingOrder
-        /// puts it that many steps below this panel, zero or more above it.
+        /// puts it below this panel, zero or more above it.
         /// </summary>
         protected void OpenDependPanel<T>(T uiID, int sortingOrder = -1, object[] args = null) where T : IConvertible
         {
@@ -175,7 +173,7 @@ namespace Ixberex
             m_IsUIInited = false;
             m_Events = new List<KeyValuePair<int, Run>>();
             owners = new List<AbstractPanel>();
-            dependents = new Dictionary<AbstractPanel, int>();
+            dependents = new List<AbstractPanel>();
         }
 
         internal void InitUIOnce()
@@ -234,11 +232,6 @@ namespace Ixberex
 
         private void OnDestroy()
         {
-            if ((object)manager != null)
-            {
-                manager.ForgetPanel(this);
-            }
-            m_IsOpen = false;
             UnregisterEvents();
             BeforDestroy();
         }

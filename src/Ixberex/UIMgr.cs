@@ -12,18 +12,12 @@ namespace Ixberex
     /// </summary>
     public class UIMgr : TMonoSingleton<UIMgr>
     {
-        /// <summary>Sort key distance between panels opened on top, leaving room below each for its dependents.</summary>
-        private const double TopStep = 1000;
-        private const int MaxDependDepth = 32;
-
         private readonly Dictionary<int, string> m_PrefabNames = new Dictionary<int, string>
         {
             { (int)EngineUI.MaskPanel, "MyMaskPanel" },
         };
         private readonly Dictionary<int, AbstractPanel> m_Panels = new Dictionary<int, AbstractPanel>();
         private readonly List<AbstractPanel> m_OpenPanels = new List<AbstractPanel>();
-        private double m_TopKey;
-        private long m_OpenSeq;
 
         /// <summary>
         /// The open panels, bottom first.
@@ -45,7 +39,7 @@ namespace Ixberex
 
         /// <summary>
         /// Opens the panel on top of the others (or reopens it there); args reach its
-        /// OnPanelOpen, and listener gets the panel once it is open.
+        /// OnPanelOpen.
         /// </summary>
         public void OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener = null, params object[] args) where T : IConvertible
         {
@@ -62,17 +56,15 @@ namespace Ixberex
             }
             panel.owners.Clear();
 
+            m_OpenPanels.Remove(panel);
+            m_OpenPanels.Add(panel);
             Open(panel, args);
-            if (listener != null)
-            {
-                listener(panel);
-            }
         }
 
         public void ClosePanelAsUIID<T>(T uiID) where T : IConvertible
         {
             AbstractPanel panel;
-            if (m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel) && panel != null)
+            if (m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel))
             {
                 ClosePanel(panel);
             }
@@ -84,13 +76,16 @@ namespace Ixberex
         public AbstractPanel FindPanel<T>(T uiID) where T : IConvertible
         {
             AbstractPanel panel;
-            if (m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel) && panel != null && panel.isOpen)
+            if (m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel) && panel.isOpen)
             {
                 return panel;
             }
             return null;
         }
 
+        /// <summary>
+        /// A negative sortingOrder puts the panel just below its owner, else just above it.
+        /// </summary>
         internal void OpenDependPanel<T>(AbstractPanel owner, T uiID, int sortingOrder, object[] args) where T : IConvertible
         {
             AbstractPanel panel = GetOrCreatePanel(uiID);
@@ -99,16 +94,21 @@ namespace Ixberex
                 return;
             }
 
-            owner.dependents[panel] = sortingOrder;
-            panel.owners.Remove(owner);
-            panel.owners.Add(owner);
+            if (!owner.dependents.Contains(panel))
+            {
+                owner.dependents.Add(panel);
+                panel.owners.Add(owner);
+            }
+            m_OpenPanels.Remove(panel);
+            int index = m_OpenPanels.IndexOf(owner);
+            m_OpenPanels.Insert(index < 0 ? m_OpenPanels.Count : (sortingOrder < 0 ? index : index + 1), panel);
             Open(panel, args);
         }
 
         internal void CloseDependPanel<T>(AbstractPanel owner, T uiID) where T : IConvertible
         {
             AbstractPanel panel;
-            if (!m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel) || panel == null)
+            if (!m_Panels.TryGetValue(Convert.ToInt32(uiID), out panel))
             {
                 return;
             }
@@ -119,11 +119,6 @@ namespace Ixberex
             {
                 ClosePanel(panel);
             }
-            else if (panel.isOpen)
-            {
-                Place(panel, 0);
-                SortOpenPanels();
-            }
         }
 
         /// <summary>
@@ -131,7 +126,7 @@ namespace Ixberex
         /// </summary>
         internal void ClosePanel(AbstractPanel panel)
         {
-            if (panel == null || !panel.isOpen)
+            if (!panel.isOpen)
             {
                 return;
             }
@@ -144,57 +139,17 @@ namespace Ixberex
             panel.owners.Clear();
 
             panel.HandleClose();
-            if (panel != null)
-            {
-                panel.gameObject.SetActive(false);
-            }
+            panel.gameObject.SetActive(false);
 
-            List<AbstractPanel> dependents = new List<AbstractPanel>(panel.dependents.Keys);
+            List<AbstractPanel> dependents = new List<AbstractPanel>(panel.dependents);
             panel.dependents.Clear();
             foreach (AbstractPanel dependent in dependents)
             {
                 dependent.owners.Remove(panel);
-            }
-            foreach (AbstractPanel dependent in dependents)
-            {
                 if (dependent.owners.Count == 0)
                 {
                     ClosePanel(dependent);
                 }
-                else if (dependent.isOpen)
-                {
-                    Place(dependent, 0);
-                }
-            }
-            SortOpenPanels();
-        }
-
-        /// <summary>
-        /// A destroyed panel leaves the books without its hooks being called.
-        /// </summary>
-        internal void ForgetPanel(AbstractPanel panel)
-        {
-            m_OpenPanels.Remove(panel);
-            AbstractPanel kept;
-            if (m_Panels.TryGetValue(panel.uiID, out kept) && ReferenceEquals(kept, panel))
-            {
-                m_Panels.Remove(panel.uiID);
-            }
-            if (panel.owners != null)
-            {
-                foreach (AbstractPanel owner in panel.owners)
-                {
-                    owner.dependents.Remove(panel);
-                }
-                panel.owners.Clear();
-            }
-            if (panel.dependents != null)
-            {
-                foreach (AbstractPanel dependent in panel.dependents.Keys)
-                {
-                    dependent.owners.Remove(panel);
-                }
-                panel.dependents.Clear();
             }
         }
 
@@ -214,12 +169,7 @@ namespace Ixberex
             List<AbstractPanel> panels = new List<AbstractPanel>(m_OpenPanels);
             for (int i = panels.Count - 1; i >= 0; i--)
             {
-                AbstractPanel panel = panels[i];
-                if (panel == null || !panel.isOpen)
-                {
-                    continue;
-                }
-                if (panel.OnBackKeyDown() == BackKeyCodeResult.PROCESS_AND_BLOCK)
+                if (panels[i].isOpen && panels[i].OnBackKeyDown() == BackKeyCodeResult.PROCESS_AND_BLOCK)
                 {
                     return;
                 }
@@ -232,11 +182,7 @@ namespace Ixberex
             AbstractPanel panel;
             if (m_Panels.TryGetValue(id, out panel))
             {
-                if (panel != null)
-                {
-                    return panel;
-                }
-                m_Panels.Remove(id);
+                return panel;
             }
 
             string prefabName;
@@ -245,15 +191,8 @@ namespace Ixberex
                 prefabName = uiID.ToString();
             }
 
-            GameObject prefab = Resources.Load<GameObject>(prefabName);
-            if (prefab == null)
-            {
-                Log.e("UIMgr: no prefab " + prefabName);
-                return null;
-            }
-
-            GameObject obj = Instantiate(prefab);
-            obj.name = prefab.name;
+            GameObject obj = Instantiate(Resources.Load<GameObject>(prefabName));
+            obj.name = prefabName;
             panel = obj.GetComponent<AbstractPanel>();
             if (panel == null)
             {
@@ -270,70 +209,8 @@ namespace Ixberex
 
         private void Open(AbstractPanel panel, object[] args)
         {
-            panel.openSeq = ++m_OpenSeq;
-            if (!m_OpenPanels.Contains(panel))
-            {
-                m_OpenPanels.Add(panel);
-            }
-            Place(panel, 0);
-            SortOpenPanels();
-
             panel.gameObject.SetActive(true);
             panel.HandleOpen(args);
-        }
-
-        /// <summary>
-        /// Sets the panel's sort key: on top when nothing holds it, else by the sorting order its
-        /// top-most owner asked for; its dependents follow it.
-        /// </summary>
-        private void Place(AbstractPanel panel, int depth)
-        {
-            AbstractPanel topOwner = null;
-            foreach (AbstractPanel owner in panel.owners)
-            {
-                if (topOwner == null || Compare(owner, topOwner) > 0)
-                {
-                    topOwner = owner;
-                }
-            }
-
-            if (topOwner == null)
-            {
-                m_TopKey += TopStep;
-                panel.sortKey = m_TopKey;
-            }
-            else
-            {
-                int order;
-                if (!topOwner.dependents.TryGetValue(panel, out order))
-                {
-                    order = -1;
-                }
-                panel.sortKey = topOwner.sortKey + (order < 0 ? order : order + 0.5);
-            }
-
-            if (depth >= MaxDependDepth)
-            {
-                return;
-            }
-            foreach (AbstractPanel dependent in new List<AbstractPanel>(panel.dependents.Keys))
-            {
-                if (dependent.isOpen)
-                {
-                    Place(dependent, depth + 1);
-                }
-            }
-        }
-
-        private void SortOpenPanels()
-        {
-            m_OpenPanels.Sort(Compare);
-        }
-
-        private static int Compare(AbstractPanel a, AbstractPanel b)
-        {
-            int result = a.sortKey.CompareTo(b.sortKey);
-            return result != 0 ? result : a.openSeq.CompareTo(b.openSeq);
         }
     }
 }
