@@ -21,9 +21,6 @@ namespace Ixberex
 
         protected static T m_Data;
 
-        private static int s_AutoSaveTimer = -1;
-        private static Timer s_AutoSaveTimerOwner;
-
         public static T data
         {
             get
@@ -85,16 +82,8 @@ namespace Ixberex
 
             string path = filePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            string json = JsonSerializer.Serialize(m_Data, s_JsonOptions);
-            string tmpPath = path + ".tmp";
-            File.WriteAllText(tmpPath, json);
-            File.Move(tmpPath, path, true);
-
-            DataDirtyRecorder recorder = m_Data.GetDirtyRecorder();
-            if (recorder != null)
-            {
-                recorder.Clear();
-            }
+            File.WriteAllText(path, JsonSerializer.Serialize(m_Data, s_JsonOptions));
+            m_Data.GetDirtyRecorder().Clear();
         }
 
         /// <summary>
@@ -105,19 +94,12 @@ namespace Ixberex
         {
             Application.quitting -= OnApplicationQuitting;
             Application.quitting += OnApplicationQuitting;
-
-            // A timer of a destroyed Timer is gone, so a new one is posted then.
-            if (s_AutoSaveTimer > 0 && s_AutoSaveTimerOwner != null)
-            {
-                return;
-            }
-            s_AutoSaveTimerOwner = Timer.S;
-            s_AutoSaveTimer = s_AutoSaveTimerOwner.Post2Really(OnAutoSaveTick, AUTO_SAVE_INTERVAL, -1);
+            Timer.S.Post2Really(OnAutoSaveTick, AUTO_SAVE_INTERVAL, -1);
         }
 
         private static void OnAutoSaveTick(int tick)
         {
-            if (m_Data != null && m_Data.GetDirtyRecorder() != null && m_Data.GetDirtyRecorder().isDirty)
+            if (m_Data.GetDirtyRecorder().isDirty)
             {
                 Save();
             }
