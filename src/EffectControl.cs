@@ -124,12 +124,7 @@ namespace SydaTia.Game
             obj.transform.position = pos;
             obj.SetActive(true);
 
-            ParticleCtrller ctrl = obj.GetComponent<ParticleCtrller>();
-            if (ctrl == null)
-            {
-                ctrl = obj.AddComponent<ParticleCtrller>();
-            }
-            return ctrl;
+            return obj.AddMissingComponent<ParticleCtrller>();
         }
 
         #endregion

@@ -60,10 +60,6 @@ namespace UnityEngine
         {
             GameObject d = new GameObject(s.name, true);
             made.Add(d);
-            if (s.m_Transform is RectTransform)
-            {
-                d.ToRectTransform();
-            }
             d.m_ActiveSelf = s.m_ActiveSelf;
             d.tag = s.tag;
             Transform st = s.m_Transform;

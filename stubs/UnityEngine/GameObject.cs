@@ -95,10 +95,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(RectTransform))
-            {
-                return ToRectTransform();
-            }
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
                 return m_Transform;
@@ -129,34 +125,6 @@ namespace UnityEngine
             return t.m_GameObject.m_IsTemplate;
         }
 
-        internal RectTransform ToRectTransform()
-        {
-            if (m_Transform is RectTransform rt)
-            {
-                return rt;
-            }
-            Transform old = m_Transform;
-            rt = new RectTransform();
-            rt.m_GameObject = this;
-            rt.m_LocalPosition = old.m_LocalPosition;
-            rt.m_LocalRotation = old.m_LocalRotation;
-            rt.m_LocalScale = old.m_LocalScale;
-            rt.m_Parent = old.m_Parent;
-            rt.m_Children.AddRange(old.m_Children);
-            foreach (Transform child in rt.m_Children)
-            {
-                child.m_Parent = rt;
-            }
-            if (old.m_Parent != null)
-            {
-                int i = old.m_Parent.m_Children.IndexOf(old);
-                old.m_Parent.m_Children[i] = rt;
-            }
-            m_Components[m_Components.IndexOf(old)] = rt;
-            m_Transform = rt;
-            old.m_Destroyed = true;
-            return rt;
-        }
 
         public T GetComponent<T>()
         {

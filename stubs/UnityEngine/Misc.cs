@@ -177,53 +177,13 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
-    }
-
-    /// <summary>A curve through its keys, linear between them and flat beyond the ends; empty is 0 everywhere.</summary>
+    /// <summary>A curve with no keys (nothing here can give it any), flat at 0 as in Unity.</summary>
     [Serializable]
     public class AnimationCurve
     {
-        [SerializeField]
-        Keyframe[] m_Keys;
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            m_Keys = keys;
-            Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-        }
-
         public float Evaluate(float time)
         {
-            if (m_Keys == null || m_Keys.Length == 0)
-            {
-                return 0;
-            }
-            if (time <= m_Keys[0].time)
-            {
-                return m_Keys[0].value;
-            }
-            for (int i = 1; i < m_Keys.Length; i++)
-            {
-                Keyframe a = m_Keys[i - 1];
-                Keyframe b = m_Keys[i];
-                if (time <= b.time)
-                {
-                    float span = b.time - a.time;
-                    return span <= 0 ? b.value : a.value + (b.value - a.value) * (time - a.time) / span;
-                }
-            }
-            return m_Keys[m_Keys.Length - 1].value;
+            return 0;
         }
     }
 }

@@ -269,17 +269,13 @@ namespace UnityEngine
             {
                 return t;
             }
-            GameObject go = NewChild(parent, name, false);
+            GameObject go = NewChild(parent, name);
             return go.m_Transform;
         }
 
-        static GameObject NewChild(Transform parent, string name, bool rect)
+        static GameObject NewChild(Transform parent, string name)
         {
             GameObject go = new GameObject(name, true);
-            if (rect || parent is RectTransform)
-            {
-                go.ToRectTransform();
-            }
             go.m_Transform.SetParentCore(parent, false);
             return go;
         }
@@ -355,28 +351,15 @@ namespace UnityEngine
             Debug.LogWarning("Prefabs.txt line " + e.line + ": no serialized field " + tok.Substring(0, tok.IndexOf('=')) + " on " + e.name);
         }
 
-        /// <summary>Values that belong to the object itself: active, tag, localPosition, localEulerAngles, localScale.</summary>
+        /// <summary>The value that belongs to the object itself: active.</summary>
         static bool SetObjectProperty(GameObject go, string name, string value, GameObject root, Entry e)
         {
-            switch (name)
+            if (name != "active")
             {
-                case "active":
-                    go.m_ActiveSelf = (bool)ParseValue(value, typeof(bool), root, e);
-                    return true;
-                case "tag":
-                    go.tag = value;
-                    return true;
-                case "localPosition":
-                    go.m_Transform.m_LocalPosition = (Vector3)ParseValue(value, typeof(Vector3), root, e);
-                    return true;
-                case "localEulerAngles":
-                    go.m_Transform.m_LocalRotation = Quaternion.Euler((Vector3)ParseValue(value, typeof(Vector3), root, e));
-                    return true;
-                case "localScale":
-                    go.m_Transform.m_LocalScale = (Vector3)ParseValue(value, typeof(Vector3), root, e);
-                    return true;
+                return false;
             }
-            return false;
+            go.m_ActiveSelf = (bool)ParseValue(value, typeof(bool), root, e);
+            return true;
         }
 
         static bool IsOfTypeName(Type t, string name)
@@ -419,8 +402,7 @@ namespace UnityEngine
                     {
                         inner = inner.Substring(1, inner.Length - 2);
                     }
-                    string sep = elem.IsValueType && !elem.IsPrimitive && !elem.IsEnum ? ";" : ",";
-                    foreach (string part in inner.Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries))
+                    foreach (string part in inner.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         items.Add(ParseValue(part.Trim(), elem, root, e));
                     }
@@ -464,30 +446,10 @@ namespace UnityEngine
                 {
                     return Convert.ChangeType(double.Parse(value, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture);
                 }
-                if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion))
+                if (type == typeof(Vector3))
                 {
                     float[] f = Floats(value);
-                    float at(int i, float d) => i < f.Length ? f[i] : d;
-                    if (type == typeof(Vector2))
-                    {
-                        return new Vector2(at(0, 0), at(1, 0));
-                    }
-                    if (type == typeof(Color))
-                    {
-                        return new Color(at(0, 0), at(1, 0), at(2, 0), at(3, 1));
-                    }
-                    Vector3 v = new Vector3(at(0, 0), at(1, 0), at(2, 0));
-                    return type == typeof(Vector3) ? (object)v : Quaternion.Euler(v);
-                }
-                if (type == typeof(AnimationCurve))
-                {
-                    List<Keyframe> keys = new List<Keyframe>();
-                    foreach (string pair in value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        float[] f = Floats(pair.Replace(':', ','));
-                        keys.Add(new Keyframe(f[0], f[1]));
-                    }
-                    return new AnimationCurve(keys.ToArray());
+                    return new Vector3(f[0], f[1], f[2]);
                 }
                 if (typeof(Object).IsAssignableFrom(type))
                 {
@@ -602,7 +564,7 @@ namespace UnityEngine
                     Component found = child.GetComponent(type);
                     return found != null ? found : child.AddComponent(type);
                 }
-                child = NewChild(owner.m_Transform, name, type == typeof(RectTransform));
+                child = NewChild(owner.m_Transform, name);
                 if (type == typeof(GameObject))
                 {
                     return child;
