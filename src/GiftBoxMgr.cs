@@ -47,8 +47,7 @@ namespace SydaTia.Game
         public bool IsGiftLeft()
         {
             StartTimer();
-            GiftData data = GetGiftData();
-            return data != null && IsGiftLeft(data);
+            return giftData.giftCount <= Define.GIFT_COUNT;
         }
 
         /// <summary>
@@ -56,20 +55,14 @@ namespace SydaTia.Game
         /// </summary>
         public void ResetTime()
         {
-            GiftData data = GetGiftData();
-            if (data != null)
-            {
-                data.ResetTime();
-            }
+            giftData.ResetTime();
             StartTimer();
             OnTick(0);
         }
 
         private void StartTimer()
         {
-            // The timer object may have been destroyed (tests reset the engine), so a dead one
-            // is replaced too.
-            if (m_Timer != null || MonoSingleton.isApplicationQuit)
+            if (m_Timer != null)
             {
                 return;
             }
@@ -92,9 +85,8 @@ namespace SydaTia.Game
 
         private int CalcLeftTimeSec()
         {
-            GiftData data = GetGiftData();
             long stamp;
-            if (data == null || !long.TryParse(data.createTimestamp, out stamp))
+            if (!long.TryParse(giftData.createTimestamp, out stamp))
             {
                 return Define.GIFT_TIME;
             }
@@ -104,23 +96,13 @@ namespace SydaTia.Game
 
         private bool CalcGiftState()
         {
-            GiftData data = GetGiftData();
-            if (data == null || string.IsNullOrEmpty(data.createTimestamp))
-            {
-                return false;
-            }
-            return IsGiftLeft(data) && CalcLeftTimeSec() <= 0;
+            return !string.IsNullOrEmpty(giftData.createTimestamp) && giftData.giftCount <= Define.GIFT_COUNT
+                && CalcLeftTimeSec() <= 0;
         }
 
-        private static bool IsGiftLeft(GiftData data)
+        private static GiftData giftData
         {
-            return data.giftCount <= Define.GIFT_COUNT;
-        }
-
-        private static GiftData GetGiftData()
-        {
-            GameData gameData = DataClassHandler<GameData>.data;
-            return gameData == null ? null : gameData.giftData;
+            get { return DataClassHandler<GameData>.data.giftData; }
         }
     }
 }
