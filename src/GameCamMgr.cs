@@ -18,8 +18,6 @@ namespace SydaTia.Game
         private Vector3 m_BasePos;
         private Vector3 m_ShakeOffset;
 
-        public Transform targeter { get { return m_Targeter; } }
-
         public override void OnSingletonInit()
         {
             base.OnSingletonInit();

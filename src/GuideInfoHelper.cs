@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Ixberex;
 using UnityEngine;
 
 namespace SydaTia.Game
@@ -19,10 +18,6 @@ namespace SydaTia.Game
 
         public static GuideInfo GetGuideInfo(string levelPrefabName)
         {
-            if (string.IsNullOrEmpty(levelPrefabName))
-            {
-                return null;
-            }
             GuideInfo info;
             return GetDic().TryGetValue(levelPrefabName, out info) ? info : null;
         }
@@ -32,10 +27,6 @@ namespace SydaTia.Game
         /// </summary>
         public static void SaveGuideInfo(string levelPrefabName, GuideInfo info)
         {
-            if (string.IsNullOrEmpty(levelPrefabName) || info == null)
-            {
-                return;
-            }
             GetDic()[levelPrefabName] = info;
 
             var sb = new StringBuilder();
@@ -43,16 +34,7 @@ namespace SydaTia.Game
             {
                 sb.Append(pair.Key).Append('\t').Append(pair.Value.Position1).Append('\t').Append(pair.Value.Position2).Append('\n');
             }
-            try
-            {
-                string path = Path.Combine(AppContext.BaseDirectory, "Resources", FILE_NAME + ".txt");
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllText(path, sb.ToString());
-            }
-            catch (Exception e)
-            {
-                Log.w("GuideInfo not saved: " + e.Message);
-            }
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "Resources", FILE_NAME + ".txt"), sb.ToString());
         }
 
         private static Dictionary<string, GuideInfo> GetDic()
@@ -64,12 +46,7 @@ namespace SydaTia.Game
             // Names are matched without case, as resource names are.
             m_DicGuideInfo = new Dictionary<string, GuideInfo>(StringComparer.OrdinalIgnoreCase);
 
-            TextAsset asset = Resources.Load<TextAsset>(FILE_NAME);
-            if (asset == null)
-            {
-                return m_DicGuideInfo;
-            }
-            string[] lines = asset.text.Split('\n');
+            string[] lines = Resources.Load<TextAsset>(FILE_NAME).text.Split('\n');
             for (int i = 0; i < lines.Length; ++i)
             {
                 string[] cells = lines[i].Trim('\r').Split('\t');

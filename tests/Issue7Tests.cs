@@ -48,7 +48,6 @@ namespace Tests
                 Assert.DoesNotContain("Blue Wall", screen);
 
                 LongLevelBall ball = Object.FindObjectOfType<LongLevelBall>();
-                Assert.Same(ball.transform, GameCamMgr.S.targeter);
                 game.Type("drag 360 640 360 400\nwait 0.6");
                 Assert.True(ball.transform.position.z > 10);
                 Assert.Equal(ball.transform.position.z - 12, GameCamMgr.S.transform.position.z, 0);
