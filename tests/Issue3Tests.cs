@@ -20,9 +20,9 @@ namespace Tests
         {
             Vector3 from = UnityEngine.Object.FindObjectOfType<BallBase>().transform.position;
             Vector3 to = LevelMgr.S.levelRecorder.holeInitPos;
-            Vector2 d = new Vector2(to.x - from.x, to.z - from.z).normalized * 1.25f;
+            Vector3 d = new Vector3(to.x - from.x, to.z - from.z, 0).normalized;
             return string.Format(CultureInfo.InvariantCulture, "drag 360 640 {0:0.##} {1:0.##}\nwait 3",
-                360 - d.x * Screen.width * 0.15f, 640 - d.y * Screen.height * 0.15f);
+                360 - d.x * 1.25f * Screen.width * 0.15f, 640 - d.y * 1.25f * Screen.height * 0.15f);
         }
 
         /// <summary>The five progress toggles as the screen lists them, the first on ones on.</summary>

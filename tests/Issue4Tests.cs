@@ -31,7 +31,7 @@ namespace Tests
         static TDWheel StoppedSlot()
         {
             float z = CommandInterpreter.Find("WheelPanel/m_BgTrans").transform.localEulerAngles.z;
-            int id = ((int)Mathf.Round((337.5f - z) / 45f) % 8 + 8) % 8;
+            int id = ((int)System.Math.Round((337.5f - z) / 45f) % 8 + 8) % 8;
             return TDWheelTable.GetData(id);
         }
 
