@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: rigid bodies, sphere and box colliders and the contact messages (no real physics engine).
+// Stand-in for Unity's engine: rigid bodies, sphere colliders and the contact messages (no real physics engine).
 using System;
 using System.Collections.Generic;
 
@@ -165,11 +165,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool isBox
-        {
-            get { return this is BoxCollider; }
-        }
-
         internal float worldRadius
         {
             get
@@ -183,7 +178,7 @@ namespace UnityEngine
         /// Whether a sphere (c, r) overlaps this collider; normal points from this collider toward
         /// the sphere, depth is how far the sphere must move along it to be clear.
         /// </summary>
-        internal virtual bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
+        internal bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
         {
             var own = transform.position;
             var ownRadius = worldRadius;
@@ -193,63 +188,6 @@ namespace UnityEngine
             depth = r + ownRadius - dist;
             point = own + normal * (ownRadius - depth * 0.5f);
             return depth > 0;
-        }
-    }
-
-    public class SphereCollider : Collider
-    {
-    }
-
-    /// <summary>A box of size (local units) around the transform's position, turned and scaled with it.</summary>
-    public class BoxCollider : Collider
-    {
-        [SerializeField]
-        private Vector3 m_Size = Vector3.one;
-
-        /// <summary>The point of the box nearest to position (position itself when inside).</summary>
-        private Vector3 ClosestPoint(Vector3 position)
-        {
-            var local = transform.InverseTransformPoint(position);
-            var h = m_Size * 0.5f;
-            local.x = Mathf.Clamp(local.x, -h.x, h.x);
-            local.y = Mathf.Clamp(local.y, -h.y, h.y);
-            local.z = Mathf.Clamp(local.z, -h.z, h.z);
-            return transform.TransformPoint(local);
-        }
-
-        internal override bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
-        {
-            var local = transform.InverseTransformPoint(c);
-            var h = m_Size * 0.5f;
-            var inside = Mathf.Abs(local.x) <= h.x && Mathf.Abs(local.y) <= h.y && Mathf.Abs(local.z) <= h.z;
-            if (!inside)
-            {
-                point = ClosestPoint(c);
-                var d = c - point;
-                var dist = d.magnitude;
-                normal = dist > 1e-5f ? d / dist : Vector3.up;
-                depth = r - dist;
-                return depth > 0;
-            }
-
-            // The centre is inside: leave through the nearest face.
-            var s = transform.lossyScale;
-            var gaps = new[]
-            {
-                (h.x - Mathf.Abs(local.x)) * Mathf.Abs(s.x),
-                (h.y - Mathf.Abs(local.y)) * Mathf.Abs(s.y),
-                (h.z - Mathf.Abs(local.z)) * Mathf.Abs(s.z),
-            };
-            var axis = 0;
-            if (gaps[1] < gaps[axis]) axis = 1;
-            if (gaps[2] < gaps[axis]) axis = 2;
-            var dir = axis == 0 ? new Vector3(local.x >= 0 ? 1 : -1, 0, 0)
-                : axis == 1 ? new Vector3(0, local.y >= 0 ? 1 : -1, 0)
-                : new Vector3(0, 0, local.z >= 0 ? 1 : -1);
-            normal = (transform.TransformPoint(dir) - transform.position).normalized;
-            depth = gaps[axis] + r;
-            point = c + normal * gaps[axis];
-            return true;
         }
     }
 
@@ -465,16 +403,13 @@ namespace UnityEngine
         private static bool Overlap(Collider a, Collider b, out Contact contact)
         {
             contact = default(Contact);
-            // Boxes are static walls, which never meet, so one of the two is a sphere. It is tested
-            // against the other collider; the normal must point from b to a.
-            var sphere = a.isBox ? b : a;
-            var other = a.isBox ? a : b;
+            // The normal points from b to a.
             Vector3 point, normal;
             float depth;
-            if (!other.SphereContact(sphere.transform.position, sphere.worldRadius, out point, out normal, out depth))
+            if (!b.SphereContact(a.transform.position, a.worldRadius, out point, out normal, out depth))
                 return false;
             contact.point = point;
-            contact.normal = sphere == a ? normal : normal * -1;
+            contact.normal = normal;
             contact.depth = depth;
             return true;
         }

@@ -220,13 +220,13 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
             return m_Parent != null ? m_Parent.TransformPoint(v) : v;
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = m_Parent != null ? m_Parent.InverseTransformPoint(p) : p;
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition);
