@@ -16,10 +16,7 @@ namespace SydaTia.Game
         private static IEnumerator DelayCall(Action action, float delay)
         {
             yield return new WaitForSeconds(delay);
-            if (action != null)
-            {
-                action();
-            }
+            action();
         }
 
         /// <summary>
@@ -51,8 +48,7 @@ namespace SydaTia.Game
 
         public static bool IsRewardReady(string name)
         {
-            var ad = AdsMgr.S.GetAdInterface(name);
-            return ad != null && ad.isAdReady;
+            return AdsMgr.S.GetAdInterface(name).isAdReady;
         }
 
         public static void ShareGame()

@@ -39,10 +39,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// giftCount counts the boxes stamped so far, the first lottery visit stamping box 1 and
-        /// each grant stamping the next (GiftData.ResetTime adds one on every stamp). So the box
-        /// waiting now is box number giftCount, and it is one of the GIFT_COUNT boxes while
-        /// giftCount is at most GIFT_COUNT; "below" would drop the last box.
+        /// giftCount numbers the box stamped last (the first lottery visit stamps box 1), so a
+        /// box is left while it is at most GIFT_COUNT.
         /// </summary>
         public bool IsGiftLeft()
         {

@@ -50,7 +50,7 @@ namespace SydaTia.Game
             for (int i = 0; i < lines.Length; ++i)
             {
                 string[] cells = lines[i].Trim('\r').Split('\t');
-                if (cells.Length < 3 || string.IsNullOrEmpty(cells[0]) || cells[0].StartsWith("#"))
+                if (cells.Length < 3)
                 {
                     continue;
                 }

@@ -15,11 +15,13 @@ namespace SydaTia.Game
 	/// </summary>
 	public class LevelMgr : TSingleton<LevelMgr>
 	{
-		// BingoChecker compares this with the stage index (0 to 4) at the hit. 4, the chapter's last
-		// stage (Define.SUBLEVELCOUNTS - 1), is the one the code supports: its hit ends grade 0's
-		// hinted stages (ExtraGuide runs to stage 4) and the chapter, and raises the grade, which
-		// GamingPanel's hooray ("Effect_Levelup") marks.
-		public static class LevelProgress { public const int EZ_Tutorial_Finished = 4; }
+		// Compared with the stage index at a hit: stage 4, the last, ends grade 0's hinted stages
+		// and the chapter, which the hooray marks.
+		public static class LevelProgress
+		{
+			public const int EZ_Tutorial_Finished = 4;
+		}
+
 		private int m_Process;
 		private int m_Health;
 		private List<LevelComponent> m_Componments = new List<LevelComponent>();

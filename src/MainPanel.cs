@@ -42,7 +42,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// The back key that the panels above passed on is handed to the top one as OnManagedBack
-        /// with its id (ShopPanel closes on it).
+        /// with its id (ShopPanel and SettingPanel close on it).
         /// </summary>
         public override BackKeyCodeResult OnBackKeyDown()
         {

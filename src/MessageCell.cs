@@ -39,7 +39,7 @@ namespace SydaTia.Game
         /// </summary>
         public void SetRewardInfo(RewardInfo info)
         {
-            if (info == null || info.isGranted || m_RewardInfos.Contains(info))
+            if (info.isGranted || m_RewardInfos.Contains(info))
             {
                 return;
             }

@@ -14,11 +14,6 @@ namespace SydaTia.Game
         [SerializeField] private Button m_BtnRevive;
         [SerializeField] private Button m_BtnClose;
 
-        /// <summary>
-        /// One revive per open, whatever the ad calls back.
-        /// </summary>
-        private bool m_Revived;
-
         protected override void OnUIInit()
         {
             base.OnUIInit();
@@ -29,7 +24,6 @@ namespace SydaTia.Game
         protected override void OnPanelOpen(params object[] args)
         {
             base.OnPanelOpen(args);
-            m_Revived = false;
             this.OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
             m_TxtTips.text = "The balls are used up.";
         }
@@ -69,23 +63,19 @@ namespace SydaTia.Game
 
         private void OnAdFinishedEvent(bool isShowSuccess, bool isRewardSuccess, string rewardID)
         {
-            if (!isShowSuccess || !isRewardSuccess || m_Revived)
+            if (!isShowSuccess || !isRewardSuccess)
             {
                 return;
             }
-            m_Revived = true;
 
-            // The ball rests at its last stop: it records that spot, and the cannon is put there
-            // now. Left to the next Reset, the point would pull the cannon back after the next shot.
+            // The revive point is where the ball rests; the cannon moves there now, and the point
+            // is cleared so the next shot's reset does not move it back.
             EventSystem.S.Send(EventID.OnReviveInGiftsLevel);
             TSingleton<LevelMgr>.S.SupplyHealth(Define.LEVEL_LONG_LEVEL_HEALTH);
 
             LongLevelBall ball = Object.FindObjectOfType<LongLevelBall>();
-            if (ball != null)
-            {
-                ball.UpdatePos(LongLevelBall.revivePoint);
-                ball.ShowLife(true, false);
-            }
+            ball.UpdatePos(LongLevelBall.revivePoint);
+            ball.ShowLife(true, false);
             LongLevelBall.revivePoint = Vector3.zero;
             HideSelfWithAnim();
         }

@@ -6,11 +6,8 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// A week of seven sign-in cells, kept in PlayerPrefs as the last signed cell and the date it
-    /// was signed. Each new day offers the cell after the last signed one, and after the seventh
-    /// the first again.
-    /// A skipped day neither loses the week nor is made up: the next sign simply takes the next
-    /// cell. SignRewardPrefeb reckons the coming day as lastSignIndex + 1 whenever today is
-    /// signed, with no notion of a broken streak, and SignPanel offers only that one cell.
+    /// was signed. Each new day offers the cell after the last signed one, after the seventh the
+    /// first again; a skipped day changes nothing, as SignRewardPrefeb reckons the coming day.
     /// </summary>
     public class WeekSignState
     {

@@ -58,10 +58,7 @@ namespace SydaTia.Game
                 {
                     for (int i = 0; i < m_HiddenChildren.Count; ++i)
                     {
-                        if (m_HiddenChildren[i] != null)
-                        {
-                            m_HiddenChildren[i].SetActive(true);
-                        }
+                        m_HiddenChildren[i].SetActive(true);
                     }
                     m_HiddenChildren.Clear();
                 }

@@ -65,14 +65,7 @@ namespace Ixberex
 
         public void CloseSelfPanel()
         {
-            if (manager != null)
-            {
-                manager.ClosePanel(this);
-            }
-            else
-            {
-                gameObject.SetActive(false);
-            }
+            manager.ClosePanel(this);
         }
 
         public Sprite FindSprite(string name)
@@ -86,15 +79,6 @@ namespace Ixberex
         /// </summary>
         public void RegisterEvent<T>(T key, Run fun) where T : IConvertible
         {
-            if (fun == null)
-            {
-                return;
-            }
-            if (m_Events == null)
-            {
-                m_Events = new List<KeyValuePair<int, Run>>();
-            }
-
             int id = Convert.ToInt32(key);
             foreach (KeyValuePair<int, Run> pair in m_Events)
             {

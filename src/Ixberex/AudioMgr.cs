@@ -51,7 +51,7 @@ namespace Ixberex
         /// </summary>
         public void PlaySound(string name, bool loop = false)
         {
-            if (!isSoundEnable || string.IsNullOrEmpty(name))
+            if (!isSoundEnable)
             {
                 return;
             }

@@ -11,16 +11,11 @@ namespace Ixberex
         private readonly System.Numerics.BigInteger m_Value;
 
         /// <summary>
-        /// Parses decimal digits with an optional sign. Null, empty or malformed text gives 0.
+        /// Parses decimal digits with an optional sign.
         /// </summary>
         public BigInteger(string value)
         {
-            System.Numerics.BigInteger parsed;
-            if (!string.IsNullOrEmpty(value) &&
-                System.Numerics.BigInteger.TryParse(value.Trim(), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out parsed))
-            {
-                m_Value = parsed;
-            }
+            m_Value = System.Numerics.BigInteger.Parse(value, CultureInfo.InvariantCulture);
         }
 
         public BigInteger(long value)

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text.Json;
 using UnityEngine;
@@ -38,9 +37,8 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Reads the save file; with no file, or one that cannot be read, starts a new save
-        /// (InitWithEmptyData). Either way OnDataLoadFinish runs after, so the parts get their
-        /// recorders.
+        /// Reads the save file; with no file, starts a new save (InitWithEmptyData). Either way
+        /// OnDataLoadFinish runs after, so the parts get their recorders.
         /// </summary>
         public static void Load()
         {
@@ -50,11 +48,6 @@ namespace Ixberex
             {
                 loaded = new T();
                 loaded.InitWithEmptyData();
-            }
-
-            if (loaded.GetDirtyRecorder() == null)
-            {
-                loaded.SetDirtyRecorder(new DataDirtyRecorder());
             }
 
             m_Data = loaded;
@@ -75,11 +68,6 @@ namespace Ixberex
         /// </summary>
         public static void Save()
         {
-            if (m_Data == null)
-            {
-                return;
-            }
-
             string path = filePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonSerializer.Serialize(m_Data, s_JsonOptions));
@@ -118,15 +106,7 @@ namespace Ixberex
                 return null;
             }
 
-            try
-            {
-                return JsonSerializer.Deserialize<T>(File.ReadAllText(path), s_JsonOptions);
-            }
-            catch (Exception e)
-            {
-                Debug.LogWarning(string.Format("Save file {0} unreadable, starting a new one: {1}", path, e.Message));
-                return null;
-            }
+            return JsonSerializer.Deserialize<T>(File.ReadAllText(path), s_JsonOptions);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// The current cell as an int; 0 when empty. A decimal value is truncated.
+        /// The current cell as an int; 0 when empty.
         /// </summary>
         public int ReadInt()
         {
@@ -108,21 +108,7 @@ namespace Ixberex
             {
                 return 0;
             }
-
-            int value;
-            if (int.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-            {
-                return value;
-            }
-
-            double number;
-            if (double.TryParse(cell, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-            {
-                return (int)number;
-            }
-
-            Log.e(string.Format("DataStreamReader: '{0}' is not an int (row {1}, column {2})", cell, m_Row + 1, m_Column));
-            return 0;
+            return int.Parse(cell, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -135,15 +121,7 @@ namespace Ixberex
             {
                 return 0;
             }
-
-            float value;
-            if (float.TryParse(cell, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-            {
-                return value;
-            }
-
-            Log.e(string.Format("DataStreamReader: '{0}' is not a float (row {1}, column {2})", cell, m_Row + 1, m_Column));
-            return 0;
+            return float.Parse(cell, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

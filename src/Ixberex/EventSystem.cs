@@ -21,11 +21,6 @@ namespace Ixberex
 
         public void Register<T>(T key, Run fun) where T : IConvertible
         {
-            if (fun == null)
-            {
-                return;
-            }
-
             int id = ToKey(key);
             List<Entry> list;
             if (!m_Handlers.TryGetValue(id, out list))
@@ -39,7 +34,7 @@ namespace Ixberex
         public void UnRegister<T>(T key, Run fun) where T : IConvertible
         {
             List<Entry> list;
-            if (fun == null || !m_Handlers.TryGetValue(ToKey(key), out list))
+            if (!m_Handlers.TryGetValue(ToKey(key), out list))
             {
                 return;
             }

@@ -10,10 +10,6 @@ namespace Ixberex
     {
         public void Recycle(GameObject obj)
         {
-            if (obj == null)
-            {
-                return;
-            }
             Object.Destroy(obj);
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Ixberex
 {
@@ -12,29 +11,17 @@ namespace Ixberex
         private readonly Dictionary<string, IBaseHandler> m_Handlers = new Dictionary<string, IBaseHandler>();
 
         /// <summary>
-        /// The handler whose class is named name (short or full name), null if there is none.
+        /// The handler whose class is named name.
         /// </summary>
         public IBaseHandler GetHandlerByName(string name)
         {
-            if (string.IsNullOrEmpty(name))
-            {
-                return null;
-            }
-
             IBaseHandler handler;
             if (m_Handlers.TryGetValue(name, out handler))
             {
                 return handler;
             }
 
-            Type type = FindHandlerType(name);
-            if (type == null)
-            {
-                Debug.LogError("No handler class named " + name);
-                return null;
-            }
-
-            handler = (IBaseHandler)Activator.CreateInstance(type);
+            handler = (IBaseHandler)Activator.CreateInstance(FindHandlerType(name));
             m_Handlers.Add(name, handler);
             return handler;
         }
@@ -44,7 +31,7 @@ namespace Ixberex
             foreach (Type type in typeof(IBaseHandler).Assembly.GetTypes())
             {
                 if (!type.IsAbstract && typeof(IBaseHandler).IsAssignableFrom(type)
-                    && (type.Name == name || type.FullName == name))
+                    && type.Name == name)
                 {
                     return type;
                 }

@@ -12,23 +12,11 @@ namespace Ixberex
     public static class Helper
     {
         /// <summary>
-        /// "RRGGBB" or "RRGGBBAA" (a leading '#' is allowed) to a Color; alpha is 1 when absent.
-        /// Text of another length or with non-hex digits logs an error and gives white.
+        /// "RRGGBBAA" (eight hex digits) to a Color.
         /// </summary>
         public static Color String2ColorHex(string hex)
         {
-            string s = hex == null ? string.Empty : hex.Trim().TrimStart('#');
-            uint value;
-            if ((s.Length != 6 && s.Length != 8) ||
-                !uint.TryParse(s, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out value))
-            {
-                Log.e("Invalid color hex: " + hex);
-                return Color.white;
-            }
-            if (s.Length == 6)
-            {
-                value = (value << 8) | 0xFF;
-            }
+            uint value = uint.Parse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture);
             return new Color(((value >> 24) & 0xFF) / 255f, ((value >> 16) & 0xFF) / 255f,
                 ((value >> 8) & 0xFF) / 255f, (value & 0xFF) / 255f);
         }

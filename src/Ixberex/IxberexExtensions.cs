@@ -6,8 +6,6 @@ namespace Ixberex
 {
     public static class IxberexExtensions
     {
-        private const float SCROLL_STEP = 1.0f / 30;
-
         /// <summary>
         /// The T component of go, added first if missing.
         /// </summary>
@@ -42,30 +40,11 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Moves the vertical scroll position to value over duration seconds (at once when
-        /// duration is not positive).
+        /// Sets the vertical scroll position to value at once (duration is not animated).
         /// </summary>
         public static void DoScrollVertical(this ScrollRect sr, float value, float duration)
         {
-            if (duration <= 0)
-            {
-                sr.verticalNormalizedPosition = value;
-                return;
-            }
-
-            float from = sr.verticalNormalizedPosition;
-            int steps = Math.Max(1, (int)Math.Ceiling(duration / SCROLL_STEP));
-            int timerId = -1;
-            timerId = Timer.S.Post2Really(tick =>
-            {
-                if (sr == null)
-                {
-                    Timer.S.Cancel(timerId);
-                    return;
-                }
-                float k = Math.Min(1f, (float)tick / steps);
-                sr.verticalNormalizedPosition = from + (value - from) * k;
-            }, duration / steps, steps);
+            sr.verticalNormalizedPosition = value;
         }
     }
 }

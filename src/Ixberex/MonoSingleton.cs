@@ -11,7 +11,7 @@ namespace Ixberex
 
         static MonoSingleton()
         {
-            HookQuit();
+            Application.quitting += OnApplicationQuitting;
         }
 
         /// <summary>
@@ -23,15 +23,6 @@ namespace Ixberex
             {
                 return s_IsApplicationQuit;
             }
-        }
-
-        /// <summary>
-        /// Subscribes once to Application.quitting (safe to call repeatedly).
-        /// </summary>
-        protected static void HookQuit()
-        {
-            Application.quitting -= OnApplicationQuitting;
-            Application.quitting += OnApplicationQuitting;
         }
 
         private static void OnApplicationQuitting()

@@ -7,14 +7,10 @@ namespace Ixberex
         private static readonly Random m_Random = new Random();
 
         /// <summary>
-        /// A random int in [min, max); min when max is not above min.
+        /// A random int in [min, max); min when max equals min.
         /// </summary>
         public static int Range(int min, int max)
         {
-            if (max <= min)
-            {
-                return min;
-            }
             return m_Random.Next(min, max);
         }
 

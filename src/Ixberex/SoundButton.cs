@@ -4,17 +4,14 @@ namespace Ixberex
 {
     public class SoundButton : MonoBehaviour
     {
-        private const string FALLBACK_CLICK_SOUND = "sfx_button";
-
         /// <summary>
-        /// The const table's default button sound, or "sfx_button" when the table has no row.
+        /// The const table's default button sound.
         /// </summary>
         public static string defaultClickSound
         {
             get
             {
-                string sound = TDConstTable.QueryString(ConstType.SOUND_DEFAULT_BUTTON);
-                return string.IsNullOrEmpty(sound) ? FALLBACK_CLICK_SOUND : sound;
+                return TDConstTable.QueryString(ConstType.SOUND_DEFAULT_BUTTON);
             }
         }
     }

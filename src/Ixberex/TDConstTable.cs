@@ -58,13 +58,10 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// The value for key, loading the table first if no one has; "" with a warning when the
-        /// key has no row.
+        /// The value for key; "" with a warning when the key has no row.
         /// </summary>
         public static string QueryString(ConstType key)
         {
-            m_MetaData.Load();
-
             string value;
             if (m_DataCache.TryGetValue(key.ToString(), out value))
             {

@@ -19,8 +19,7 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Reads the table's file and parses it, once per process: later calls do nothing. A
-        /// missing file logs an error and leaves the table empty (and not loaded).
+        /// Reads the table's file and parses it, once per process: later calls do nothing.
         /// </summary>
         public void Load()
         {
@@ -29,15 +28,8 @@ namespace Ixberex
                 return;
             }
 
-            TextAsset asset = Resources.Load<TextAsset>("Config/" + m_TableName);
-            if (asset == null)
-            {
-                Log.e("Table file not found: Config/" + m_TableName);
-                return;
-            }
-
             m_IsLoaded = true;
-            m_Parse(asset.bytes);
+            m_Parse(Resources.Load<TextAsset>("Config/" + m_TableName).bytes);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Ixberex
         protected TMonoSingleton()
         {
             // Recorded here so that reads of S inside T's own Awake already see this instance.
-            if (ReferenceEquals(s_Instance, null) || s_Instance == null)
+            if (s_Instance == null)
             {
                 s_Instance = (T)this;
             }
@@ -28,7 +28,7 @@ namespace Ixberex
         {
             get
             {
-                if (ReferenceEquals(s_Instance, null) || s_Instance == null)
+                if (s_Instance == null)
                 {
                     CreateInstance();
                 }
@@ -48,7 +48,6 @@ namespace Ixberex
 
         private static void CreateInstance()
         {
-            HookQuit();
             s_Instance = null;
 
             GameObject go = FindOrCreatePath(GetPath());

@@ -57,11 +57,6 @@ namespace Ixberex
 
         private int Post(Action<int> cb, float interval, int repeat, bool isReally)
         {
-            if (cb == null)
-            {
-                return -1;
-            }
-
             TimerItem item = new TimerItem
             {
                 id = ++m_NextId,

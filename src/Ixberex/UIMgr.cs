@@ -44,10 +44,6 @@ namespace Ixberex
         public void OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener = null, params object[] args) where T : IConvertible
         {
             AbstractPanel panel = GetOrCreatePanel(uiID);
-            if (panel == null)
-            {
-                return;
-            }
 
             // Opened on its own, the panel no longer closes with former owners.
             foreach (AbstractPanel owner in panel.owners)
@@ -89,7 +85,7 @@ namespace Ixberex
         internal void OpenDependPanel<T>(AbstractPanel owner, T uiID, int sortingOrder, object[] args) where T : IConvertible
         {
             AbstractPanel panel = GetOrCreatePanel(uiID);
-            if (panel == null || panel == owner)
+            if (panel == owner)
             {
                 return;
             }
@@ -194,13 +190,6 @@ namespace Ixberex
             GameObject obj = Instantiate(Resources.Load<GameObject>(prefabName));
             obj.name = prefabName;
             panel = obj.GetComponent<AbstractPanel>();
-            if (panel == null)
-            {
-                Log.e("UIMgr: prefab " + prefabName + " has no panel");
-                Destroy(obj);
-                return null;
-            }
-
             panel.Bind(this, id);
             m_Panels[id] = panel;
             panel.InitUIOnce();

@@ -16,19 +16,13 @@ namespace Ixberex
         private static readonly IAdInterface s_Unit = new AdUnit();
 
         /// <summary>
-        /// ADS_READY read at each call: "0" or "false" means no ad is loaded, anything else (or unset) means one is.
+        /// ADS_READY read at each call: "0" means no ad is loaded; "1" (the default, when unset) means one is.
         /// </summary>
         public static bool isAnyAdReady
         {
             get
             {
-                string value = Environment.GetEnvironmentVariable("ADS_READY");
-                if (string.IsNullOrEmpty(value))
-                {
-                    return true;
-                }
-                value = value.Trim();
-                return value != "0" && !value.Equals("false", StringComparison.OrdinalIgnoreCase);
+                return Environment.GetEnvironmentVariable("ADS_READY") != "0";
             }
         }
 

@@ -1,6 +1,5 @@
 // Stand-in for the sign-in SDK: login signs in the local user and answers a moment later through the event system.
 using System;
-using UnityEngine;
 
 namespace Ixberex
 {
@@ -10,16 +9,6 @@ namespace Ixberex
 
         private bool m_IsLoggedIn;
         private SocialUserInfo m_SelfUserInfo;
-
-        public FacebookSocialAdapter()
-        {
-            // The sign-in ends with the scene, so each test starts signed out.
-            Engine.onReset += () =>
-            {
-                m_IsLoggedIn = false;
-                m_SelfUserInfo = null;
-            };
-        }
 
         public bool isLoggedIn
         {

@@ -5,18 +5,12 @@ namespace Ixberex
 {
     public static class InstallAttribution
     {
-        /// <summary>Read at each call: "1" or "true" means non-organic; unset or anything else means organic.</summary>
+        /// <summary>Read at each call: "1" means non-organic; "0" (the default, when unset) means organic.</summary>
         public static bool IsNonOrganic
         {
             get
             {
-                string value = Environment.GetEnvironmentVariable("AF_NON_ORGANIC");
-                if (string.IsNullOrEmpty(value))
-                {
-                    return false;
-                }
-                value = value.Trim();
-                return value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
+                return Environment.GetEnvironmentVariable("AF_NON_ORGANIC") == "1";
             }
         }
     }

@@ -22,12 +22,14 @@ namespace UnityEngine
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
+            {
                 return;
+            }
 
-            var space = line.IndexOf(' ');
-            var command = space < 0 ? line : line.Substring(0, space);
-            var rest = space < 0 ? "" : line.Substring(space + 1).Trim();
-            var args = rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            string[] args = rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 
             switch (command.ToLowerInvariant())
             {
@@ -82,7 +84,7 @@ namespace UnityEngine
         {
             Input.SetMouse(from, true);
             Engine.Step();
-            for (var i = 1; i <= DragFrames; i++)
+            for (int i = 1; i <= DragFrames; i++)
             {
                 Input.SetMouse(Vector3.Lerp(from, to, (float)i / DragFrames), true);
                 Engine.Step();
@@ -99,7 +101,7 @@ namespace UnityEngine
                 output.WriteLine("usage: click PATH");
                 return;
             }
-            var target = Find(path);
+            GameObject target = Find(path);
             if (target == null)
             {
                 output.WriteLine("click failed: " + path + " not found");
@@ -111,9 +113,9 @@ namespace UnityEngine
                 return;
             }
 
-            var button = target.GetComponent<Button>();
-            var toggle = target.GetComponent<Toggle>();
-            var pointerDown = target.GetComponents<IPointerDownHandler>();
+            Button button = target.GetComponent<Button>();
+            Toggle toggle = target.GetComponent<Toggle>();
+            IPointerDownHandler[] pointerDown = target.GetComponents<IPointerDownHandler>();
             Selectable selectable = button != null ? (Selectable)button : toggle;
             if (selectable == null && pointerDown.Length == 0)
             {
@@ -129,13 +131,19 @@ namespace UnityEngine
             // As Unity's event system, a listener's exception is logged and the click goes on.
             try
             {
-                var data = new PointerEventData();
-                foreach (var handler in pointerDown)
+                PointerEventData data = new PointerEventData();
+                foreach (IPointerDownHandler handler in pointerDown)
+                {
                     handler.OnPointerDown(data);
+                }
                 if (button != null)
+                {
                     button.onClick.Invoke();
+                }
                 else if (toggle != null)
+                {
                     toggle.isOn = !toggle.isOn;
+                }
             }
             catch (Exception e)
             {
@@ -150,21 +158,25 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Find(string path)
         {
-            var segments = path.Split('/');
+            string[] segments = path.Split('/');
             GameObject current = null;
-            foreach (var segment in segments)
+            foreach (string segment in segments)
             {
                 string name;
                 int index;
                 if (!ParseSegment(segment, out name, out index))
+                {
                     return null;
-                var candidates = current == null ? OrderedRoots() : Children(current);
+                }
+                List<GameObject> candidates = current == null ? OrderedRoots() : Children(current);
                 current = null;
-                var seen = 0;
-                foreach (var candidate in candidates)
+                int seen = 0;
+                foreach (GameObject candidate in candidates)
                 {
                     if (candidate.name != name)
+                    {
                         continue;
+                    }
                     if (seen++ == index)
                     {
                         current = candidate;
@@ -172,7 +184,9 @@ namespace UnityEngine
                     }
                 }
                 if (current == null)
+                {
                     return null;
+                }
             }
             return current;
         }
@@ -181,7 +195,7 @@ namespace UnityEngine
         {
             name = segment;
             index = 0;
-            var hash = segment.LastIndexOf('#');
+            int hash = segment.LastIndexOf('#');
             if (hash >= 0 && int.TryParse(segment.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out index))
             {
                 name = segment.Substring(0, hash);
@@ -191,12 +205,14 @@ namespace UnityEngine
 
         private static List<GameObject> OrderedRoots()
         {
-            var active = new List<GameObject>();
-            var inactive = new List<GameObject>();
-            foreach (var root in Engine.rootObjects)
+            List<GameObject> active = new List<GameObject>();
+            List<GameObject> inactive = new List<GameObject>();
+            foreach (GameObject root in Engine.rootObjects)
             {
                 if (!root)
+                {
                     continue;
+                }
                 (root.activeSelf ? active : inactive).Add(root);
             }
             active.AddRange(inactive);
@@ -205,24 +221,30 @@ namespace UnityEngine
 
         private static List<GameObject> Children(GameObject parent)
         {
-            var list = new List<GameObject>();
-            var t = parent.transform;
-            for (var i = 0; i < t.childCount; i++)
+            List<GameObject> list = new List<GameObject>();
+            Transform t = parent.transform;
+            for (int i = 0; i < t.childCount; i++)
+            {
                 list.Add(t.GetChild(i).gameObject);
+            }
             return list;
         }
 
         /// <summary>The path segment of obj among its siblings, with #N only when a name repeats.</summary>
         private static string Segment(GameObject obj, List<GameObject> siblings)
         {
-            var count = 0;
-            var index = 0;
-            foreach (var sibling in siblings)
+            int count = 0;
+            int index = 0;
+            foreach (GameObject sibling in siblings)
             {
                 if (sibling.name != obj.name)
+                {
                     continue;
+                }
                 if (ReferenceEquals(sibling, obj))
+                {
                     index = count;
+                }
                 count++;
             }
             return count > 1 ? obj.name + "#" + index : obj.name;
@@ -231,16 +253,20 @@ namespace UnityEngine
         /// <summary>Prints each active panel (a root with any Graphic, Button or Toggle) and its shown UI.</summary>
         private static void PrintScreen(TextWriter output)
         {
-            var roots = OrderedRoots();
-            foreach (var root in roots)
+            List<GameObject> roots = OrderedRoots();
+            foreach (GameObject root in roots)
             {
                 if (!root.activeInHierarchy)
+                {
                     continue;
+                }
                 if (root.GetComponentsInChildren<Graphic>(true).Length == 0
                     && root.GetComponentsInChildren<Button>(true).Length == 0
                     && root.GetComponentsInChildren<Toggle>(true).Length == 0)
+                {
                     continue;
-                var path = Segment(root, roots);
+                }
+                string path = Segment(root, roots);
                 output.WriteLine("[" + path + "]");
                 PrintTree(root, path, output);
             }
@@ -248,28 +274,36 @@ namespace UnityEngine
 
         private static void PrintTree(GameObject obj, string path, TextWriter output)
         {
-            foreach (var text in obj.GetComponents<Text>())
+            foreach (Text text in obj.GetComponents<Text>())
             {
                 if (text.enabled)
+                {
                     output.WriteLine("  text " + path + " \"" + Escape(text.text) + "\"");
+                }
             }
-            foreach (var button in obj.GetComponents<Button>())
+            foreach (Button button in obj.GetComponents<Button>())
+            {
                 output.WriteLine("  button " + path + (button.IsInteractable() ? "" : " (disabled)"));
-            foreach (var toggle in obj.GetComponents<Toggle>())
+            }
+            foreach (Toggle toggle in obj.GetComponents<Toggle>())
+            {
                 output.WriteLine("  toggle " + path + (toggle.isOn ? " on" : " off") + (toggle.IsInteractable() ? "" : " (disabled)"));
+            }
 
-            var children = Children(obj);
-            foreach (var child in children)
+            List<GameObject> children = Children(obj);
+            foreach (GameObject child in children)
             {
                 if (child.activeSelf)
+                {
                     PrintTree(child, path + "/" + Segment(child, children), output);
+                }
             }
         }
 
         private static string Escape(string s)
         {
-            var sb = new StringBuilder(s.Length);
-            foreach (var c in s)
+            StringBuilder sb = new StringBuilder(s.Length);
+            foreach (char c in s)
             {
                 switch (c)
                 {

@@ -83,7 +83,6 @@ namespace UnityEngine
     public sealed class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Debug
@@ -142,16 +141,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-        }
-
         public Color color { get; set; }
     }
 

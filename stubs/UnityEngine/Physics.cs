@@ -70,30 +70,42 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (m_IsKinematic)
+            {
                 return;
+            }
             m_Velocity += force;
         }
 
         public void AddTorque(Vector3 torque, ForceMode mode)
         {
             if (m_IsKinematic)
+            {
                 return;
+            }
             m_AngularVelocity += torque;
         }
 
         internal void ApplyConstraints()
         {
-            if ((m_Constraints & RigidbodyConstraints.FreezeRotationX) != 0) m_AngularVelocity.x = 0;
-            if ((m_Constraints & RigidbodyConstraints.FreezeRotationZ) != 0) m_AngularVelocity.z = 0;
+            if ((m_Constraints & RigidbodyConstraints.FreezeRotationX) != 0)
+            {
+                m_AngularVelocity.x = 0;
+            }
+            if ((m_Constraints & RigidbodyConstraints.FreezeRotationZ) != 0)
+            {
+                m_AngularVelocity.z = 0;
+            }
         }
 
         /// <summary>Damping, once per fixed step.</summary>
         internal void Damp(float dt)
         {
             m_Velocity *= Mathf.Max(0, 1 - Drag * dt);
-            var speed = m_Velocity.magnitude;
+            float speed = m_Velocity.magnitude;
             if (speed > 0)
+            {
                 m_Velocity *= Mathf.Max(0, speed - Friction * dt) / speed;
+            }
             m_AngularVelocity *= Mathf.Max(0, 1 - AngularDrag * dt);
             ApplyConstraints();
         }
@@ -101,9 +113,11 @@ namespace UnityEngine
         internal void Move(float dt)
         {
             transform.position += m_Velocity * dt;
-            var spin = m_AngularVelocity.magnitude;
+            float spin = m_AngularVelocity.magnitude;
             if (spin > 1e-6f)
+            {
                 transform.Rotate(m_AngularVelocity / spin, spin * Mathf.Rad2Deg * dt, Space.World);
+            }
         }
     }
 
@@ -155,11 +169,13 @@ namespace UnityEngine
         {
             get
             {
-                for (var t = transform; t != null; t = t.parent)
+                for (Transform t = transform; t != null; t = t.parent)
                 {
-                    var body = t.GetComponent<Rigidbody>();
+                    Rigidbody body = t.GetComponent<Rigidbody>();
                     if (body != null)
+                    {
                         return body;
+                    }
                 }
                 return null;
             }
@@ -169,7 +185,7 @@ namespace UnityEngine
         {
             get
             {
-                var s = transform.lossyScale;
+                Vector3 s = transform.lossyScale;
                 return m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
             }
         }
@@ -180,10 +196,10 @@ namespace UnityEngine
         /// </summary>
         internal bool SphereContact(Vector3 c, float r, out Vector3 point, out Vector3 normal, out float depth)
         {
-            var own = transform.position;
-            var ownRadius = worldRadius;
-            var d = c - own;
-            var dist = d.magnitude;
+            Vector3 own = transform.position;
+            float ownRadius = worldRadius;
+            Vector3 d = c - own;
+            float dist = d.magnitude;
             normal = dist > 1e-5f ? d / dist : Vector3.up;
             depth = r + ownRadius - dist;
             point = own + normal * (ownRadius - depth * 0.5f);
@@ -214,7 +230,9 @@ namespace UnityEngine
         internal static void Hook()
         {
             if (s_Hooked)
+            {
                 return;
+            }
             s_Hooked = true;
             Engine.onFixedUpdate += Simulate;
             Engine.onReset += () => s_Touching.Clear();
@@ -222,14 +240,18 @@ namespace UnityEngine
 
         public static bool CheckSphere(Vector3 position, float radius)
         {
-            foreach (var col in LiveColliders())
+            foreach (Collider col in LiveColliders())
             {
                 if (col.isTrigger)
+                {
                     continue;
+                }
                 Vector3 point, normal;
                 float depth;
                 if (col.SphereContact(position, radius, out point, out normal, out depth))
+                {
                     return true;
+                }
             }
             return false;
         }
@@ -237,33 +259,41 @@ namespace UnityEngine
         /// <summary>One fixed step: integrate the bodies, then report new overlaps.</summary>
         private static void Simulate(float dt)
         {
-            var bodies = new List<Rigidbody>();
-            foreach (var root in Engine.rootObjects)
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            foreach (GameObject root in Engine.rootObjects)
             {
                 if (root.activeInHierarchy)
+                {
                     bodies.AddRange(root.GetComponentsInChildren<Rigidbody>(false));
+                }
             }
 
-            var maxSpeed = 0f;
-            foreach (var body in bodies)
+            float maxSpeed = 0f;
+            foreach (Rigidbody body in bodies)
             {
                 if (body.isKinematic)
+                {
                     continue;
+                }
                 body.Damp(dt);
                 maxSpeed = Mathf.Max(maxSpeed, body.velocity.magnitude);
             }
 
-            var steps = Math.Min(20, Math.Max(1, (int)Math.Ceiling(maxSpeed * dt / MaxStepMove)));
-            var colliders = LiveColliders();
-            var attached = new List<Rigidbody>(colliders.Count);
-            foreach (var col in colliders)
-                attached.Add(col.attachedRigidbody);
-            for (var i = 0; i < steps; i++)
+            int steps = Math.Min(20, Math.Max(1, (int)Math.Ceiling(maxSpeed * dt / MaxStepMove)));
+            List<Collider> colliders = LiveColliders();
+            List<Rigidbody> attached = new List<Rigidbody>(colliders.Count);
+            foreach (Collider col in colliders)
             {
-                foreach (var body in bodies)
+                attached.Add(col.attachedRigidbody);
+            }
+            for (int i = 0; i < steps; i++)
+            {
+                foreach (Rigidbody body in bodies)
                 {
                     if (body && !body.isKinematic && body.gameObject.activeInHierarchy)
+                    {
                         body.Move(dt / steps);
+                    }
                 }
                 DetectContacts(colliders, attached);
             }
@@ -271,11 +301,13 @@ namespace UnityEngine
 
         private static List<Collider> LiveColliders()
         {
-            var list = new List<Collider>();
-            foreach (var root in Engine.rootObjects)
+            List<Collider> list = new List<Collider>();
+            foreach (GameObject root in Engine.rootObjects)
             {
                 if (!root.activeInHierarchy)
+                {
                     continue;
+                }
                 list.AddRange(root.GetComponentsInChildren<Collider>(false));
             }
             return list;
@@ -289,35 +321,47 @@ namespace UnityEngine
         /// <summary>attached[i] is the rigidbody of colliders[i], found once per fixed step.</summary>
         private static void DetectContacts(List<Collider> colliders, List<Rigidbody> attached)
         {
-            var now = new HashSet<(Collider, Collider)>();
-            for (var i = 0; i < colliders.Count; i++)
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
             {
-                for (var j = i + 1; j < colliders.Count; j++)
+                for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    var bodyA = attached[i];
-                    var bodyB = attached[j];
+                    Rigidbody bodyA = attached[i];
+                    Rigidbody bodyB = attached[j];
                     // Two colliders of one body, or two static colliders, never meet.
                     if (bodyA == bodyB)
+                    {
                         continue;
-                    var a = colliders[i];
-                    var b = colliders[j];
+                    }
+                    Collider a = colliders[i];
+                    Collider b = colliders[j];
                     if (!IsLive(a) || !IsLive(b))
+                    {
                         continue;
-                    var trigger = a.isTrigger || b.isTrigger;
+                    }
+                    bool trigger = a.isTrigger || b.isTrigger;
                     // As in Unity, a collision needs a moving body; a trigger needs any body.
                     if (!trigger && !Moving(bodyA) && !Moving(bodyB))
+                    {
                         continue;
+                    }
                     Contact contact;
                     if (!Overlap(a, b, out contact))
+                    {
                         continue;
+                    }
                     now.Add((a, b));
                     if (s_Touching.Contains((a, b)) || s_Touching.Contains((b, a)))
+                    {
                         continue;
+                    }
                     if (trigger)
                     {
                         a.gameObject.SendMessage("OnTriggerEnter", b);
                         if (IsLive(a) && IsLive(b))
+                        {
                             b.gameObject.SendMessage("OnTriggerEnter", a);
+                        }
                     }
                     else
                     {
@@ -336,26 +380,30 @@ namespace UnityEngine
 
         private static void Collide(Collider a, Rigidbody bodyA, Collider b, Rigidbody bodyB, Contact contact)
         {
-            var n = contact.normal;
-            var va = bodyA != null ? bodyA.velocity : Vector3.zero;
-            var vb = bodyB != null ? bodyB.velocity : Vector3.zero;
-            var relative = va - vb;
-            var impulse = Vector3.zero;
+            Vector3 n = contact.normal;
+            Vector3 va = bodyA != null ? bodyA.velocity : Vector3.zero;
+            Vector3 vb = bodyB != null ? bodyB.velocity : Vector3.zero;
+            Vector3 relative = va - vb;
+            Vector3 impulse = Vector3.zero;
 
-            var moveA = Moving(bodyA);
-            var moveB = Moving(bodyB);
+            bool moveA = Moving(bodyA);
+            bool moveB = Moving(bodyB);
             if (moveA || moveB)
             {
                 // Push out of the overlap, shared when both move.
-                var shareA = moveA && moveB ? 0.5f : (moveA ? 1 : 0);
-                var shareB = 1 - shareA;
+                float shareA = moveA && moveB ? 0.5f : (moveA ? 1 : 0);
+                float shareB = 1 - shareA;
                 if (moveA)
+                {
                     bodyA.transform.position += n * (contact.depth * shareA);
+                }
                 if (moveB)
+                {
                     bodyB.transform.position -= n * (contact.depth * shareB);
+                }
 
                 // Reflect the approach along the normal.
-                var approach = Vector3.Dot(relative, n);
+                float approach = Vector3.Dot(relative, n);
                 if (approach < 0)
                 {
                     if (moveA && moveB)
@@ -380,15 +428,15 @@ namespace UnityEngine
                 }
             }
 
-            var points = new[] { new ContactPoint(contact.point) };
-            var toA = new Collision
+            ContactPoint[] points = new[] { new ContactPoint(contact.point) };
+            Collision toA = new Collision
             {
                 collider = b,
                 rigidbody = bodyB,
                 contacts = points,
                 impulse = impulse,
             };
-            var toB = new Collision
+            Collision toB = new Collision
             {
                 collider = a,
                 rigidbody = bodyA,
@@ -397,7 +445,9 @@ namespace UnityEngine
             };
             a.gameObject.SendMessage("OnCollisionEnter", toA);
             if (IsLive(a) && IsLive(b))
+            {
                 b.gameObject.SendMessage("OnCollisionEnter", toB);
+            }
         }
 
         private static bool Overlap(Collider a, Collider b, out Contact contact)
@@ -407,7 +457,9 @@ namespace UnityEngine
             Vector3 point, normal;
             float depth;
             if (!b.SphereContact(a.transform.position, a.worldRadius, out point, out normal, out depth))
+            {
                 return false;
+            }
             contact.point = point;
             contact.normal = normal;
             contact.depth = depth;

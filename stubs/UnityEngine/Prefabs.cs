@@ -102,10 +102,6 @@ namespace UnityEngine
         static Dictionary<string, Entry> Parse(string file)
         {
             Dictionary<string, Entry> result = new Dictionary<string, Entry>();
-            if (!File.Exists(file))
-            {
-                return result;
-            }
             Entry current = null;
             int n = 0;
             foreach (string raw in File.ReadAllLines(file))
@@ -127,12 +123,7 @@ namespace UnityEngine
                 }
                 current = new Entry { name = tokens[0], line = n };
                 current.tokens.AddRange(tokens.GetRange(1, tokens.Count - 1));
-                string key = current.name.ToLowerInvariant();
-                if (result.ContainsKey(key))
-                {
-                    Debug.LogWarning("Prefabs.txt line " + n + ": " + current.name + " is listed twice; the later line wins");
-                }
-                result[key] = current;
+                result[current.name.ToLowerInvariant()] = current;
             }
             return result;
         }

@@ -152,20 +152,19 @@ namespace UnityEngine.UI
 
         private void Awake()
         {
-            if (m_Toggles != null)
-                m_Toggles.ForEach(t => { if (t != null) t.m_Group = this; });
+            m_Toggles.ForEach(t => t.m_Group = this);
         }
 
         public bool AnyTogglesOn()
         {
-            return m_Toggles != null && m_Toggles.Exists(t => t != null && t.isOn);
+            return m_Toggles.Exists(t => t.isOn);
         }
 
         internal void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle t in m_Toggles)
             {
-                if (t != null && t != toggle)
+                if (t != toggle)
                     t.isOn = false;
             }
         }
