@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 3: playing a classic level (aim, shoot, score, lives, chapter, bonus, skip, prize box).</summary>
-    public class Issue3Tests
+    /// <summary>Playing a classic level (aim, shoot, score, lives, chapter, bonus, skip, prize box).</summary>
+    public class PlayTests
     {
         private const string Miss = "drag 360 640 600 640\nwait 5";
 

@@ -10,8 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The lottery: the wheel, the card flip and the gift box (issue 4).</summary>
-    public class Issue4Tests
+    /// <summary>The lottery: the wheel, the card flip and the gift box.</summary>
+    public class LotteryTests
     {
         const string Enter = "click MainPanel/m_BtnPlay\nclick GamingPanel/m_BtnWheel\nwait 0.5\nclick GuideWordsPanel/GuideWordItem/buttonOk\nwait 0.5";
 

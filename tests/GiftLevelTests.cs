@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The gift level: entry, boxes and their rewards, lives, revive and the way back.</summary>
-    public class Issue7Tests
+    public class GiftLevelTests
     {
         // A full drag pulled straight back shoots along +z (about 32 units); one pulled to the right shoots along -x, past no box.
         private const string SHOOT_AHEAD = "drag 360 640 360 400\nwait 5";

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 6: the main screen's settings, shop and weekly sign-in.</summary>
-    public class Issue6Tests
+    /// <summary>The main screen's settings, shop and weekly sign-in.</summary>
+    public class MainScreenTests
     {
         private static string DaysBack(int days)
         {

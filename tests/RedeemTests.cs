@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>Redeeming gift cards, withdrawing cash and signing in, from the lottery screen.</summary>
-    public class Issue5Tests
+    public class RedeemTests
     {
         /// <summary>Play, then the wheel button opens TopPanel; the first visit's guide is closed.</summary>
         private static void OpenLottery(GameHarness game)
