@@ -1,11 +1,15 @@
+using System;
+
 namespace Ixberex
 {
     /// <summary>
-    /// One step of a guide: given its parameters, started, and finished by itself (FinishStep).
-    /// Nothing here runs guide commands, so FinishStep has nothing to report to.
+    /// One step of a guide: given its parameters, started by the guide's runner (StartStep), and
+    /// finished by itself (FinishStep), which tells the runner.
     /// </summary>
     public abstract class AbstractGuideCommand
     {
+        private Action<AbstractGuideCommand> m_OnStepFinish;
+
         public abstract void SetParam(object[] pv);
 
         protected abstract void OnStart();
@@ -13,10 +17,24 @@ namespace Ixberex
         protected abstract void OnFinish(bool forceClean);
 
         /// <summary>
-        /// Called by the command when its step is done.
+        /// Starts the step; onStepFinish hears when the step is done.
+        /// </summary>
+        public void StartStep(Action<AbstractGuideCommand> onStepFinish)
+        {
+            m_OnStepFinish = onStepFinish;
+            OnStart();
+        }
+
+        /// <summary>
+        /// Called by the command when its step is done: it ends the step, then tells the runner.
         /// </summary>
         protected void FinishStep()
         {
+            OnFinish(false);
+            if (m_OnStepFinish != null)
+            {
+                m_OnStepFinish(this);
+            }
         }
     }
 }
