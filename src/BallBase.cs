@@ -239,7 +239,9 @@ namespace SydaTia.Game
                 Reset();
             }
 
-            if (m_IsShot)
+            // A locked ball's shot does not run out: the level is over or left, and the next
+            // start resets the ball.
+            if (m_IsShot && !m_Lock)
             {
                 m_RunTime += Time.deltaTime;
 

@@ -95,6 +95,8 @@ namespace SydaTia.Game
             base.OnLevelClean();
 
             m_Ball.CtrlLock = true;
+            // Leaving drops a reset that an ended shot still has pending, so it costs no life.
+            m_Ball.StopAllCoroutines();
             // Parking off-screen replaces deactivation; 5000 keeps the ball out of view.
             m_Ball.transform.position = Vector3.one * 5000;
             m_Ball.ShowLife(false, true);

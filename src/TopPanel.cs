@@ -126,6 +126,9 @@ namespace SydaTia.Game
                 bool isShow = (bool)param[0];
                 if (isShow)
                 {
+                    // The bar comes back when a sub-panel has closed, by Back or by itself, so
+                    // the next Back leaves the lottery.
+                    m_TopPanelID = -1;
                     ShowSubElements("TopPanel_Coins");
                     ShowSubElements("TopPanel_BottomInfo");
                     TSingleton<AdsMgr>.S.HideBannerAd("GamingBanner");

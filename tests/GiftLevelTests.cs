@@ -10,7 +10,8 @@ namespace Tests
     /// <summary>The gift level: entry, boxes and their rewards, lives, revive and the way back.</summary>
     public class GiftLevelTests
     {
-        // A full drag pulled straight back shoots along +z (about 32 units); one pulled to the right shoots along -x, past no box.
+        // A full drag pulled straight back shoots along +z (about 32 units); one pulled to the right shoots along -x, past no
+        // box and off the lane.
         private const string SHOOT_AHEAD = "drag 360 640 360 400\nwait 5";
         private const string SHOOT_ASIDE = "drag 360 640 600 640\nwait 5";
 
@@ -44,8 +45,11 @@ namespace Tests
                 Assert.Equal("p_Level_Long(Clone)", LevelMgr.S.levelRecorder.name);
                 Assert.True(GameHarness.data.isRewardLevelComplete);
                 Assert.Contains("Lives x6", screen);
-                // The long level has no guide wall, so grade 5's wall hint is not shown.
+                // The long level has no guide wall, so grade 5's wall hint is not shown; the classic
+                // level's grade texts and progress are hidden with their group.
                 Assert.DoesNotContain("Blue Wall", screen);
+                Assert.DoesNotContain("m_TxtCurLvl", screen);
+                Assert.DoesNotContain("Progress", screen);
 
                 LongLevelBall ball = Object.FindObjectOfType<LongLevelBall>();
                 game.Type("drag 360 640 360 400\nwait 0.6");
@@ -83,6 +87,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AShotOffTheLaneBringsTheCannonBackAndTheBucketIsOutOfReach()
+        {
+            using (var game = StartAtGrade5())
+            {
+                game.Type("click MainPanel/m_BtnRewardLevel\nwait 1");
+                Vector3 start = cannon.position;
+                game.Type(SHOOT_ASIDE);
+                Assert.InRange(Vector3.Distance(cannon.position, start), 0f, 1.5f);
+                Assert.Contains("+100 Coins", game.Type("drag 360 640 344 400\nwait 5\nscreen"));
+
+                // A backward shot from close to the bucket's spot under the field scores nothing.
+                Object.FindObjectOfType<LongLevelBall>().UpdatePos(new Vector3(0, 0, -190));
+                Assert.DoesNotContain("CompleteGamingLevel", game.Type("click PopupPanel/m_EnterBtn\nwait 2\ndrag 360 400 360 640\nwait 5"));
+                Assert.Equal(0, LevelMgr.S.levelProgress);
+            }
+        }
+
+        [Fact]
         public void RevivedFromTheLastStopThenBackToAClassicLevelWithTheChosenBall()
         {
             using (var game = StartAtGrade5())
@@ -100,8 +122,8 @@ namespace Tests
                 Assert.Null(UIMgr.S.FindPanel(UIID.MyTipsPanel));
                 Assert.InRange(Vector3.Distance(cannon.position, lastStop), 0f, 1.5f);
                 // The next shot moves the cannon on from where it stops, not back to the revive spot.
-                game.Type(SHOOT_ASIDE);
-                Assert.True(cannon.position.x < lastStop.x - 20);
+                game.Type(SHOOT_AHEAD);
+                Assert.True(cannon.position.z > lastStop.z + 20);
                 Assert.Equal(4, LevelMgr.S.ballHealth);
 
                 string main = game.Type("click GamingPanel/m_BtnBack\nwait 1\nscreen");

@@ -31,7 +31,7 @@ namespace Tests
             var lines = new string[5];
             for (int i = 0; i < 5; ++i)
             {
-                lines[i] = string.Format("toggle GamingPanel/m_TogglesProgress#{0} {1}", i, i < on ? "on" : "off");
+                lines[i] = string.Format("toggle GamingPanel/m_LevelInfoGroup/Progress{0} {1}", i, i < on ? "on" : "off");
             }
             return string.Join("\n  ", lines);
         }
@@ -54,8 +54,8 @@ namespace Tests
             using (var game = new GameHarness().Start())
             {
                 string screen = game.Type("click MainPanel/m_BtnPlay\nscreen");
-                Assert.Contains("text GamingPanel/m_TxtCurLvl \"0\"", screen);
-                Assert.Contains("text GamingPanel/m_TxtNextLvl \"1\"", screen);
+                Assert.Contains("text GamingPanel/m_LevelInfoGroup/m_TxtCurLvl \"0\"", screen);
+                Assert.Contains("text GamingPanel/m_LevelInfoGroup/m_TxtNextLvl \"1\"", screen);
                 Assert.Contains(Progress(0), screen);
                 Assert.Contains("text WorldUIPanel/m_TxtGuide", screen);
 
@@ -92,6 +92,23 @@ namespace Tests
         }
 
         [Fact]
+        public void LeavingMidShotCostsNoLifeAndOpensNothing()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                // Back while the shot flies, then Back just after a shot has ended (its reset pending).
+                foreach (string flight in new[] { "", "\nwait 2.1" })
+                {
+                    string shown = game.Type("click MainPanel/m_BtnPlay\ndrag 360 640 600 640" + flight +
+                        "\nclick GamingPanel/m_BtnBack\nwait 5\nscreen");
+                    Assert.DoesNotContain("LevelDie", shown);
+                    Assert.DoesNotContain("[GamingPanel]", shown);
+                    Assert.Equal(3, LevelMgr.S.ballHealth);
+                }
+            }
+        }
+
+        [Fact]
         public void FiveHitsOpenTheBonusWhoseClaimRaisesTheGrade()
         {
             using (var game = new GameHarness().Start())
@@ -106,8 +123,8 @@ namespace Tests
 
                 string screen = game.Type("click LevelBonusPanel/m_BtnClaim\nwait 1\nscreen");
                 Assert.Equal(chance + 1, GameHarness.data.wheelData.chance);
-                Assert.Contains("text GamingPanel/m_TxtCurLvl \"1\"", screen);
-                Assert.Contains("text GamingPanel/m_TxtNextLvl \"2\"", screen);
+                Assert.Contains("text GamingPanel/m_LevelInfoGroup/m_TxtCurLvl \"1\"", screen);
+                Assert.Contains("text GamingPanel/m_LevelInfoGroup/m_TxtNextLvl \"2\"", screen);
                 Assert.Contains(Progress(0), screen);
                 Assert.DoesNotContain("[LevelBonusPanel]", screen);
             }

@@ -51,6 +51,25 @@ namespace Tests
         }
 
         [Fact]
+        public void WithNoAdTheCardOffersNoFreeCoinsAndOneBackLeavesAfterRedeemCloses()
+        {
+            using (var game = new GameHarness(adsReady: false).Start())
+            {
+                OpenLottery(game);
+                string screen = game.Type("click TopPanel/TopPanel_BottomInfo/m_BtnRedeem\nwait 1\n" +
+                    "click RedeemPanel/Cards/p_RedeemCard(Clone)#0/m_BtnShowCard\nwait 1\nscreen");
+                Assert.Contains("[ShowCardDesPanel]", screen);
+                Assert.DoesNotContain("Free 600 Coins", screen);
+
+                // RedeemPanel closed by its own button: the next Back leaves the lottery.
+                screen = game.Type("click ShowCardDesPanel/m_BtnClose\nwait 1\nclick RedeemPanel/m_BtnClose\nwait 1\n" +
+                    "click TopPanel/TopPanel_Coins/m_BtnBack\nwait 1\nscreen");
+                Assert.DoesNotContain("[RedeemPanel]", screen);
+                Assert.DoesNotContain("TopPanel/TopPanel_Coins", screen);
+            }
+        }
+
+        [Fact]
         public void WithdrawNeedsTenCash()
         {
             using (var game = new GameHarness().Start())

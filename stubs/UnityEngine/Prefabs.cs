@@ -342,9 +342,14 @@ namespace UnityEngine
             Debug.LogWarning("Prefabs.txt line " + e.line + ": no serialized field " + tok.Substring(0, tok.IndexOf('=')) + " on " + e.name);
         }
 
-        /// <summary>The value that belongs to the object itself: active.</summary>
+        /// <summary>The values that belong to the object itself: active and tag.</summary>
         static bool SetObjectProperty(GameObject go, string name, string value, GameObject root, Entry e)
         {
+            if (name == "tag")
+            {
+                go.tag = value;
+                return true;
+            }
             if (name != "active")
             {
                 return false;
