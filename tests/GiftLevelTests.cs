@@ -55,6 +55,13 @@ namespace Tests
                 game.Type("drag 360 640 360 400\nwait 0.6");
                 Assert.True(ball.transform.position.z > 10);
                 Assert.Equal(ball.transform.position.z - 12, GameCamMgr.S.transform.position.z, 0);
+
+                // Back while the shot that touched box 1 flies: nothing opens and no life is taken later.
+                screen = game.Type("click GamingPanel/m_BtnBack\nwait 5\nscreen");
+                Assert.Contains("[MainPanel]", screen);
+                Assert.DoesNotContain("[PopupPanel]", screen);
+                Assert.DoesNotContain("[MyTipsPanel]", screen);
+                Assert.Equal(3, LevelMgr.S.ballHealth);
             }
         }
 
