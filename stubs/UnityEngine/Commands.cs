@@ -10,8 +10,8 @@ using UnityEngine.UI;
 namespace UnityEngine
 {
     /// <summary>
-    /// Runs the commands of DESIGN.md's host: click PATH, drag X1 Y1 X2 Y2, key NAME, wait S and
-    /// screen. Shared by the host and the tests.
+    /// Runs the typed commands that play the player's part: click PATH, drag X1 Y1 X2 Y2, key NAME,
+    /// wait S and screen. Shared by the host and the tests.
     /// </summary>
     public static class CommandInterpreter
     {
