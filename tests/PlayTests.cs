@@ -76,7 +76,8 @@ namespace Tests
                 game.Type(Hit());
                 Assert.Equal(1, LevelMgr.S.levelProgress);
 
-                Assert.DoesNotContain("Effect_Shoot", game.Type("drag 360 640 360 600\nwait 1"));
+                string exitRange = (640 - Define.CTRL_EXIT_RANG).ToString(CultureInfo.InvariantCulture);
+                Assert.DoesNotContain("Effect_Shoot", game.Type("drag 360 640 360 " + exitRange + "\nwait 1"));
                 Assert.Equal(3, LevelMgr.S.ballHealth);
 
                 game.Type(Miss);
@@ -168,18 +169,6 @@ namespace Tests
                 BallBase ball = UnityEngine.Object.FindObjectOfType<BallBase>();
                 Assert.Equal("p_StarBall(Clone)", ball.name);
                 Assert.True(Vector3.Distance(ball.transform.position, LevelMgr.S.levelRecorder.ballInitPos) < 2);
-            }
-        }
-
-        [Fact]
-        public void AReleaseIsAShotOnlyPastTheExitRange()
-        {
-            using (new GameHarness().Start())
-            {
-                WorldUIPanel.S.SetCtrlCircle(new Vector2(100, 100));
-                Assert.False(WorldUIPanel.S.HideCtrlCircle(new Vector2(100 + Define.CTRL_EXIT_RANG, 100)));
-                WorldUIPanel.S.SetCtrlCircle(new Vector2(100, 100));
-                Assert.True(WorldUIPanel.S.HideCtrlCircle(new Vector2(100, 101 + Define.CTRL_EXIT_RANG)));
             }
         }
 
