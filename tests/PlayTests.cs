@@ -7,7 +7,10 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Playing a classic level (aim, shoot, score, lives, chapter, bonus, skip, prize box).</summary>
+    /// <summary>
+    /// Playing a classic level (aim, shoot, score, lives, chapter, bonus, rating, skip, prize box) and
+    /// the level's own settings, tips and back buttons.
+    /// </summary>
     public class PlayTests
     {
         private const string Miss = "drag 360 640 600 640\nwait 5";
@@ -36,16 +39,29 @@ namespace Tests
             return string.Join("\n  ", lines);
         }
 
-        private static GameHarness StartAtGrade1()
+        private static GameHarness StartAtGrade(int grade)
         {
             string dir;
             using (var first = new GameHarness().Start())
             {
                 dir = first.saveDir;
-                GameHarness.data.levelData.AddChapterGrade();
+                for (int i = 0; i < grade; ++i)
+                {
+                    GameHarness.data.levelData.AddChapterGrade();
+                }
                 first.Quit();
             }
             return new GameHarness(saveDir: dir).Start();
+        }
+
+        /// <summary>Five hits, the bonus claimed, then what is shown.</summary>
+        private static string Chapter(GameHarness game)
+        {
+            for (int i = 0; i < 5; ++i)
+            {
+                game.Type(Hit());
+            }
+            return game.Type("click LevelBonusPanel/m_BtnClaim\nwait 1\nscreen");
         }
 
         [Fact]
@@ -115,9 +131,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRatingIsAskedFromGradeThreeUntilRated()
+        {
+            using (var game = StartAtGrade(2))
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                Assert.Contains("[RatePanel]", Chapter(game));
+
+                game.Type("click RatePanel/m_BtnClose");
+                Assert.Contains("[RatePanel]", Chapter(game));
+
+                game.Type("click RatePanel/m_BtnRate");
+                Assert.Equal(1, PlayerPrefs.GetInt("HasRate", 0));
+                Assert.DoesNotContain("[RatePanel]", Chapter(game));
+                Assert.Equal(5, GameHarness.data.levelData.GetCurGrade());
+            }
+        }
+
+        [Fact]
         public void SkipPanelRetriesSkipsOrFailsAndNeedsAnAd()
         {
-            using (var game = StartAtGrade1())
+            using (var game = StartAtGrade(1))
             {
                 game.Type("click MainPanel/m_BtnPlay\n" + Miss + "\n" + Miss + "\n" + Miss);
                 Assert.Contains("[SkipPanel]", game.Screen());
@@ -169,6 +203,34 @@ namespace Tests
                 BallBase ball = UnityEngine.Object.FindObjectOfType<BallBase>();
                 Assert.Equal("p_StarBall(Clone)", ball.name);
                 Assert.True(Vector3.Distance(ball.transform.position, LevelMgr.S.levelRecorder.ballInitPos) < 2);
+            }
+        }
+
+        [Fact]
+        public void SettingsActWhileShownTipsNeedAnAdAndBackLeavesTheLevel()
+        {
+            using (var game = new GameHarness().Start())
+            {
+                game.Type("click MainPanel/m_BtnPlay");
+                string hidden = game.Type("click GamingPanel/m_BtnShare");
+                Assert.DoesNotContain("[share]", hidden);
+                Assert.DoesNotContain("[sound]", hidden);
+                game.Type("click GamingPanel/m_BtnSetting\nwait 0.5\nclick GamingPanel/m_ToggleVibrate");
+                Assert.Equal(0, PlayerPrefs.GetInt("BuzzState", 1));
+                game.Type("click GamingPanel/m_ToggleSound");
+                Assert.False(AudioMgr.S.isSoundEnable);
+                Assert.Contains("[share] ", game.Type("click GamingPanel/m_BtnShare"));
+                game.Type("click GamingPanel/m_BtnSetting\nwait 0.5\nclick GamingPanel/m_ToggleVibrate");
+                Assert.Equal(0, PlayerPrefs.GetInt("BuzzState", 1));
+
+                string tips = game.Type("click GamingPanel/m_BtnTips\nwait 1.5");
+                Assert.Matches(@"\[ads\] show LevelReward \(ShowTips\)\n\[effect\] guide line", tips);
+                Environment.SetEnvironmentVariable("ADS_READY", "0");
+                Assert.Contains("click refused: GamingPanel/m_BtnTips", game.Type("wait 0.1\nclick GamingPanel/m_BtnTips"));
+
+                string main = game.Type("click GamingPanel/m_BtnBack\nwait 1\nscreen");
+                Assert.Contains("[MainPanel]", main);
+                Assert.DoesNotContain("[GamingPanel]", main);
             }
         }
 
