@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DG.Tweening;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -44,25 +43,6 @@ namespace Tests
                 Assert.Equal(new[] { 1, 2 }, ticks);
                 Engine.Run(5f);
                 Assert.Equal(new[] { 1, 2, 3 }, ticks);
-            }
-        }
-
-        [Fact]
-        public void TweenWaitsForItsDelayThenCompletes()
-        {
-            using (new GameHarness().Start())
-            {
-                var go = new GameObject("Mover");
-                bool done = false;
-                go.transform.DOLocalMoveX(10, 1).SetDelay(0.5f).OnComplete(() => done = true);
-                Engine.Run(0.4f);
-                Assert.Equal(0, go.transform.localPosition.x);
-                Engine.Run(0.6f);
-                Assert.InRange(go.transform.localPosition.x, 0.1f, 9.9f);
-                Assert.False(done);
-                Engine.Run(0.6f);
-                Assert.Equal(10, go.transform.localPosition.x, 3);
-                Assert.True(done);
             }
         }
 

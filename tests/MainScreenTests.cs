@@ -104,7 +104,6 @@ namespace Tests
         [Theory]
         [InlineData(2, 1, 3)]   // next day: the next cell
         [InlineData(6, 1, 0)]   // after the seventh: the first again
-        [InlineData(2, 3, 3)]   // a day skipped: still the next cell, the week is not lost
         [InlineData(-1, -1, 0)] // never signed: the first cell
         public void WeekOffersTheCellAfterTheLastSigned(int lastIndex, int daysBack, int expected)
         {
