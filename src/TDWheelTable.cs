@@ -72,14 +72,6 @@ namespace SydaTia.Game
 		}
 
 		/// <summary>
-		/// 重新加载数据
-		/// </summary>
-		public static void Reload(byte[] fileData)
-		{
-			Parse(fileData);
-		}
-
-		/// <summary>
 		/// 获得数据长度
 		/// </summary>
 		public static int count

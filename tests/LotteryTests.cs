@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using System.Text.RegularExpressions;
 using Ixberex;
 using SydaTia.Game;
@@ -189,32 +188,40 @@ namespace Tests
         {
             using (new GameHarness().Start())
             {
-                // Column 0 leaves only id 1 a range, column 1 only id 0; id 2 is guaranteed once, on spin 2.
-                string file = "Id\tHandlerName\tAmount\tWeight\tWheelCount\tRewardCount\n" +
-                    "0\tTicketHandler\t1\t0/5\t\t0\n1\tTicketHandler\t2\t7/0\t\t0\n2\tTicketHandler\t3\t0/0\t2\t1\n";
-                TDWheelTable.Reload(Encoding.UTF8.GetBytes(file));
-                try
+                // wheel.txt: id 0 is guaranteed on spins 3 and 10 (twice at most), id 2 on spin 6
+                // (once); id 6 weighs 0 in weight column 0 and 2 of 100 in column 2.
+                WheelData wheel = GameHarness.data.wheelData;
+                wheel.SetWeight(0);
+                var got = new List<int>();
+                for (int i = 0; i < 10; ++i)
                 {
-                    WheelMgr.S.InitWheelIds();
-                    WheelData wheel = GameHarness.data.wheelData;
-                    wheel.SetWeight(0);
-                    var got = new List<int>();
                     got.Add(WheelMgr.S.GetRandamRewardId());
-                    got.Add(WheelMgr.S.GetRandamRewardId());
-                    got.Add(WheelMgr.S.GetRandamRewardId());
-                    wheel.SetWeight(1);
-                    got.Add(WheelMgr.S.GetRandamRewardId());
-                    // Spin 2 again: id 2 has had its one reward.
-                    wheel.totalWheelCount = 1;
-                    got.Add(WheelMgr.S.GetRandamRewardId());
-                    Assert.Equal(new[] { 1, 2, 1, 0, 0 }, got);
-                    Assert.Equal(1, wheel.GetWheelWeightData(2).rewardCount);
                 }
-                finally
+                Assert.Equal(new[] { 0, 2, 0 }, new[] { got[2], got[5], got[9] });
+                Assert.Equal(2, wheel.GetWheelWeightData(0).rewardCount);
+                Assert.Equal(1, wheel.GetWheelWeightData(2).rewardCount);
+
+                // Spins 3 and 6 again: both have had their rewards, so the draw decides.
+                wheel.totalWheelCount = 2;
+                WheelMgr.S.GetRandamRewardId();
+                wheel.totalWheelCount = 5;
+                WheelMgr.S.GetRandamRewardId();
+                Assert.Equal(2, wheel.GetWheelWeightData(0).rewardCount);
+                Assert.Equal(1, wheel.GetWheelWeightData(2).rewardCount);
+
+                var column0 = new List<int>();
+                var column2 = new List<int>();
+                for (int i = 0; i < 1000; ++i)
                 {
-                    TDWheelTable.Reload(Resources.Load<TextAsset>("Config/wheel").bytes);
-                    WheelMgr.S.InitWheelIds();
+                    column0.Add(WheelMgr.S.GetRandamRewardId());
                 }
+                wheel.SetWeight(2);
+                for (int i = 0; i < 1000; ++i)
+                {
+                    column2.Add(WheelMgr.S.GetRandamRewardId());
+                }
+                Assert.DoesNotContain(6, column0);
+                Assert.Contains(6, column2);
             }
         }
 
