@@ -34,12 +34,6 @@ namespace SydaTia.Game
             m_BtnRewardLevel.gameObject.SetActive(DataClassHandler<GameData>.data.IsOpenRewardLevel());
         }
 
-        protected override void OnPanelHideComplete()
-        {
-            base.OnPanelHideComplete();
-            CloseSelfPanel();
-        }
-
         /// <summary>
         /// The back key that the panels above passed on is handed to the top one as OnManagedBack
         /// with its id (ShopPanel and SettingPanel close on it).
