@@ -1,45 +1,18 @@
-// Stand-in for DOTween's Ease: every ease name DOTween has; EaseCurves evaluates those the game uses.
+// Stand-in for DOTween's Ease: the ease names the game uses, in DOTween's order; EaseCurves evaluates them.
 namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset,
         Linear,
-        InSine,
-        OutSine,
         InOutSine,
-        InQuad,
         OutQuad,
         InOutQuad,
-        InCubic,
-        OutCubic,
         InOutCubic,
-        InQuart,
-        OutQuart,
-        InOutQuart,
-        InQuint,
-        OutQuint,
-        InOutQuint,
-        InExpo,
-        OutExpo,
-        InOutExpo,
-        InCirc,
-        OutCirc,
-        InOutCirc,
-        InElastic,
         OutElastic,
-        InOutElastic,
         InBack,
         OutBack,
-        InOutBack,
         InBounce,
         OutBounce,
-        InOutBounce,
-        Flash,
-        InFlash,
-        OutFlash,
-        InOutFlash,
-        INTERNAL_Zero,
-        INTERNAL_Custom
+        InOutBounce
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's ease equations: the curves the game uses; the rest fall back to OutQuad.
+// Stand-in for DOTween's ease equations: the curves the game uses, OutQuad (DOTween's default) as the default case.
 using System;
 
 namespace DG.Tweening
