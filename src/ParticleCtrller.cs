@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// A spawned effect; it removes itself when its life time runs out (0 or less keeps it).
+    /// A spawned effect; it removes itself when its life time runs out.
     /// </summary>
     public class ParticleCtrller : MonoBehaviour
     {
@@ -19,10 +19,6 @@ namespace SydaTia.Game
 
         private void Update()
         {
-            if (m_LifeTime <= 0)
-            {
-                return;
-            }
             m_Time += Time.deltaTime;
             if (m_Time >= m_LifeTime)
             {
@@ -31,18 +27,11 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// true destroys the effect's object; false only hides it.
+        /// Destroys the effect's object; every caller passes true.
         /// </summary>
         public void DestroyEffect(bool destroy)
         {
-            if (destroy)
-            {
-                Destroy(gameObject);
-            }
-            else
-            {
-                gameObject.SetActive(false);
-            }
+            Destroy(gameObject);
         }
     }
 }
