@@ -95,7 +95,7 @@ namespace Tests
                     }
                 }
             }
-            typeof(MonoSingleton).GetField("s_IsApplicationQuit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            typeof(MonoSingleton).GetField("m_IsApplicationQuit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             LongLevelBall.revivePoint = Vector3.zero;
             MessageCell.ResetRewardInfos();
         }

@@ -16,11 +16,11 @@ namespace Ixberex
         private bool m_IsOpen;
         private List<KeyValuePair<int, Run>> m_Events;
 
-        internal UIMgr manager;
+        internal UIMgr m_Manager;
         /// <summary>Panels this one depends on; it closes when the last of them closes.</summary>
-        internal List<AbstractPanel> owners;
+        internal List<AbstractPanel> m_Owners;
         /// <summary>Panels opened through OpenDependPanel.</summary>
-        internal List<AbstractPanel> dependents;
+        internal List<AbstractPanel> m_Dependents;
 
         /// <summary>
         /// This panel's id as an int.
@@ -65,7 +65,7 @@ namespace Ixberex
 
         public void CloseSelfPanel()
         {
-            manager.ClosePanel(this);
+            m_Manager.ClosePanel(this);
         }
 
         public Sprite FindSprite(string name)
@@ -151,13 +151,13 @@ namespace Ixberex
 
         internal void Bind(UIMgr mgr, int id)
         {
-            manager = mgr;
+            m_Manager = mgr;
             m_UIID = id;
             m_IsOpen = false;
             m_IsUIInited = false;
             m_Events = new List<KeyValuePair<int, Run>>();
-            owners = new List<AbstractPanel>();
-            dependents = new List<AbstractPanel>();
+            m_Owners = new List<AbstractPanel>();
+            m_Dependents = new List<AbstractPanel>();
         }
 
         internal void InitUIOnce()

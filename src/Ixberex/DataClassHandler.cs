@@ -12,7 +12,7 @@ namespace Ixberex
     {
         private const float AUTO_SAVE_INTERVAL = 5.0f;
 
-        private static readonly JsonSerializerOptions s_JsonOptions = new JsonSerializerOptions
+        private static readonly JsonSerializerOptions m_JsonOptions = new JsonSerializerOptions
         {
             IncludeFields = true,
             WriteIndented = true,
@@ -70,7 +70,7 @@ namespace Ixberex
         {
             string path = filePath;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, JsonSerializer.Serialize(m_Data, s_JsonOptions));
+            File.WriteAllText(path, JsonSerializer.Serialize(m_Data, m_JsonOptions));
             m_Data.GetDirtyRecorder().Clear();
         }
 
@@ -106,7 +106,7 @@ namespace Ixberex
                 return null;
             }
 
-            return JsonSerializer.Deserialize<T>(File.ReadAllText(path), s_JsonOptions);
+            return JsonSerializer.Deserialize<T>(File.ReadAllText(path), m_JsonOptions);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Ixberex
     /// </summary>
     public class MonoSingleton : MonoBehaviour
     {
-        private static bool s_IsApplicationQuit;
+        private static bool m_IsApplicationQuit;
 
         static MonoSingleton()
         {
@@ -21,13 +21,13 @@ namespace Ixberex
         {
             get
             {
-                return s_IsApplicationQuit;
+                return m_IsApplicationQuit;
             }
         }
 
         private static void OnApplicationQuitting()
         {
-            s_IsApplicationQuit = true;
+            m_IsApplicationQuit = true;
         }
     }
 }

@@ -10,17 +10,17 @@ namespace Ixberex
     /// </summary>
     public class TMonoSingleton<T> : MonoSingleton where T : TMonoSingleton<T>
     {
-        private static T s_Instance;
-        private static bool s_IsCreating;
+        private static T m_Instance;
+        private static bool m_IsCreating;
 
         private bool m_IsSingletonInit;
 
         protected TMonoSingleton()
         {
             // Recorded here so that reads of S inside T's own Awake already see this instance.
-            if (s_Instance == null)
+            if (m_Instance == null)
             {
-                s_Instance = (T)this;
+                m_Instance = (T)this;
             }
         }
 
@@ -28,17 +28,17 @@ namespace Ixberex
         {
             get
             {
-                if (s_Instance == null)
+                if (m_Instance == null)
                 {
                     CreateInstance();
                 }
 
-                if (!s_IsCreating && !s_Instance.m_IsSingletonInit)
+                if (!m_IsCreating && !m_Instance.m_IsSingletonInit)
                 {
-                    s_Instance.m_IsSingletonInit = true;
-                    s_Instance.OnSingletonInit();
+                    m_Instance.m_IsSingletonInit = true;
+                    m_Instance.OnSingletonInit();
                 }
-                return s_Instance;
+                return m_Instance;
             }
         }
 
@@ -48,10 +48,10 @@ namespace Ixberex
 
         private static void CreateInstance()
         {
-            s_Instance = null;
+            m_Instance = null;
 
             GameObject go = FindOrCreatePath(GetPath());
-            s_IsCreating = true;
+            m_IsCreating = true;
             try
             {
                 T com = go.GetComponent<T>();
@@ -59,11 +59,11 @@ namespace Ixberex
                 {
                     com = go.AddComponent<T>();
                 }
-                s_Instance = com;
+                m_Instance = com;
             }
             finally
             {
-                s_IsCreating = false;
+                m_IsCreating = false;
             }
 
             Transform root = go.transform;

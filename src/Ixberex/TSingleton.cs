@@ -5,17 +5,17 @@ namespace Ixberex
     /// </summary>
     public class TSingleton<T> where T : class, new()
     {
-        private static T s_Instance;
+        private static T m_Instance;
 
         public static T S
         {
             get
             {
-                if (s_Instance == null)
+                if (m_Instance == null)
                 {
-                    s_Instance = new T();
+                    m_Instance = new T();
                 }
-                return s_Instance;
+                return m_Instance;
             }
         }
     }

@@ -46,11 +46,11 @@ namespace Ixberex
             AbstractPanel panel = GetOrCreatePanel(uiID);
 
             // Opened on its own, the panel no longer closes with former owners.
-            foreach (AbstractPanel owner in panel.owners)
+            foreach (AbstractPanel owner in panel.m_Owners)
             {
-                owner.dependents.Remove(panel);
+                owner.m_Dependents.Remove(panel);
             }
-            panel.owners.Clear();
+            panel.m_Owners.Clear();
 
             m_OpenPanels.Remove(panel);
             m_OpenPanels.Add(panel);
@@ -90,10 +90,10 @@ namespace Ixberex
                 return;
             }
 
-            if (!owner.dependents.Contains(panel))
+            if (!owner.m_Dependents.Contains(panel))
             {
-                owner.dependents.Add(panel);
-                panel.owners.Add(owner);
+                owner.m_Dependents.Add(panel);
+                panel.m_Owners.Add(owner);
             }
             m_OpenPanels.Remove(panel);
             int index = m_OpenPanels.IndexOf(owner);
@@ -109,9 +109,9 @@ namespace Ixberex
                 return;
             }
 
-            owner.dependents.Remove(panel);
-            panel.owners.Remove(owner);
-            if (panel.owners.Count == 0)
+            owner.m_Dependents.Remove(panel);
+            panel.m_Owners.Remove(owner);
+            if (panel.m_Owners.Count == 0)
             {
                 ClosePanel(panel);
             }
@@ -128,21 +128,21 @@ namespace Ixberex
             }
 
             m_OpenPanels.Remove(panel);
-            foreach (AbstractPanel owner in panel.owners)
+            foreach (AbstractPanel owner in panel.m_Owners)
             {
-                owner.dependents.Remove(panel);
+                owner.m_Dependents.Remove(panel);
             }
-            panel.owners.Clear();
+            panel.m_Owners.Clear();
 
             panel.HandleClose();
             panel.gameObject.SetActive(false);
 
-            List<AbstractPanel> dependents = new List<AbstractPanel>(panel.dependents);
-            panel.dependents.Clear();
+            List<AbstractPanel> dependents = new List<AbstractPanel>(panel.m_Dependents);
+            panel.m_Dependents.Clear();
             foreach (AbstractPanel dependent in dependents)
             {
-                dependent.owners.Remove(panel);
-                if (dependent.owners.Count == 0)
+                dependent.m_Owners.Remove(panel);
+                if (dependent.m_Owners.Count == 0)
                 {
                     ClosePanel(dependent);
                 }
