@@ -233,8 +233,8 @@ namespace SydaTia.Game
 
         private void Update()
         {
-            // The R key forces a reset without losing a life.
-            if (Input.GetKeyDown(KeyCode.R))
+            // The R key forces a reset without losing a life; a locked ball takes no input.
+            if (Input.GetKeyDown(KeyCode.R) && !m_Lock)
             {
                 Reset();
             }

@@ -4,7 +4,7 @@ namespace Ixberex
 {
     /// <summary>
     /// One step of a guide: given its parameters, started by the guide's runner (StartStep), and
-    /// finished by itself (FinishStep), which tells the runner.
+    /// finished by itself (FinishStep), which tells the runner, or ended by the runner (EndStep).
     /// </summary>
     public abstract class AbstractGuideCommand
     {
@@ -23,6 +23,15 @@ namespace Ixberex
         {
             m_OnStepFinish = onStepFinish;
             OnStart();
+        }
+
+        /// <summary>
+        /// Called by the runner to end the step itself, whether or not it has finished: it cleans
+        /// the step up and tells the runner nothing.
+        /// </summary>
+        public void EndStep()
+        {
+            OnFinish(true);
         }
 
         /// <summary>

@@ -97,12 +97,39 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
+                if (componentType == typeof(RectTransform) && !(m_Transform is RectTransform))
+                {
+                    ReplaceTransform(new RectTransform());
+                }
                 return m_Transform;
             }
             Component c = Lifecycle.Create(componentType);
             AttachComponent(c);
             Lifecycle.Sync(c);
             return c;
+        }
+
+        /// <summary>Puts t in the place of this object's transform: same placement, parent, children and sibling position.</summary>
+        void ReplaceTransform(Transform t)
+        {
+            Transform old = m_Transform;
+            t.m_GameObject = this;
+            t.m_LocalPosition = old.m_LocalPosition;
+            t.m_LocalRotation = old.m_LocalRotation;
+            t.m_LocalScale = old.m_LocalScale;
+            t.m_Parent = old.m_Parent;
+            if (old.m_Parent != null)
+            {
+                List<Transform> siblings = old.m_Parent.m_Children;
+                siblings[siblings.IndexOf(old)] = t;
+            }
+            foreach (Transform child in old.m_Children)
+            {
+                child.m_Parent = t;
+                t.m_Children.Add(child);
+            }
+            m_Components[m_Components.IndexOf(old)] = t;
+            m_Transform = t;
         }
 
         internal void AttachComponent(Component c)
