@@ -200,7 +200,7 @@ namespace SydaTia.Game
             if (!m_Lock && WorldUIPanel.S != null)
             {
                 // HideCtrlCircle decides whether the release counts as a shot; otherwise the aim
-                // is cancelled back to Idle.
+                // is cancelled back to Idle, while a shot already running goes on.
                 if (WorldUIPanel.S.HideCtrlCircle(ges.position))
                 {
                     if (m_State == BallStateEnum.Aiming)
@@ -219,7 +219,7 @@ namespace SydaTia.Game
                         TMonoSingleton<EffectControl>.S.SwitchGuideLine(false);
                     }
                 }
-                else
+                else if (m_State != BallStateEnum.Running)
                 {
                     m_State = BallStateEnum.Idle;
                     ShowLife(true, false);

@@ -125,8 +125,8 @@ namespace SydaTia.Game
 
 			TDBall ballInfo = TDBallTable.GetData(DataClassHandler<GameData>.data.ballData.ballId);
 
-            // Falls back to the base ball when the skin id has no table row, but ballInfo.effect
-            // below still dereferences it.
+            // Falls back to the base ball, with the default boom effect, when the skin id has no
+            // table row.
             GameObject objBall = GameObject.Instantiate(TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync(ballInfo == null?
                 "p_BaseBall": ballInfo.skin),
                 TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
@@ -134,7 +134,7 @@ namespace SydaTia.Game
             m_Ball.transform.position = Vector3.one * 5000;
             m_Ball.transform.localScale = Vector3.one * 0.7f;
             m_LastBallId = DataClassHandler<GameData>.data.ballData.ballId;
-            m_Ball.boomName = ballInfo.effect;
+            m_Ball.boomName = ballInfo == null ? null : ballInfo.effect;
 		}
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace SydaTia.Game
                 m_Ball.transform.position = show? pos: Vector3.one * 5000;
                 m_Ball.transform.localScale = Vector3.one * 0.7f;
                 m_LastBallId = DataClassHandler<GameData>.data.ballData.ballId;
-                m_Ball.boomName = ballInfo.effect;
+                m_Ball.boomName = ballInfo == null ? null : ballInfo.effect;
 
 				if (show) {
 					OnLevelStart ();

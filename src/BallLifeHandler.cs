@@ -42,6 +42,8 @@ namespace SydaTia.Game
             // Pass true to hide at once without the shrink tween.
             if (instance)
             {
+                // A running Show tween would otherwise scale the row back up.
+                transform.DOKill();
                 transform.localScale = Vector3.zero;
             }
             else

@@ -79,6 +79,8 @@ namespace SydaTia.Game
                 }
 
                 MessageCell.Allocate().SetRewardInfo(m_RewardInfo);
+                // Collected: the box takes no further touch.
+                GetComponent<Collider>().enabled = false;
             }
             // Any trigger hides the box image, not only the ball.
             m_Img.gameObject.SetActive(false);

@@ -15,8 +15,8 @@ namespace Tests
         private const string SHOOT_AHEAD = "drag 360 640 360 400\nwait 5";
         private const string SHOOT_ASIDE = "drag 360 640 600 640\nwait 5";
 
-        /// <summary>A save at grade 5 with the Fire ball chosen, as a player who got there has it.</summary>
-        private static GameHarness StartAtGrade5()
+        /// <summary>A save at grade 5 with a ball chosen (the Fire ball unless told), as a player who got there has it.</summary>
+        private static GameHarness StartAtGrade5(int ballId = 1)
         {
             string dir;
             using (var first = new GameHarness().Start())
@@ -24,7 +24,7 @@ namespace Tests
                 dir = first.saveDir;
                 GameHarness.data.levelData.lstChapters[0].currentGrade = 5;
                 GameHarness.data.ballData.lstBalls[1].unlock = true;
-                GameHarness.data.ballData.ballId = 1;
+                GameHarness.data.ballData.ballId = ballId;
                 GameHarness.data.SetDataDirty();
                 first.Quit();
             }
@@ -94,6 +94,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ATouchedBoxIsGoneWhenTheBallCrossesItAgain()
+        {
+            using (var game = StartAtGrade5())
+            {
+                // Box 1's reward is turned down; a shot back across the box finds nothing there.
+                game.Type("click MainPanel/m_BtnRewardLevel\nwait 1\n" + SHOOT_AHEAD + "\nclick PopupPanel/m_CancleBtn\nwait 1");
+                string back = game.Type("drag 360 400 360 640\nwait 5\nscreen");
+                Assert.True(cannon.position.z < 10);
+                Assert.DoesNotContain("Effect_Hardwall", back);
+                Assert.DoesNotContain("[PopupPanel]", back);
+            }
+        }
+
+        [Fact]
         public void AShotOffTheLaneBringsTheCannonBackAndTheBucketIsOutOfReach()
         {
             using (var game = StartAtGrade5())
@@ -140,6 +154,19 @@ namespace Tests
                 Assert.Equal(LevelMode.Classic, LevelMgr.S.levelMode);
                 Assert.Null(Object.FindObjectOfType<LongLevelBall>());
                 Assert.Equal("p_FireBall(Clone)", Object.FindObjectOfType<BallBase>().name);
+            }
+        }
+
+        [Fact]
+        public void ASkinWithNoBallRowPlaysAsTheBaseBallInAndAfterTheGiftLevel()
+        {
+            // The chosen skin's id has no row in the ball table.
+            using (var game = StartAtGrade5(9))
+            {
+                game.Type("click MainPanel/m_BtnRewardLevel\nwait 1\n" + SHOOT_ASIDE + "\nclick GamingPanel/m_BtnBack\nwait 1\nclick MainPanel/m_BtnPlay\nwait 1");
+                Assert.Equal("p_BaseBall(Clone)", Object.FindObjectOfType<BallBase>().name);
+                Assert.Contains("[sound] Effect_Bang", game.Type(SHOOT_ASIDE));
+                Assert.Equal(2, LevelMgr.S.ballHealth);
             }
         }
 

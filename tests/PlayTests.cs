@@ -96,7 +96,9 @@ namespace Tests
                 Assert.DoesNotContain("Effect_Shoot", game.Type("drag 360 640 360 " + exitRange + "\nwait 1"));
                 Assert.Equal(3, LevelMgr.S.ballHealth);
 
-                game.Type(Miss);
+                // A tap while the shot flies neither ends the shot nor lets a second one fire.
+                string shot = game.Type("drag 360 640 600 640\nwait 0.5\ndrag 360 640 360 640\ndrag 360 640 600 640\nwait 5");
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(shot, "Effect_Shoot"));
                 Assert.Equal(2, LevelMgr.S.ballHealth);
                 Assert.Contains("Lives x2", game.Screen());
 

@@ -153,6 +153,8 @@ namespace UnityEngine
         private bool m_IsTrigger;
         [SerializeField]
         private float m_Radius = 0.5f;
+        [SerializeField]
+        private bool m_Enabled = true;
 
         public Collider()
         {
@@ -162,6 +164,13 @@ namespace UnityEngine
         public bool isTrigger
         {
             get { return m_IsTrigger; }
+        }
+
+        /// <summary>A disabled collider meets nothing.</summary>
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
         }
 
         /// <summary>The rigidbody on this object or the nearest parent, as in Unity.</summary>
@@ -242,7 +251,7 @@ namespace UnityEngine
         {
             foreach (Collider col in LiveColliders())
             {
-                if (col.isTrigger)
+                if (col.isTrigger || !col.enabled)
                 {
                     continue;
                 }
@@ -315,7 +324,7 @@ namespace UnityEngine
 
         private static bool IsLive(Collider col)
         {
-            return col && col.gameObject.activeInHierarchy;
+            return col && col.enabled && col.gameObject.activeInHierarchy;
         }
 
         /// <summary>attached[i] is the rigidbody of colliders[i], found once per fixed step.</summary>

@@ -75,8 +75,9 @@ namespace SydaTia.Demo
                 {
                     if (rigidbody.velocity.magnitude <= 0.01f)
                     {
-                        // This keeps scheduling a delayed reset every frame while the ball stays
-                        // still, so several resets can land; each one restores the same state.
+                        // Cleared at once so one delayed reset is queued, not one every frame
+                        // while the ball rests.
+                        _bFired = false;
                         this.CallWithDelay(() =>
                         {
                             Reset();
