@@ -260,11 +260,11 @@ namespace SydaTia.Game
                     if (rand > 0 && !hasSetHack)
                     {
                         hasSetHack = true;
-                        card.SetReward(TDFlipGameTable.dictHack[RandomHelper.Range(0, TDFlipGameTable.dictHack.Count - 1)].id);
+                        card.SetReward(TDFlipGameTable.dictHack[RandomHelper.Range(0, TDFlipGameTable.dictHack.Count)].id);
                     }
                     else
                     {
-                        card.SetReward(TDFlipGameTable.dictNormal[RandomHelper.Range(0, TDFlipGameTable.dictNormal.Count - 1)].id);
+                        card.SetReward(TDFlipGameTable.dictNormal[RandomHelper.Range(0, TDFlipGameTable.dictNormal.Count)].id);
                     }
                     card.ShowReward();
                 }

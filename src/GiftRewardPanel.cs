@@ -62,11 +62,8 @@ namespace SydaTia.Game
             // Small rewards get 3, others 2. For example, 150 coins with 0.05 cash gives 3, while
             // 300 coins gives 2.
             m_RewardRate = m_RewardNum <= 200 && m_RewardCash <= 0.1f ? 3 : 2;
-            if (!GameExtensions.IsRewardReady("Reward0"))
-            {
-                // No rewarded ad is ready, so the double button is hidden.
-                m_BtnDouble.gameObject.SetActive(false);
-            }
+            // The double button shows only while a rewarded ad is ready.
+            m_BtnDouble.gameObject.SetActive(GameExtensions.IsRewardReady("Reward0"));
             m_TxtReward.text = string.Format("+{0} Coins", m_RewardNum);
             m_TxtRewardCash.text = string.Format("+{0} Dollar", m_RewardCash);
         }
@@ -100,7 +97,7 @@ namespace SydaTia.Game
         {
             if (isShowSuccess && isRewardSuccess)
             {
-                GetReward();
+                GetReward(m_RewardRate);
             }
         }
 

@@ -57,13 +57,14 @@ namespace SydaTia.Game
             {
                 // Grants every queued reward. This runs only when the ad was both shown and
                 // rewarded.
-                OnReward();
+                OnReward?.Invoke();
                 CloseSelfPanel();
             }
         }
 
         protected override void OnPanelOpen(params object[] args)
         {
+            OnReward = null;
             List<RewardInfo> infos = MessageCell.rewardInfos;
             // Only the Coins and Cash types are shown or granted. Other reward types in
             // rewardInfos are ignored here.

@@ -39,7 +39,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Grants the reward once and takes it off the queue: coins go to the gems, cash to the
         /// cash, and a row's id is recorded so GiftsLevelData does not draw that row again.
-        /// PopupPanel keeps adding grant actions over its opens, so a second call must do nothing.
+        /// PopupPanel's enter button can show the ad twice, so a second call must do nothing.
         /// </summary>
         public void GetReward()
         {

@@ -63,8 +63,7 @@ namespace SydaTia.Game
 			m_RewardRate = (m_RewardNum <= 200 && m_RewardCash <= 0.1f) ? 3 : 2;
 			m_TxtDouble.text = $"x{m_RewardRate}";
 
-			if (!GameExtensions.IsRewardReady("Reward0"))
-				m_BtnDouble.gameObject.SetActive(false);
+			m_BtnDouble.gameObject.SetActive(GameExtensions.IsRewardReady("Reward0"));
 			
 			m_TxtReward.text = string.Format("+{0} Coins", m_RewardNum);
 			m_TxtRewardCash.text = string.Format("+{0} Dollar", m_RewardCash);

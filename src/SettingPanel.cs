@@ -33,6 +33,11 @@ namespace SydaTia.Game
 
 			this.OpenDependPanel<EngineUI>(EngineUI.MaskPanel);
 
+			// The toggles are set before their listeners are attached, so syncing them raises no
+			// onValueChanged and plays no click sound on open.
+			m_ToggleBGM.isOn = AudioMgr.S.isMusicEnable;
+			m_ToggleSound.isOn = AudioMgr.S.isSoundEnable;
+
 			// Listeners are added on every open and removed in OnClose, so they must stay paired
 			// or handlers would fire once per earlier open.
 			m_BtnCloseMask.onClick.AddListener(OnClickClose);
@@ -41,11 +46,6 @@ namespace SydaTia.Game
 			m_ToggleSound.onValueChanged.AddListener (OnToggleSound);
 			m_ToggleNotify.onValueChanged.AddListener (OnToggleNotify);
 			m_BtnShare.onClick.AddListener (OnClickShare);
-
-			// The toggles are set after their listeners are attached, so syncing them can raise
-			// onValueChanged and play a click sound on open.
-			m_ToggleBGM.isOn = AudioMgr.S.isMusicEnable;
-			m_ToggleSound.isOn = AudioMgr.S.isSoundEnable;
 		}
 
 		protected override void OnPanelOpen (params object[] args)

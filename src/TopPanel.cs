@@ -280,6 +280,7 @@ namespace SydaTia.Game
                 TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 10);
                 HideSubElements("TopPanel_Coins");
                 HideSubElements("TopPanel_BottomInfo");
+                WorldUIPanel.S.customVisibleFlag = true;
 
                 if (TMonoSingleton<GameplayMgr>.S.isPlaying)
                 {
@@ -297,8 +298,6 @@ namespace SydaTia.Game
                 TSingleton<EventSystem>.S.Send(EventID.OnTopBack, m_TopPanelID);
                 m_TopPanelID = -1;
             }
-
-            WorldUIPanel.S.customVisibleFlag = true;
         }
 
         private void PlayFlipInter()

@@ -56,8 +56,7 @@ namespace SydaTia.Game
 			m_RewardRate = (m_RewardNum <= 200 && m_RewardCash <= 0.1f) ? 2 : 2;
 			m_TxtDouble.text = $"x{m_RewardRate}";
 
-			if (!GameExtensions.IsRewardReady("Reward0"))
-				m_BtnDouble.gameObject.SetActive(false);
+			m_BtnDouble.gameObject.SetActive(GameExtensions.IsRewardReady("Reward0"));
 
 			m_TxtReward.text = $"+ {m_RewardNum} Coins";
 			m_TxtRewardCash.text = $"+ ${m_RewardCash}";

@@ -152,8 +152,9 @@ namespace Tests
 
                 screen = game.Type("click TopPanel/TopPanel_BottomInfo/m_BtnGift\nwait 0.5\nscreen");
                 Assert.Equal("+10000 Coins", Read(screen, "GiftRewardPanel/m_TxtReward"));
+                // The ad doubles the 10000 coins.
                 game.Type("click GiftRewardPanel/m_BtnDouble\nwait 2");
-                Assert.Equal("10000", GameHarness.data.GetGems().ToString());
+                Assert.Equal("20000", GameHarness.data.GetGems().ToString());
                 Assert.Equal(2, gift.giftCount);
                 Assert.False(GiftBoxMgr.S.GiftState);
 

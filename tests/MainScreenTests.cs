@@ -101,6 +101,23 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void SignRewardOffersTheAdOnceOneIsReady()
+        {
+            using (var game = new GameHarness(adsReady: false).Start())
+            {
+                string screen = game.Type("click MainPanel/m_BtnSign\nwait 1\nclick SignPanel/Day1/m_GetButton\nwait 1\nscreen");
+                Assert.DoesNotContain("RewardPanel/m_BtnDouble", screen);
+                game.Type("click RewardPanel/m_BtnClaim\nwait 1");
+
+                // The game left open into the next day, and an ad loaded by then.
+                PlayerPrefs.SetString("ps_sign_last_date", DaysBack(1));
+                Environment.SetEnvironmentVariable("ADS_READY", "1");
+                game.Type("click MainPanel/m_BtnSign\nwait 1\nclick SignPanel/Day2/m_GetButton\nwait 1\nclick RewardPanel/m_BtnDouble\nwait 2");
+                Assert.Equal("200", PlayerInfoMgr.playerGems.ToString());
+            }
+        }
+
         [Theory]
         [InlineData(2, 1, 3)]   // next day: the next cell
         [InlineData(6, 1, 0)]   // after the seventh: the first again

@@ -41,12 +41,15 @@ namespace Tests
                 Assert.Contains("[sign-in] login", screen);
                 Assert.Contains("[WaittingPanel]", screen);
 
-                // Back closes RedeemPanel first, then leaves the lottery.
+                // Back closes RedeemPanel first, the level's lives still hidden under the lottery,
+                // then leaves the lottery.
                 screen = game.Type("wait 1\nclick TopPanel/TopPanel_Coins/m_BtnBack\nwait 1\nscreen");
                 Assert.DoesNotContain("[RedeemPanel]", screen);
                 Assert.Contains("button TopPanel/TopPanel_BottomInfo/m_BtnRedeem", screen);
+                Assert.DoesNotContain("WorldUIPanel/m_TxtBallLife", screen);
                 screen = game.Type("click TopPanel/TopPanel_Coins/m_BtnBack\nwait 1\nscreen");
                 Assert.DoesNotContain("TopPanel/TopPanel_Coins", screen);
+                Assert.Contains("text WorldUIPanel/m_TxtBallLife \"Lives x3\"", screen);
             }
         }
 
