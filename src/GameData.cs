@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Ixberex;
 using UnityEngine;
 
@@ -81,7 +82,7 @@ namespace SydaTia.Game
 
             playedDays = 0;
             lastPlayTimeString = "0";
-            fistStartTimeString = DateTime.Now.ToLongDateString();
+            fistStartTimeString = DateTime.Now.ToString("D", CultureInfo.InvariantCulture);
 
             m_CashCount = 0;
             // Parsing must follow the string defaults above, or an empty string would reach the
@@ -118,7 +119,7 @@ namespace SydaTia.Game
 
             if (string.IsNullOrEmpty(fistStartTimeString))
             {
-                fistStartTimeString = DateTime.Now.ToLongDateString();
+                fistStartTimeString = DateTime.Now.ToString("D", CultureInfo.InvariantCulture);
             }
 
             if (recordData == null)
@@ -257,16 +258,20 @@ namespace SydaTia.Game
 
         public int GetPassDay()
         {
-            // Parsing uses the current culture, as did the long-date string it reads.
-            DateTime dt = DateTime.Parse(fistStartTimeString);
+            // The long date is written in the invariant culture; an older save holds it in the
+            // culture of its time, which only the current culture may still read.
+            DateTime dt;
+            if (!DateTime.TryParse(fistStartTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
+            {
+                dt = DateTime.Parse(fistStartTimeString);
+            }
             DateTime dtn = DateTime.Now;
-            // Day-of-year difference plus 365 per year passed; leap days are not counted, so
-            // crossing a leap year under-counts by one.
+            // Day-of-year difference plus the days of each year passed, leap days included.
             int n = dtn.DayOfYear - dt.DayOfYear;
 
             if (dtn.Year != dt.Year)
             {
-                n += (dtn.Year - dt.Year) * 365;
+                n += (new DateTime(dtn.Year, 1, 1) - new DateTime(dt.Year, 1, 1)).Days;
             }
             return n;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -144,7 +145,7 @@ namespace SydaTia.Game
                 foreach (var v in listStr)
                 {
                     List<string> keyValue = Helper.String2ListString(v, "-");
-                    m_dictScratchHack.Add(int.Parse(keyValue [0]), float.Parse(keyValue [1]));
+                    m_dictScratchHack.Add(int.Parse(keyValue [0]), float.Parse(keyValue [1], CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -188,7 +189,7 @@ namespace SydaTia.Game
                 foreach (var v in listStr)
                 {
                     List<string> keyValue = Helper.String2ListString(v, "-");
-                    m_dictCatchHack.Add(int.Parse(keyValue [0]), float.Parse(keyValue [1]));
+                    m_dictCatchHack.Add(int.Parse(keyValue [0]), float.Parse(keyValue [1], CultureInfo.InvariantCulture));
                 }
             }
         }

@@ -49,6 +49,11 @@ namespace SydaTia.Game
                 /// <summary>
                 private static void CompleteRowAdd(TDFlipGame tdData)
                 {
+                    // A row whose id OnAddRow found taken is not in the table, so it gets no place.
+                    if (m_DataCache[tdData.id] != tdData)
+                    {
+                        return;
+                    }
                     if (tdData.group == 0)
                     {
                         dictNormal.Add(tdData);
@@ -115,6 +120,10 @@ namespace SydaTia.Game
                 {
                     m_DataCache.Clear();
                     m_DataList.Clear();
+                    dictNormal.Clear();
+                    dictHack.Clear();
+                    rates.Clear();
+                    sumRate = 0;
 
                     DataStreamReader dataR = new DataStreamReader(fileData);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -51,7 +52,7 @@ namespace SydaTia.Game
         {
             get
             {
-                return Convert.ToSingle(m_CashNum);
+                return Convert.ToSingle(m_CashNum, CultureInfo.InvariantCulture);
             }
         }
 
@@ -62,7 +63,7 @@ namespace SydaTia.Game
         {
             get
             {
-                return Convert.ToSingle(m_CoinsNum);
+                return Convert.ToSingle(m_CoinsNum, CultureInfo.InvariantCulture);
             }
         }
             

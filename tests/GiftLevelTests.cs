@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Ixberex;
 using SydaTia.Game;
@@ -150,16 +151,28 @@ namespace Tests
             {
                 GiftsLevelData gifts = GameHarness.data.giftsLevelData;
                 var drawn = new List<int>();
-                for (int i = 0; i < TDGiftsLevelTable.count; i++)
+                // Drawn on a device whose language writes decimals with a comma.
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
                 {
-                    RewardInfo info = gifts.GetRandomRewardInfo();
-                    drawn.Add(info.tdDataID);
-                    MessageCell.Allocate().SetRewardInfo(info);
-                    info.GetReward();
-                    info.GetReward();
-                    Assert.Empty(MessageCell.rewardInfos);
+                    for (int i = 0; i < TDGiftsLevelTable.count; i++)
+                    {
+                        RewardInfo info = gifts.GetRandomRewardInfo();
+                        drawn.Add(info.tdDataID);
+                        MessageCell.Allocate().SetRewardInfo(info);
+                        info.GetReward();
+                        info.GetReward();
+                        Assert.Empty(MessageCell.rewardInfos);
+                    }
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
                 }
                 Assert.Equal(TDGiftsLevelTable.dataList.Select(r => r.id).OrderBy(id => id), drawn.OrderBy(id => id));
+                // gifts_level.txt pays 0.5, 0.2 and 1 in cash.
+                Assert.Equal(1.7f, GameHarness.data.GetCashs(), 3);
                 Assert.Equal(drawn, gifts.rewardInfoID);
 
                 Ixberex.BigInteger gems = GameHarness.data.GetGems();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Text;
 using Ixberex;
@@ -34,6 +35,34 @@ namespace Tests
                 Assert.Equal("1234", GameHarness.data.GetGems().ToString());
                 Assert.False(AudioMgr.S.isSoundEnable);
                 Assert.Contains("toggle SettingPanel/m_ToggleSound off", game.Type("click MainPanel/m_BtnSetting\nscreen"));
+            }
+        }
+
+        [Fact]
+        public void StartsInChineseAndAgainInEnglishOnTheSameSave()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            string dir;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+                using (var game = new GameHarness().Start())
+                {
+                    dir = game.saveDir;
+                    Assert.Contains("[MainPanel]", game.Screen());
+                    game.Quit();
+                }
+
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                using (var game = new GameHarness(saveDir: dir).Start())
+                {
+                    Assert.Contains("[MainPanel]", game.Screen());
+                    Assert.Equal(0, GameHarness.data.GetPassDay());
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
 
