@@ -105,15 +105,15 @@ namespace SydaTia.Game
         /// Must run before any touch or reset, because Reset and OnTouchUp dereference m_RigidBody
         /// and m_Cannon.
         /// </summary>
-        public void InitBallInfo(CannonBase c)
+        public void InitBallInfo(CannonBase cannon)
         {
-            m_Cannon = c;
+            m_Cannon = cannon;
             m_InitPos = transform.localPosition;
             m_RigidBody = gameObject.AddMissingComponent<Rigidbody>();
             Reset(false);
         }
 
-        public virtual void ShowLife(bool state = true, bool ins = false)
+        public virtual void ShowLife(bool state = true, bool instant = false)
         {
             if (WorldUIPanel.S != null)
             {
@@ -123,7 +123,7 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    WorldUIPanel.S.HideBallLife(ins);
+                    WorldUIPanel.S.HideBallLife(instant);
                 }
             }
         }
@@ -153,8 +153,7 @@ namespace SydaTia.Game
         /// </summary>
         bool GuideHack()
         {
-            AbstractPanel pHighMask = UIMgr.S.FindPanel<EngineUI>(EngineUI.HighlightMaskPanel);
-            return pHighMask != null;
+            return UIMgr.S.FindPanel<EngineUI>(EngineUI.HighlightMaskPanel) != null;
         }
 
         /// <summary>

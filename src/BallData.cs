@@ -133,17 +133,16 @@ namespace SydaTia.Game
         {
             int skinId = -1;
             var lockedHiddenBalls = new List<BallUnlockInfo>();
-            foreach (var unlockedBallInfo in GetDictBalls().Keys)
+            foreach (var id in GetDictBalls().Keys)
             {
-                if (GetDictBalls().ContainsKey(unlockedBallInfo) && GetDictBalls()[unlockedBallInfo].isHidden)
+                if (GetDictBalls().ContainsKey(id) && GetDictBalls()[id].isHidden)
                 {
-                    lockedHiddenBalls.Add(GetDictBalls()[unlockedBallInfo]);
+                    lockedHiddenBalls.Add(GetDictBalls()[id]);
                 }
             }
             if (lockedHiddenBalls.Count > 0)
             {
-                var tempBallInfo = lockedHiddenBalls[RandomHelper.Range(0, lockedHiddenBalls.Count)];
-                return tempBallInfo.id;
+                return lockedHiddenBalls[RandomHelper.Range(0, lockedHiddenBalls.Count)].id;
             }
             return skinId;
         }

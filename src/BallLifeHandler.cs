@@ -37,10 +37,10 @@ namespace SydaTia.Game
             transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
         }
 
-        public void Hide(bool instance = false)
+        public void Hide(bool instant = false)
         {
             // Pass true to hide at once without the shrink tween.
-            if (instance)
+            if (instant)
             {
                 // A running Show tween would otherwise scale the row back up.
                 transform.DOKill();

@@ -106,11 +106,11 @@ namespace SydaTia.Game
         /// with a million: 2345678 / 1000000 = 2 and 345678 / 10000 = 34, giving "2.34" + seg +
         /// "M". D2 pads, so 5 becomes "05".
         /// </summary>
-        static string GetString(BigInteger num, BigInteger index, string sympol, string seg = "\n")
+        static string GetString(BigInteger num, BigInteger unit, string sympol, string seg = "\n")
         {
             return string.Format("{0}.{1:D2}{2}{3}",
-            num / index,
-            int.Parse((num % index / (index / 100)).ToString()),
+            num / unit,
+            int.Parse((num % unit / (unit / 100)).ToString()),
             seg,
             sympol);
         }

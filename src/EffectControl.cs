@@ -119,12 +119,12 @@ namespace SydaTia.Game
         private ParticleCtrller PlayEffect(string effectName, Vector3 pos)
         {
             GameObject prefab = Resources.Load<GameObject>(effectName);
-            GameObject obj = Instantiate(prefab, transform);
-            obj.name = effectName;
-            obj.transform.position = pos;
-            obj.SetActive(true);
+            GameObject effect = Instantiate(prefab, transform);
+            effect.name = effectName;
+            effect.transform.position = pos;
+            effect.SetActive(true);
 
-            return obj.AddMissingComponent<ParticleCtrller>();
+            return effect.AddMissingComponent<ParticleCtrller>();
         }
 
         #endregion

@@ -71,18 +71,18 @@ namespace SydaTia.Game
             if (m_Panel.CheckCanFlip() && m_Ready)
             {
                 // Below 8 cash, a row for the played day may replace the roll, at most once per
-                // panel. It is used only when the count it returns for today's flips is above 0,
-                // and that count is then taken as a reward index.
+                // panel. It is used only when the reward index it gives
+                // for today's flips is above 0.
                 if (PlayerInfoMgr.playerCashs < 8)
                 {
                     TDAsdt asdt = TDAsdtTable.GetData(DataClassHandler<GameData>.data.playedDays);
                     if (asdt != null && !m_Panel.HasShowHack)
                     {
                         m_Panel.HasShowHack = true;
-                        int count = asdt.GetFlopRewardByCount(DataClassHandler<GameData>.data.recordData.flipCardToday);
-                        if (count > 0)
+                        int rewardIndex = asdt.GetFlopRewardByCount(DataClassHandler<GameData>.data.recordData.flipCardToday);
+                        if (rewardIndex > 0)
                         {
-                            SetReward(count);
+                            SetReward(rewardIndex);
                         }
                     }
                 }

@@ -256,15 +256,15 @@ namespace SydaTia.Game
                     card.SetDark(true);
                     int rand = RandomHelper.Range(0, 100);
                     // Any roll from 1 to 99 passes this test, so the first unrevealed card almost
-                    // always gets a dictHack reward.
+                    // always gets a lstHack reward.
                     if (rand > 0 && !hasSetHack)
                     {
                         hasSetHack = true;
-                        card.SetReward(TDFlipGameTable.dictHack[RandomHelper.Range(0, TDFlipGameTable.dictHack.Count)].id);
+                        card.SetReward(TDFlipGameTable.lstHack[RandomHelper.Range(0, TDFlipGameTable.lstHack.Count)].id);
                     }
                     else
                     {
-                        card.SetReward(TDFlipGameTable.dictNormal[RandomHelper.Range(0, TDFlipGameTable.dictNormal.Count)].id);
+                        card.SetReward(TDFlipGameTable.lstNormal[RandomHelper.Range(0, TDFlipGameTable.lstNormal.Count)].id);
                     }
                     card.ShowReward();
                 }

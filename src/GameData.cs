@@ -260,20 +260,20 @@ namespace SydaTia.Game
         {
             // The long date is written in the invariant culture; an older save holds it in the
             // culture of its time, which only the current culture may still read.
-            DateTime dt;
-            if (!DateTime.TryParse(fistStartTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
+            DateTime firstStart;
+            if (!DateTime.TryParse(fistStartTimeString, CultureInfo.InvariantCulture, DateTimeStyles.None, out firstStart))
             {
-                dt = DateTime.Parse(fistStartTimeString);
+                firstStart = DateTime.Parse(fistStartTimeString);
             }
-            DateTime dtn = DateTime.Now;
+            DateTime now = DateTime.Now;
             // Day-of-year difference plus the days of each year passed, leap days included.
-            int n = dtn.DayOfYear - dt.DayOfYear;
+            int days = now.DayOfYear - firstStart.DayOfYear;
 
-            if (dtn.Year != dt.Year)
+            if (now.Year != firstStart.Year)
             {
-                n += (new DateTime(dtn.Year, 1, 1) - new DateTime(dt.Year, 1, 1)).Days;
+                days += (new DateTime(now.Year, 1, 1) - new DateTime(firstStart.Year, 1, 1)).Days;
             }
-            return n;
+            return days;
         }
 
         // 每5关后，奖励领取等一些播报出现

@@ -33,9 +33,9 @@ namespace SydaTia.Game
             {
                 if (m_TrsRootEntity == null)
                 {
-                    var obj = new GameObject("RootEntity");
-                    obj.transform.SetParent(transform, false);
-                    m_TrsRootEntity = obj.transform;
+                    var root = new GameObject("RootEntity");
+                    root.transform.SetParent(transform, false);
+                    m_TrsRootEntity = root.transform;
                 }
                 return m_TrsRootEntity;
             }

@@ -50,8 +50,8 @@ namespace SydaTia.Game
 		{
 			CleanLevel();
 
-			GameObject prefabPlaneRedirect = m_Loader.LoadSync("p_scene_Long");
-			m_ObjGround = GameObject.Instantiate(prefabPlaneRedirect, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+			GameObject prefab = m_Loader.LoadSync("p_scene_Long");
+			m_ObjGround = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
 			// An empty name makes the next LoadGround differ, which forces a rebuild from the long
 			// scene.
 			m_LastGroundName = string.Empty;
@@ -62,8 +62,8 @@ namespace SydaTia.Game
         void LoadGround()
         {
 			// The upper bound is exclusive here; an empty table would make indexing fail.
-			int gname = RandomHelper.Range (0, TDSceneGroundTable.dataList.Count);
-			TDSceneGround groundInfo = TDSceneGroundTable.dataList[gname];
+			int index = RandomHelper.Range (0, TDSceneGroundTable.dataList.Count);
+			TDSceneGround groundInfo = TDSceneGroundTable.dataList[index];
 
 			if (groundInfo == null)
             {
@@ -76,8 +76,8 @@ namespace SydaTia.Game
 				
 				CleanLevel ();
 
-				GameObject prefabPlaneRedirect = m_Loader.LoadSync (name);
-				m_ObjGround = GameObject.Instantiate (prefabPlaneRedirect, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				GameObject prefab = m_Loader.LoadSync (name);
+				m_ObjGround = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
                 m_ObjGround.transform.position = groundInfo.groundPos;
                 m_ObjGround.transform.localEulerAngles = groundInfo.groundAngle;
 

@@ -52,21 +52,20 @@ namespace SydaTia.Game
 				// negative means no skin is shown or unlocked.
 				m_RewardSkin = int.Parse(args[0].ToString());
 				m_ObjReward.SetActive(m_RewardSkin > 0);
-				TDBall spData = TDBallTable.GetData(m_RewardSkin);
-				if (spData != null)
+				TDBall ballInfo = TDBallTable.GetData(m_RewardSkin);
+				if (ballInfo != null)
 				{
-					Debug.Log(spData.icon);
-					m_ImgSkin.sprite = m_Loader.FindSprite("BallsSpritesData", spData.icon);
+					Debug.Log(ballInfo.icon);
+					m_ImgSkin.sprite = m_Loader.FindSprite("BallsSpritesData", ballInfo.icon);
 					m_ImgSkin.SetNativeSize();
 				}
 			}
 
-			// The local is named isOrganic but holds the non-organic check, so the 500 coins go to
-			// non-organic installs only.
-			bool isOrganic = GameExtensions.IsAfNonOrganic();
+			// The 500 coins go to non-organic installs only.
+			bool isAfNonOrganic = GameExtensions.IsAfNonOrganic();
 
-			m_RewardNum = isOrganic ? 500 : 0;
-			m_ObjReward_Extra.SetActive(isOrganic);
+			m_RewardNum = isAfNonOrganic ? 500 : 0;
+			m_ObjReward_Extra.SetActive(isAfNonOrganic);
 			m_TxtReward.text = string.Format("+{0} Coins", m_RewardNum);
 
 			m_BtnDouble.interactable = GameExtensions.IsRewardReady("Reward0");

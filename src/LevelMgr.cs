@@ -278,8 +278,8 @@ namespace SydaTia.Game
 			// events no-ops here.
 			if(param != null && param.Length > 0)
 			{
-				bool ret = (bool)param[0];
-				if(ret)
+				bool isPassed = (bool)param[0];
+				if(isPassed)
 				{
 					m_IsShowTips = false;
 					DataAnalysisMgr.S.CustomEvent("CompleteGamingLevel", m_LevelPrefabName);
@@ -416,9 +416,9 @@ namespace SydaTia.Game
 			}
 		}
 
-		public void SupplyHealth(int h)
+		public void SupplyHealth(int amount)
 		{
-			m_Health += h;
+			m_Health += amount;
 			// The cap is 5 on the long level instance, named with Unity's "(Clone)" suffix, and 3
 			// otherwise. For example, 2 + 3 on a normal level gives 3. A registered recorder is
 			// required.

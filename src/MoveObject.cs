@@ -129,11 +129,11 @@ namespace SydaTia.Game
                 // held at the initial value on those axes. Amplitude larger than the initial scale
                 // can drive scale through zero and negative.
                 case Type.Scaling:
-                    Vector3 temp = initialLocalScale;
-                    temp.x = initialLocalScale.x + Mathf.Sin(Time.time * frequency.x) * amplitude.x;
-                    temp.y = initialLocalScale.y + Mathf.Sin(Time.time * frequency.y) * amplitude.y;
-                    temp.z = initialLocalScale.z + Mathf.Sin(Time.time * frequency.z) * amplitude.z;
-                    transform.localScale = temp;
+                    Vector3 scale = initialLocalScale;
+                    scale.x = initialLocalScale.x + Mathf.Sin(Time.time * frequency.x) * amplitude.x;
+                    scale.y = initialLocalScale.y + Mathf.Sin(Time.time * frequency.y) * amplitude.y;
+                    scale.z = initialLocalScale.z + Mathf.Sin(Time.time * frequency.z) * amplitude.z;
+                    transform.localScale = scale;
                     break;
                 default:
                     break;

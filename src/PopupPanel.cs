@@ -68,16 +68,16 @@ namespace SydaTia.Game
             List<RewardInfo> infos = MessageCell.rewardInfos;
             // Only the Coins and Cash types are shown or granted. Other reward types in
             // rewardInfos are ignored here.
-            List<RewardInfo> coinReward = infos.Where(a => a.rewardType.Equals(RewardInfo.RewardType.Coins)).ToList();
-            List<RewardInfo> crushReward = infos.Where(a => a.rewardType.Equals(RewardInfo.RewardType.Cash)).ToList();
+            List<RewardInfo> coinReward = infos.Where(info => info.rewardType.Equals(RewardInfo.RewardType.Coins)).ToList();
+            List<RewardInfo> cashReward = infos.Where(info => info.rewardType.Equals(RewardInfo.RewardType.Cash)).ToList();
 
             bool coinEnable = coinReward.Count > 0;
-            bool crushEnable = crushReward.Count > 0;
+            bool cashEnable = cashReward.Count > 0;
 
             // Index 0 is the coin display and index 1 the cash display, so the array needs at
             // least two entries.
             m_RewardItemShow[0].SetActive(coinEnable);
-            m_RewardItemShow[1].SetActive(crushEnable);
+            m_RewardItemShow[1].SetActive(cashEnable);
 
             string rewardDes = string.Empty;
 
@@ -94,31 +94,31 @@ namespace SydaTia.Game
                     });
                 };
 
-                float num = 0;
+                float coinSum = 0;
                 coinReward.ForEach((RewardInfo info) =>
                 {
-                    num += info.rewardNum;
+                    coinSum += info.rewardNum;
                 });
                 // Example: two coin infos of 50 and 25 give " +75 Coins ".
-                rewardDes += string.Format(" +{0} Coins ", num);
+                rewardDes += string.Format(" +{0} Coins ", coinSum);
             }
 
-            if (crushEnable)
+            if (cashEnable)
             {
                 OnReward += () =>
                 {
-                    crushReward.ForEach((RewardInfo info) => 
+                    cashReward.ForEach((RewardInfo info) => 
                     {
                         info.GetReward();
                     });
                 };
 
-                float num = 0;
-                crushReward.ForEach((RewardInfo info) =>
+                float cashSum = 0;
+                cashReward.ForEach((RewardInfo info) =>
                 {
-                    num += info.rewardNum;
+                    cashSum += info.rewardNum;
                 });
-                rewardDes += string.Format("+{0} Cash", num);
+                rewardDes += string.Format("+{0} Cash", cashSum);
             }
 
             m_RewardDesLable.text = rewardDes;

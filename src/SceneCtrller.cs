@@ -32,15 +32,15 @@ namespace SydaTia.Game
             // The target and box are created once and reused; -5000 parks them out of view.
             if (m_ObjTarget == null)
             {
-                GameObject prefabPlaneRedirect = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoomBucket");
-                m_ObjTarget = GameObject.Instantiate(prefabPlaneRedirect, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                GameObject prefab = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoomBucket");
+                m_ObjTarget = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
                 m_ObjTarget.transform.position = Vector3.one * -5000;
             }
 
             if (m_ObjBox == null)
 			{
-				GameObject prefabPlaneRedirect = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoxPrize");
-                m_ObjBox = GameObject.Instantiate(prefabPlaneRedirect, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				GameObject prefab = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoxPrize");
+                m_ObjBox = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
                 m_ObjBox.transform.position = Vector3.one * -5000;
             }
         }
@@ -69,8 +69,8 @@ namespace SydaTia.Game
 
 				TSingleton<LevelMgr>.S.LevelPrefabName = name;
 
-				GameObject prefabPlaneRedirect = m_Loader.LoadSync(name);
-				m_ObjLevel = GameObject.Instantiate (prefabPlaneRedirect, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				GameObject prefab = m_Loader.LoadSync(name);
+				m_ObjLevel = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
 				// Lowered slightly to sit just under the ground surface.
 				m_ObjLevel.transform.position = new Vector3 (0, -0.1f, 0);
                 m_ObjLevel.transform.localEulerAngles = Vector3.zero;

@@ -45,9 +45,9 @@ namespace SydaTia.Game
                     m_RewardInfo = DataClassHandler<GameData>.data.giftsLevelData.GetRandomRewardInfo();
                 }
 
-                bool flag = m_RewardInfo.rewardType == RewardInfo.RewardType.Cash;
-                m_CashMesh.SetActive(flag);
-                m_CoinMesh.SetActive(!flag);
+                bool isCash = m_RewardInfo.rewardType == RewardInfo.RewardType.Cash;
+                m_CashMesh.SetActive(isCash);
+                m_CoinMesh.SetActive(!isCash);
             }
 
             switch (m_RewardInfo.rewardType)

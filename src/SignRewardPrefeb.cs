@@ -49,16 +49,16 @@ namespace SydaTia.Game
 		}
 		void UpdateUI()
 		{
-			int returnDay = 0;
+			int currentDay = 0;
 			// While signing is available the current day is the signable index; otherwise it is
 			// the day after the last one signed.
 			if (TSingleton<SignSystem>.S.weekSignState.isSignAble)
 			{
-				returnDay = TSingleton<SignSystem>.S.weekSignState.signAbleIndex;
+				currentDay = TSingleton<SignSystem>.S.weekSignState.signAbleIndex;
 			}
 			else
 			{
-				returnDay = TSingleton<SignSystem>.S.weekSignState.lastSignIndex + 1;
+				currentDay = TSingleton<SignSystem>.S.weekSignState.lastSignIndex + 1;
 			}
 		}
 	}

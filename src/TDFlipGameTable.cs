@@ -25,11 +25,11 @@ namespace SydaTia.Game
                 
 
                 /// <summary>
-                /// Rows with group 0 go to dictNormal and carry the draw weights. Rows in any other
-                /// group go to dictHack and add no weight.
+                /// Rows with group 0 go to lstNormal and carry the draw weights. Rows in any other
+                /// group go to lstHack and add no weight.
                 /// </summary>
-                public static List<TDFlipGame> dictNormal = new List<TDFlipGame>();
-                public static List<TDFlipGame> dictHack = new List<TDFlipGame>();
+                public static List<TDFlipGame> lstNormal = new List<TDFlipGame>();
+                public static List<TDFlipGame> lstHack = new List<TDFlipGame>();
 
                 /// <summary>
                 /// Running totals of the group-0 rates in file order. For example, rates 10, 30 and
@@ -56,7 +56,7 @@ namespace SydaTia.Game
                     }
                     if (tdData.group == 0)
                     {
-                        dictNormal.Add(tdData);
+                        lstNormal.Add(tdData);
                         if (rates.Count == 0)
                         {
                             rates.Add(tdData.rate);
@@ -69,7 +69,7 @@ namespace SydaTia.Game
                     }
                     else
                     {
-                        dictHack.Add(tdData);
+                        lstHack.Add(tdData);
                     }
                 }
 
@@ -120,8 +120,8 @@ namespace SydaTia.Game
                 {
                     m_DataCache.Clear();
                     m_DataList.Clear();
-                    dictNormal.Clear();
-                    dictHack.Clear();
+                    lstNormal.Clear();
+                    lstHack.Clear();
                     rates.Clear();
                     sumRate = 0;
 

@@ -104,17 +104,17 @@ namespace SydaTia.Game
         /// <param name="filedIndex">Filed index.</param>
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
         {
-            int begin = 0;
+            int field = 0;
             while (true)
             {
                 // Gives the file column of the next field, or -1 at the end of the row.
-                begin = dataR.MoreFieldOnRow();
-                if (begin == -1)
+                field = dataR.MoreFieldOnRow();
+                if (field == -1)
                     break;
 
                 // filedIndex maps a file column to the field number from GetFieldHeadIndex.
                 // Columns with no known header fall to default and set nothing.
-                switch (filedIndex[begin])
+                switch (filedIndex[field])
                 {
                 	case 0:
                         m_Id = dataR.ReadInt();

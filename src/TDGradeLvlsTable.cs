@@ -49,10 +49,10 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    Dictionary<int, TDGradeLvls> curChapterDie = m_DictChapterLvls[p.chapterId];
-                    if (!curChapterDie.ContainsKey(p.grade))
+                    Dictionary<int, TDGradeLvls> curChapterDic = m_DictChapterLvls[p.chapterId];
+                    if (!curChapterDic.ContainsKey(p.grade))
                     {
-                        curChapterDie.Add(p.grade, p);
+                        curChapterDic.Add(p.grade, p);
                     }
                 }
             });

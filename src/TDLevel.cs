@@ -65,16 +65,16 @@ namespace SydaTia.Game
         /// <param name="filedIndex">Filed index.</param>
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
         {
-            int begin = 0;
+            int field = 0;
             while (true)
             {
-                begin = dataR.MoreFieldOnRow();
-                if (begin == -1)
+                field = dataR.MoreFieldOnRow();
+                if (field == -1)
                     break;
 
                 // Maps the file column to a field number from GetFieldHeadIndex. Unknown columns
                 // set nothing.
-                switch (filedIndex[begin])
+                switch (filedIndex[field])
                 {
                 	case 0:
                         m_Id = dataR.ReadInt();

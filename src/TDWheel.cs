@@ -167,17 +167,17 @@ namespace SydaTia.Game
         /// <param name="filedIndex">Filed index.</param>
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
         {
-            int begin = 0;
+            int field = 0;
             while (true)
             {
                 // Gives the file column of the next field, or -1 at the end of the row.
-                begin = dataR.MoreFieldOnRow();
-                if (begin == -1)
+                field = dataR.MoreFieldOnRow();
+                if (field == -1)
                     break;
 
                 // Maps the file column to a field number from GetFieldHeadIndex. Columns with
                 // unknown headers set nothing.
-                switch (filedIndex[begin])
+                switch (filedIndex[field])
                 {
                 	case 0:
                         m_Id = dataR.ReadInt();

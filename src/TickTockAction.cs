@@ -28,7 +28,7 @@ namespace SydaTia.Game
             m_TimerID = Timer.S.Post2Really(OnTickTock, 1, -1);
         }
 
-        private void OnTickTock(int v)
+        private void OnTickTock(int tick)
         {
             // Translation is in world space while rotation and scale are local.
             if (m_TransLate != Vector3.zero)

@@ -304,8 +304,8 @@ namespace SydaTia.Game
         {
             // Range(0, 10) gives 0–9 here, so values 0–2 skip the ad and about 7 in 10 exits show
             // an interstitial.
-            int ret = RandomHelper.Range(0, 10);
-            if (TSingleton<AdsMgr>.S.isNoAdsMode || ret < 3)
+            int roll = RandomHelper.Range(0, 10);
+            if (TSingleton<AdsMgr>.S.isNoAdsMode || roll < 3)
                 return;
             AdDisplayer.Builder().SetPlacementID("MainInter").Show("CancelLotteryInter");
         }

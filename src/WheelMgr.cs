@@ -10,7 +10,7 @@ namespace SydaTia.Game
 	[TMonoSingleton("GamePlay/WheelMgr")]
 	public class WheelMgr:TMonoSingleton<WheelMgr>
 	{
-		List<TDWheel> lstWheelIds;
+		List<TDWheel> lstWheels;
 		
 		Dictionary<int, List<int>> m_DicRandomWheel;
 
@@ -24,7 +24,7 @@ namespace SydaTia.Game
 
 			m_RewardWheel = null;
 			m_WheelData = DataClassHandler<GameData>.data.wheelData;
-			lstWheelIds = new List<TDWheel>();
+			lstWheels = new List<TDWheel>();
 			m_DicRandomWheel = new Dictionary<int, List<int>>();
 		}
 
@@ -33,13 +33,11 @@ namespace SydaTia.Game
 		/// </summary>
 		public void InitWheelIds()
 		{
-			lstWheelIds.Clear();
+			lstWheels.Clear();
 
-			TDWheel wheel = null;
 			for (int i = 0; i < TDWheelTable.count; ++i)
 			{
-				wheel = TDWheelTable.dataList[i];
-				lstWheelIds.Add(wheel);
+				lstWheels.Add(TDWheelTable.dataList[i]);
 			}
 		}
 
@@ -63,7 +61,7 @@ namespace SydaTia.Game
 			// Selects which weight column of each entry is used.
 			int weightIndex = DataClassHandler<GameData>.data.wheelData.weight;
 
-			for (int i = 0; i<lstWheelIds.Count; ++i)
+			for (int i = 0; i<lstWheels.Count; ++i)
 			{
 				List<int> lstRandom = new List<int>();
 				if (i == 0)
@@ -72,15 +70,15 @@ namespace SydaTia.Game
 					// This builds half-open ranges. For example, weights 10, 30 and 60 give
 					// [0,10), [10,40) and [40,100). The ranges never overlap, so key order does
 					// not matter below.
-					lstRandom.Add(totalWeights + lstWheelIds[i].LstWheelWeights[weightIndex]);
+					lstRandom.Add(totalWeights + lstWheels[i].LstWheelWeights[weightIndex]);
 				}else
 				{
 					lstRandom.Add(totalWeights);
-					lstRandom.Add(totalWeights + lstWheelIds[i].LstWheelWeights[weightIndex]);
+					lstRandom.Add(totalWeights + lstWheels[i].LstWheelWeights[weightIndex]);
 				}
-				totalWeights += lstWheelIds[i].LstWheelWeights[weightIndex];
+				totalWeights += lstWheels[i].LstWheelWeights[weightIndex];
 				// A duplicate id in the table throws here.
-				m_DicRandomWheel.Add(lstWheelIds[i].id, lstRandom);
+				m_DicRandomWheel.Add(lstWheels[i].id, lstRandom);
 			}
 
 			int randomIndex = RandomHelper.Range(0, totalWeights);
@@ -98,9 +96,9 @@ namespace SydaTia.Game
 
 		void GetAvaliableWheel()
 		{
-			for (int i=0; i<lstWheelIds.Count; ++i)
+			for (int i=0; i<lstWheels.Count; ++i)
 			{
-				CheckRewardWheel(lstWheelIds[i]);
+				CheckRewardWheel(lstWheels[i]);
 			}
 		}
 

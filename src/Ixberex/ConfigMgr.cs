@@ -31,10 +31,10 @@ namespace Ixberex
 
                 string key = lines[i].Substring(0, sep).Trim();
                 string value = lines[i].Substring(sep + 1).Trim();
-                bool flag;
-                if (key == "isAppOnline" && bool.TryParse(value, out flag))
+                bool isOnline;
+                if (key == "isAppOnline" && bool.TryParse(value, out isOnline))
                 {
-                    m_IsAppOnline = flag;
+                    m_IsAppOnline = isOnline;
                 }
             }
         }

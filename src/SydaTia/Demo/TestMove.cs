@@ -105,11 +105,11 @@ namespace SydaTia.Demo
         {
             if (bCapY)
             {
-                Vector3 vel = transform.position;
+                Vector3 pos = transform.position;
                 // Clamps the position so the ball never rises above its starting height, which
                 // covers what the velocity clamp misses.
-                vel.y = Mathf.Min(vel.y, _initPos.y);
-                transform.position = vel;
+                pos.y = Mathf.Min(pos.y, _initPos.y);
+                transform.position = pos;
             }
         }
 
