@@ -38,7 +38,7 @@ namespace SydaTia.Game
         protected override void InitAppEnvironment()
         {
             // Keeps the screen awake during play, when there may be no touch for a while.
-            Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
 
         protected override void StartGame()

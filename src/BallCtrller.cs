@@ -112,7 +112,7 @@ namespace SydaTia.Game
 			CleanBall();
 
 			GameObject objBall = GameObject.Instantiate(TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_CannonBall_New"),
-				TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				TMonoSingleton<GameplayMgr>.S.trsRootEntity);
 			m_Ball = objBall.GetComponent<BallBase>();
 			m_Ball.transform.localScale = Vector3.one * 0.7f;
 			m_LastBallId = DataClassHandler<GameData>.data.ballData.ballId;
@@ -129,7 +129,7 @@ namespace SydaTia.Game
             // table row.
             GameObject objBall = GameObject.Instantiate(TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync(ballInfo == null?
                 "p_BaseBall": ballInfo.skin),
-                TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                TMonoSingleton<GameplayMgr>.S.trsRootEntity);
             m_Ball = objBall.GetComponent<BallBase>();
             m_Ball.transform.position = Vector3.one * 5000;
             m_Ball.transform.localScale = Vector3.one * 0.7f;
@@ -173,7 +173,7 @@ namespace SydaTia.Game
                 }
 
                 GameObject objBall = GameObject.Instantiate(TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync(skin),
-                    TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                    TMonoSingleton<GameplayMgr>.S.trsRootEntity);
                 m_Ball = objBall.GetComponent<BallBase>();
                 m_Ball.transform.position = show? pos: Vector3.one * 5000;
                 m_Ball.transform.localScale = Vector3.one * 0.7f;
@@ -195,7 +195,7 @@ namespace SydaTia.Game
 
             GameObject objCannon = GameObject.Instantiate(
                TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_cannonMobile"),
-                TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                TMonoSingleton<GameplayMgr>.S.trsRootEntity);
             m_Cannon = objCannon.GetComponent<CannonBase>();
 
             m_Cannon.transform.position = Vector3.one * 5000;

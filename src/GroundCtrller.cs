@@ -51,7 +51,7 @@ namespace SydaTia.Game
 			CleanLevel();
 
 			GameObject prefab = m_Loader.LoadSync("p_scene_Long");
-			m_ObjGround = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+			m_ObjGround = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity);
 			// An empty name makes the next LoadGround differ, which forces a rebuild from the long
 			// scene.
 			m_LastGroundName = string.Empty;
@@ -77,7 +77,7 @@ namespace SydaTia.Game
 				CleanLevel ();
 
 				GameObject prefab = m_Loader.LoadSync (name);
-				m_ObjGround = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				m_ObjGround = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity);
                 m_ObjGround.transform.position = groundInfo.groundPos;
                 m_ObjGround.transform.localEulerAngles = groundInfo.groundAngle;
 

@@ -33,14 +33,14 @@ namespace SydaTia.Game
             if (m_ObjTarget == null)
             {
                 GameObject prefab = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoomBucket");
-                m_ObjTarget = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                m_ObjTarget = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity);
                 m_ObjTarget.transform.position = Vector3.one * -5000;
             }
 
             if (m_ObjBox == null)
 			{
 				GameObject prefab = TMonoSingleton<GameplayMgr>.S.MainLoader.LoadSync("p_BoxPrize");
-                m_ObjBox = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+                m_ObjBox = GameObject.Instantiate(prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity);
                 m_ObjBox.transform.position = Vector3.one * -5000;
             }
         }
@@ -70,7 +70,7 @@ namespace SydaTia.Game
 				TSingleton<LevelMgr>.S.LevelPrefabName = name;
 
 				GameObject prefab = m_Loader.LoadSync(name);
-				m_ObjLevel = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity) as GameObject;
+				m_ObjLevel = GameObject.Instantiate (prefab, TMonoSingleton<GameplayMgr>.S.trsRootEntity);
 				// Lowered slightly to sit just under the ground surface.
 				m_ObjLevel.transform.position = new Vector3 (0, -0.1f, 0);
                 m_ObjLevel.transform.localEulerAngles = Vector3.zero;

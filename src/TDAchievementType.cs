@@ -62,7 +62,7 @@ namespace SydaTia.Game
                 {
                     switch (filedIndex[field])
                     {
-                        case 0: m_Id = (EInt)dataR.ReadInt(); break;
+                        case 0: m_Id = dataR.ReadInt(); break;
                         case 1: m_Process = dataR.ReadString(); break;
                         default: break;
                     }

@@ -98,7 +98,7 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Day = (EInt)dataR.ReadInt(); break;
+                    case 0: m_Day = dataR.ReadInt(); break;
                     case 1: m_Aasdg = dataR.ReadString(); break;
                     case 2: m_Wheel = dataR.ReadString(); break;
                     case 3: m_CatchGold = dataR.ReadString(); break;

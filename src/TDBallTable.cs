@@ -106,11 +106,11 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Id = (EInt)dataR.ReadInt(); break;
+                    case 0: m_Id = dataR.ReadInt(); break;
                     case 1: m_Skin = dataR.ReadString(); break;
                     case 2: m_Name = dataR.ReadString(); break;
-                    case 3: m_AdsCount = (EInt)dataR.ReadInt(); break;
-                    case 4: m_IsHidden = (EInt)dataR.ReadInt(); break;
+                    case 3: m_AdsCount = dataR.ReadInt(); break;
+                    case 4: m_IsHidden = dataR.ReadInt(); break;
                     case 5: m_Icon = dataR.ReadString(); break;
                     case 6: m_Effect = dataR.ReadString(); break;
                     default: break;

@@ -69,7 +69,7 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Id = (EInt)dataR.ReadInt(); break;
+                    case 0: m_Id = dataR.ReadInt(); break;
                     case 1: m_Icon = dataR.ReadString(); break;
                     case 2: m_NeedTikcets = dataR.ReadString(); break;
                     default: break;

@@ -69,9 +69,9 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Id = (EInt)dataR.ReadInt(); break;
+                    case 0: m_Id = dataR.ReadInt(); break;
                     case 1: m_LevelId = dataR.ReadString(); break;
-                    case 2: m_VideoCount = (EInt)dataR.ReadInt(); break;
+                    case 2: m_VideoCount = dataR.ReadInt(); break;
                     default: break;
                 }
                 field = dataR.MoreFieldOnRow();

@@ -93,12 +93,12 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Id = (EInt)dataR.ReadInt(); break;
-                    case 1: m_Type = (EInt)dataR.ReadInt(); break;
-                    case 2: m_Num = (EFloat)dataR.ReadFloat(); break;
+                    case 0: m_Id = dataR.ReadInt(); break;
+                    case 1: m_Type = dataR.ReadInt(); break;
+                    case 2: m_Num = dataR.ReadFloat(); break;
                     case 3: m_Icon = dataR.ReadString(); break;
-                    case 4: m_Group = (EInt)dataR.ReadInt(); break;
-                    case 5: m_Rate = (EInt)dataR.ReadInt(); break;
+                    case 4: m_Group = dataR.ReadInt(); break;
+                    case 5: m_Rate = dataR.ReadInt(); break;
                     default: break;
                 }
                 field = dataR.MoreFieldOnRow();

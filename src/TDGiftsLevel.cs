@@ -93,7 +93,7 @@ namespace SydaTia.Game
             {
                 switch (filedIndex[field])
                 {
-                    case 0: m_Id = (EInt)dataR.ReadInt(); break;
+                    case 0: m_Id = dataR.ReadInt(); break;
                     case 1: m_CashNum = dataR.ReadString(); break;
                     case 2: m_CoinsNum = dataR.ReadString(); break;
                     default: break;

@@ -30,7 +30,7 @@ namespace Ixberex
 
         public static implicit operator BigInteger(int value)
         {
-            return new BigInteger((long)value);
+            return new BigInteger(value);
         }
 
         public static implicit operator BigInteger(long value)

@@ -116,7 +116,7 @@ namespace UnityEngine
             Button button = target.GetComponent<Button>();
             Toggle toggle = target.GetComponent<Toggle>();
             IPointerDownHandler[] pointerDown = target.GetComponents<IPointerDownHandler>();
-            Selectable selectable = button != null ? (Selectable)button : toggle;
+            Selectable selectable = button != null ? button : toggle;
             if (selectable == null && pointerDown.Length == 0)
             {
                 output.WriteLine("click failed: " + path + " has no Button or Toggle");

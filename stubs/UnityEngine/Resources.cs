@@ -45,7 +45,7 @@ namespace UnityEngine
                     return Prefabs.Get(path);
                 }
                 TextAsset text = LoadText(path);
-                return text != null ? (Object)text : Prefabs.Get(path);
+                return text != null ? text : Prefabs.Get(path);
             }
             string key = type.FullName + ":" + path.ToLowerInvariant();
             if (!s_Assets.TryGetValue(key, out Object asset))
