@@ -313,7 +313,7 @@ namespace SydaTia.Game
                 dir.Normalize();
             }
 
-            dir *= 47f;
+            dir *= Define.SLING_POWER_RATIO;
 
             // Screen y maps to world z; the ball moves only on the XZ plane.
             m_Impulse = new Vector3(dir.x, 0, dir.y);
@@ -334,7 +334,7 @@ namespace SydaTia.Game
         protected virtual void UpdateLinePoint()
         {
             // Dividing by 47 undoes the impulse scale, so the aim line is up to 6 units long.
-            var dir = m_Impulse / 47f;
+            var dir = m_Impulse / Define.SLING_POWER_RATIO;
             TMonoSingleton<EffectControl>.S.SetLinePoint(this.transform.position + Vector3.forward * 0.1f, this.transform.position + dir * 6f - Vector3.forward * 0.1f);
         }
 

@@ -48,9 +48,7 @@ namespace SydaTia.Game
             {
                 m_Loader = ResLoader.Allocate("FlipGame");
             }
-            // The 1000 shown here must match the cost charged in OnClickTokenStart and checked in
-            // EnableBtn.
-            m_TxtTokenCost.text = string.Format("{0} Coins", 1000);
+            m_TxtTokenCost.text = string.Format("{0} Coins", Define.FLIP_GAME_COST);
             m_BtnClose.onClick.AddListener(OnClickClose);
             m_BtnAdStart.onClick.AddListener(OnClickAdStart);
             m_BtnTokenStart.onClick.AddListener(OnClickTokenStart);
@@ -150,14 +148,14 @@ namespace SydaTia.Game
         private void UpdateFreeCount()
         {
             // Shows the flips left, for example "3" at the start and "0" after three flips.
-            m_TxtOppos.text = m_Started ? (3 - m_FlipNum).ToString() : "-";
+            m_TxtOppos.text = m_Started ? (Define.FLIP_ONCE_TIME - m_FlipNum).ToString() : "-";
         }
 
         public bool CheckCanFlip() 
         {
             // Flips are blocked while a card is animating (m_CanFlip is false) and once three have
             // been used.
-            return m_FlipNum < 3 && m_CanFlip;
+            return m_FlipNum < Define.FLIP_ONCE_TIME && m_CanFlip;
         }
 
         public void OnCardFlipStart() 
@@ -183,7 +181,7 @@ namespace SydaTia.Game
             m_CanFlip = true;
             // When the last flip lands, the single extra-flip video offer comes first. m_HasPopAD
             // limits it to once per round, and if it is skipped the remaining cards are revealed.
-            if (m_FlipNum >= 3) 
+            if (m_FlipNum >= Define.FLIP_ONCE_TIME) 
             {
                 if (AdsMgr.S.GetAdInterface("Reward0").isAdReady && !m_HasPopAD)
                 {
@@ -343,7 +341,7 @@ namespace SydaTia.Game
             AudioMgr.S.PlaySound(SoundButton.defaultClickSound);
             // AddGems is assumed to fail and charge nothing when the balance is below 1000, so no
             // round starts in that case.
-            if (PlayerInfoMgr.AddGems(-1000))
+            if (PlayerInfoMgr.AddGems(-Define.FLIP_GAME_COST))
             {
                 DataAnalysisMgr.S.CustomEvent("FlipGame", "Token");
                 RecordFlip();
@@ -393,7 +391,7 @@ namespace SydaTia.Game
         {
             // The gem button also needs at least 1000 gems. The other buttons stay locked for the
             // whole round so it cannot be restarted or left midway.
-            m_BtnTokenStart.interactable = enable && PlayerInfoMgr.playerGems >= 1000;
+            m_BtnTokenStart.interactable = enable && PlayerInfoMgr.playerGems >= Define.FLIP_GAME_COST;
             m_BtnAdStart.interactable = enable;
             m_BtnClose.interactable = enable;
 

@@ -211,7 +211,7 @@ namespace SydaTia.Game
 
                 TSingleton<LevelMgr>.S.CleanLevel();
                 EventSystem.S.Send(EventID.OnRewardLevelComplete);
-                TSingleton<LevelMgr>.S.SetBallLife(3);
+                TSingleton<LevelMgr>.S.SetBallLife(Define.LEVEL_HEALTH);
                 AbstractPanel panel = UIMgr.S.FindPanel(UIID.PopupPanel);
                 if (null != panel) 
                 {

@@ -286,7 +286,7 @@ namespace SydaTia.Game
 					m_Process ++;
 					// Five stages make a chapter. Finishing the fifth opens the bonus panel
 					// instead of starting another stage.
-					if (m_Process >= 5)
+					if (m_Process >= Define.SUBLEVELCOUNTS)
 					{
 						OpenLevelBonusPanel();
 					}else
@@ -355,7 +355,7 @@ namespace SydaTia.Game
 		private void ResetLevelParams()
 		{
 			m_LstLevelIds = TDLevelTable.GetLevelsByChapter();
-			m_Health = 3;
+			m_Health = Define.LEVEL_HEALTH;
             m_Process = 0;
 		}
 
@@ -422,7 +422,7 @@ namespace SydaTia.Game
 			// The cap is 5 on the long level instance, named with Unity's "(Clone)" suffix, and 3
 			// otherwise. For example, 2 + 3 on a normal level gives 3. A registered recorder is
 			// required.
-			int maxHealthCount = levelRecorder.gameObject.name.Equals("p_Level_Long(Clone)") ? 5 : 3;
+			int maxHealthCount = levelRecorder.gameObject.name.Equals("p_Level_Long(Clone)") ? Define.LEVEL_LONG_LEVEL_HEALTH : Define.LEVEL_HEALTH;
 			
 			if (m_Health > maxHealthCount)
 			{

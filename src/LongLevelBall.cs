@@ -164,7 +164,7 @@ namespace SydaTia.Game
         {
             // Line length follows raw pixel power: full length at 23.5 px or more, since Lerp
             // clamps t to 1.
-            var dir = transform.forward * Mathf.Lerp(0, 1, (m_Power / 47f * 2f));
+            var dir = transform.forward * Mathf.Lerp(0, 1, (m_Power / Define.SLING_POWER_RATIO * 2f));
             TMonoSingleton<EffectControl>.S.SetLinePoint(this.transform.position + Vector3.forward * 0.1f, this.transform.position + dir * 6f - Vector3.forward * 0.1f);
         }
     }

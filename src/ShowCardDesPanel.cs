@@ -31,8 +31,7 @@ namespace SydaTia.Game
         protected override void OnPanelOpen(params object[] args)
         {
             base.OnPanelOpen(args);
-            // 600 must match the amount added in OnAdFinishedEvent. Change both together.
-            m_TxtFreeTokens.text = string.Format("Free {0} Coins", 600);
+            m_TxtFreeTokens.text = string.Format("Free {0} Coins", Define.DIRECT_COINS);
             // Visibility is decided once at open, so OnClickGetTokens checks readiness again
             // before showing the ad.
             m_BtnFreeTokens.gameObject.SetActive(AdsMgr.S.GetAdInterface("Reward0").isAdReady);
@@ -96,7 +95,7 @@ namespace SydaTia.Game
             {
                 // Reached only for a shown and rewarded ad. The top bar is refreshed afterwards to
                 // show the new total.
-                PlayerInfoMgr.AddGems((BigInteger)600);
+                PlayerInfoMgr.AddGems(Define.DIRECT_COINS);
                 EventSystem.S.Send(EventID.OnTopInfoUpdate);
             }
         }

@@ -124,13 +124,13 @@ namespace SydaTia.Game
                 tempLvls.Add(lstLevels[t]);
             }
        
-            if (tempLvls.Count < 5)
+            if (tempLvls.Count < Define.SUBLEVELCOUNTS)
             {
                 Log.e("Not enough level in grade " + grade);
             }
             else
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < Define.SUBLEVELCOUNTS; i++)
                 {
                     int rdm = RandomHelper.Range(0, tempLvls.Count);
                     int lvlId = tempLvls[rdm];

@@ -265,7 +265,7 @@ namespace SydaTia.Game
         }
 
         void OnClickGift()
-            => TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.GiftRewardPanel, null, 10000);
+            => TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.GiftRewardPanel, null, Define.GIFT_REWARD);
 
         void OnClickBack()
         {   
@@ -276,8 +276,8 @@ namespace SydaTia.Game
             if (m_TopPanelID < 0)
             {
                 TMonoSingleton<AudioMgr>.S.isMusicEnable = true;
-                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 26);
-                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 10);
+                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, (int)UIID.FlipGamePanel);
+                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, (int)UIID.WheelPanel);
                 HideSubElements("TopPanel_Coins");
                 HideSubElements("TopPanel_BottomInfo");
                 WorldUIPanel.S.customVisibleFlag = true;
@@ -322,7 +322,7 @@ namespace SydaTia.Game
 
             OpenDependPanel(UIID.RedeemPanel);
             HideSubElements("TopPanel_BottomInfo");
-            m_TopPanelID = 9;
+            m_TopPanelID = (int)UIID.RedeemPanel;
         }
 
         void OnClickWithDraw()
@@ -346,7 +346,7 @@ namespace SydaTia.Game
 
                 // Closes the card panel (id 26) before the wheel opens; the card tab does the
                 // reverse with 10.
-                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 26);
+                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, (int)UIID.FlipGamePanel);
                 OpenDependPanel(UIID.WheelPanel, -2);
 
                 ToggleCD();
@@ -361,7 +361,7 @@ namespace SydaTia.Game
             {
                 TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
 
-                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, 10);
+                TSingleton<EventSystem>.S.Send(EventID.OnLotteryTagClose, (int)UIID.WheelPanel);
                 OpenDependPanel(UIID.FlipGamePanel, -2);
 
                 ToggleCD();

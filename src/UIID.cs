@@ -1,8 +1,7 @@
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Panel ids; a panel's prefab is named after its id unless registered otherwise. TopPanel
-    /// sends 9, 10 and 26 as ids, so those three values are fixed.
+    /// Panel ids; a panel's prefab is named after its id unless registered otherwise.
     /// </summary>
     public enum UIID
     {

@@ -90,9 +90,9 @@ namespace SydaTia.Game
         public void AddGiftChance()
         {
             // Tops chances up to 3 but never lowers a higher count.
-            if (chance < 3)
+            if (chance < Define.MIN_WHEEL_CHANCE)
             {
-                chance = 3;
+                chance = Define.MIN_WHEEL_CHANCE;
                 SetDataDirty();
             }
         }

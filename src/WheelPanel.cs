@@ -68,7 +68,7 @@ namespace SydaTia.Game
             m_BtnDraw.onClick.AddListener(OnClickDraw);
             m_BtnTokenStart.onClick.AddListener(OnClickTokenStart);
 
-            m_TxtTokenCost.text = string.Format("{0} Coins", 1000);
+            m_TxtTokenCost.text = string.Format("{0} Coins", Define.WHEEL_GAME_COST);
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -170,7 +170,7 @@ namespace SydaTia.Game
             TMonoSingleton<AudioMgr>.S.PlaySound(SoundButton.defaultClickSound);
 
             // A failed gem deduction does nothing at all, with no message shown.
-            if (PlayerInfoMgr.AddGems(-1000))
+            if (PlayerInfoMgr.AddGems(-Define.WHEEL_GAME_COST))
             {
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("WheelGame", "Token");
                 CheckWheel();
@@ -237,7 +237,7 @@ namespace SydaTia.Game
             m_IsWheel = !enable;
             m_BtnDraw.interactable = enable;
             m_BtnClose.interactable = enable;
-            m_BtnTokenStart.interactable = enable && PlayerInfoMgr.playerGems >= 1000;
+            m_BtnTokenStart.interactable = enable && PlayerInfoMgr.playerGems >= Define.WHEEL_GAME_COST;
 
             TSingleton<EventSystem>.S.Send(EventID.OnBottomToggleLock, enable);
         }
