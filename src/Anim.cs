@@ -112,7 +112,6 @@ namespace SydaTia.Game
             // here.
             transform.DOKill();
 
-            var defaultPos = transform.localPosition;
             var seq = DOTween.Sequence();
             return seq.Append(transform.DOLocalMoveY(endPos, duration))
                 .SetLoops(1).SetEase(Ease.Linear);

@@ -148,8 +148,7 @@ namespace SydaTia.Game
 
         protected void CheckReward()
         {
-            var infos = MessageCell.rewardInfos;
-            if (infos.Count > 0 && TMonoSingleton<GameplayMgr>.S.isPlaying)
+            if (MessageCell.rewardInfos.Count > 0 && TMonoSingleton<GameplayMgr>.S.isPlaying)
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.PopupPanel);
             }

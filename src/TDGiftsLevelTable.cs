@@ -68,8 +68,7 @@ namespace SydaTia.Game
             m_DataList.Clear();
             var dataR = new DataStreamReader(fileData);
             int row = dataR.GetRowCount();
-            var fieldHead = TDGiftsLevel.GetFieldHeadIndex();
-            int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+            int[] fileIndex = dataR.GetFieldIndex(TDGiftsLevel.GetFieldHeadIndex());
             for (int i = 0; i < row; i++)
             {
                 TDGiftsLevel data = new TDGiftsLevel();

@@ -79,8 +79,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDGradeLvls.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDGradeLvls.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDGradeLvls  data = new TDGradeLvls();

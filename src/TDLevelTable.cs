@@ -164,8 +164,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDLevel.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDLevel.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDLevel  data = new TDLevel();

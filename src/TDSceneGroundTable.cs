@@ -43,8 +43,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDSceneGround.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDSceneGround.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDSceneGround  data = new TDSceneGround();

@@ -42,8 +42,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDWheel.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDWheel.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDWheel data = new TDWheel();

@@ -200,15 +200,12 @@ namespace SydaTia.Game
         void InitWheelBg()
         {
             float angle = 360.0f / m_RewardCount;
-            TDWheel tdWheel = null;
             for(int i = 0; i < m_RewardCount; i++)
             {
                 var obj = Instantiate(m_ObjWheelBase, m_WheelParent);
                 obj.transform.localPosition = Vector3.zero;
                 obj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle * i + m_Offect));
-
-                tdWheel = TDWheelTable.GetData(i);
-                obj.GetComponent<WheelObjBase>().UpdateUI(tdWheel, this);
+                obj.GetComponent<WheelObjBase>().UpdateUI(TDWheelTable.GetData(i), this);
             }
         }
 

@@ -210,8 +210,7 @@ namespace Tests
                 var box = UnityEngine.Object.FindObjectOfType<BoxPrizeChecker>();
                 Assert.Equal(3f, box.transform.position.y);
 
-                string gems = GameHarness.data.GetGems().ToString();
-                Assert.Equal("0", gems);
+                Assert.Equal("0", GameHarness.data.GetGems().ToString());
                 Assert.Contains("text LevelBoxPrizePanel/m_TxtReward \"+500 Coins\"", game.Type(Hit() + "\nscreen"));
                 game.Type("click LevelBoxPrizePanel/m_BtnDouble\nwait 2");
 

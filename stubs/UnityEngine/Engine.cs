@@ -53,8 +53,7 @@ namespace UnityEngine
             Time.Advance(FrameStep);
             Raise(onBeforeFrame);
 
-            Component[] all = s_Components.ToArray();
-            foreach (Component c in all)
+            foreach (Component c in s_Components.ToArray())
             {
                 if (!c.m_Started && c.m_EnabledSent && !c.m_Destroyed)
                 {

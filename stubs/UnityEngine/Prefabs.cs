@@ -260,8 +260,7 @@ namespace UnityEngine
             {
                 return t;
             }
-            GameObject go = NewChild(parent, name);
-            return go.m_Transform;
+            return NewChild(parent, name).m_Transform;
         }
 
         static GameObject NewChild(Transform parent, string name)
