@@ -163,7 +163,7 @@ namespace UnityEngine
 
         static object CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth)
         {
-            if (value == null || (value is Object o0 && Object.IsNull(o0)))
+            if (value == null || (value is Object destroyed && Object.IsNull(destroyed)))
             {
                 return DefaultFor(type, depth);
             }
