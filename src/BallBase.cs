@@ -105,15 +105,15 @@ namespace SydaTia.Game
         /// Must run before any touch or reset, because Reset and OnTouchUp dereference m_RigidBody
         /// and m_Cannon.
         /// </summary>
-        public void InitBallInfo(CannonBase c)
+        public void InitBallInfo(CannonBase cannon)
         {
-            m_Cannon = c;
+            m_Cannon = cannon;
             m_InitPos = transform.localPosition;
             m_RigidBody = gameObject.AddMissingComponent<Rigidbody>();
             Reset(false);
         }
 
-        public virtual void ShowLife(bool state = true, bool ins = false)
+        public virtual void ShowLife(bool state = true, bool instant = false)
         {
             if (WorldUIPanel.S != null)
             {
@@ -123,7 +123,7 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    WorldUIPanel.S.HideBallLife(ins);
+                    WorldUIPanel.S.HideBallLife(instant);
                 }
             }
         }
@@ -153,8 +153,7 @@ namespace SydaTia.Game
         /// </summary>
         bool GuideHack()
         {
-            AbstractPanel pHighMask = UIMgr.S.FindPanel<EngineUI>(EngineUI.HighlightMaskPanel);
-            return pHighMask != null;
+            return UIMgr.S.FindPanel<EngineUI>(EngineUI.HighlightMaskPanel) != null;
         }
 
         /// <summary>
@@ -314,7 +313,7 @@ namespace SydaTia.Game
                 dir.Normalize();
             }
 
-            dir *= 47f;
+            dir *= Define.SLING_POWER_RATIO;
 
             // Screen y maps to world z; the ball moves only on the XZ plane.
             m_Impulse = new Vector3(dir.x, 0, dir.y);
@@ -335,7 +334,7 @@ namespace SydaTia.Game
         protected virtual void UpdateLinePoint()
         {
             // Dividing by 47 undoes the impulse scale, so the aim line is up to 6 units long.
-            var dir = m_Impulse / 47f;
+            var dir = m_Impulse / Define.SLING_POWER_RATIO;
             TMonoSingleton<EffectControl>.S.SetLinePoint(this.transform.position + Vector3.forward * 0.1f, this.transform.position + dir * 6f - Vector3.forward * 0.1f);
         }
 

@@ -49,10 +49,10 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    Dictionary<int, TDGradeLvls> curChapterDie = m_DictChapterLvls[p.chapterId];
-                    if (!curChapterDie.ContainsKey(p.grade))
+                    Dictionary<int, TDGradeLvls> curChapterDic = m_DictChapterLvls[p.chapterId];
+                    if (!curChapterDic.ContainsKey(p.grade))
                     {
-                        curChapterDie.Add(p.grade, p);
+                        curChapterDic.Add(p.grade, p);
                     }
                 }
             });
@@ -79,8 +79,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDGradeLvls.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDGradeLvls.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDGradeLvls  data = new TDGradeLvls();

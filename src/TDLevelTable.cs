@@ -124,13 +124,13 @@ namespace SydaTia.Game
                 tempLvls.Add(lstLevels[t]);
             }
        
-            if (tempLvls.Count < 5)
+            if (tempLvls.Count < Define.SUBLEVELCOUNTS)
             {
                 Log.e("Not enough level in grade " + grade);
             }
             else
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < Define.SUBLEVELCOUNTS; i++)
                 {
                     int rdm = RandomHelper.Range(0, tempLvls.Count);
                     int lvlId = tempLvls[rdm];
@@ -164,8 +164,7 @@ namespace SydaTia.Game
 			m_DataList.Clear();
 			var dataR = new DataStreamReader(fileData);
 			int row = dataR.GetRowCount();
-			var fieldHead = TDLevel.GetFieldHeadIndex();
-			int[] fileIndex = dataR.GetFieldIndex(fieldHead);
+			int[] fileIndex = dataR.GetFieldIndex(TDLevel.GetFieldHeadIndex());
 			for (int i = 0; i < row; i++)
 			{
 				TDLevel  data = new TDLevel();
