@@ -71,8 +71,8 @@ namespace SydaTia.Game
             if (m_Panel.CheckCanFlip() && m_Ready)
             {
                 // Below 8 cash, a row for the played day may replace the roll, at most once per
-                // panel. It is used only when the reward index it gives
-                // for today's flips is above 0.
+                // panel. It is used only when the reward index it gives for today's flips is
+                // above 0.
                 if (PlayerInfoMgr.playerCashs < 8)
                 {
                     TDAsdt asdt = TDAsdtTable.GetData(DataClassHandler<GameData>.data.playedDays);

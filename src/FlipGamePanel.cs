@@ -254,7 +254,7 @@ namespace SydaTia.Game
                     card.SetDark(true);
                     int rand = RandomHelper.Range(0, 100);
                     // Any roll from 1 to 99 passes this test, so the first unrevealed card almost
-                    // always gets a lstHack reward.
+                    // always gets a reward from lstHack.
                     if (rand > 0 && !hasSetHack)
                     {
                         hasSetHack = true;
